@@ -1,0 +1,337 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using UnityEngine;
+
+/// <summary>
+/// Unity's player reduced to what the scripts need: loads the first scene, runs frames at a fixed 1/30 s and does
+/// what the player's touches, keys and the device's dialog do, one command a line.
+/// </summary>
+public class Host
+{
+	public const float FrameTime = 1f / 30f;
+
+	public const string Commands = "wait SECONDS, tap NAME, swipe left|right|up|down, doubletap, back, answer yes|no, slide NAME VALUE, show, quit";
+
+	private TextWriter m_Out;
+
+	public Host(TextWriter output)
+	{
+		m_Out = output;
+	}
+
+	/// <summary>Loads the first scene: Loader (the phone build) or WebLoader (the web build).</summary>
+	public void Start(string firstScene)
+	{
+		GameConstants.CompileForKibaWebPortal = firstScene == "WebLoader";
+		Scenes.Register();
+		Player.LoadScene(firstScene);
+	}
+
+	public void Frames(int count)
+	{
+		for (int i = 0; i < count; i++)
+		{
+			Player.Frame(FrameTime);
+		}
+	}
+
+	/// <summary>Runs one command; false once the game has quit.</summary>
+	public bool Run(string line)
+	{
+		string[] words = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0)
+		{
+			return true;
+		}
+		string rest = line.Trim().Substring(words[0].Length).Trim();
+		float number;
+		switch (words[0])
+		{
+			case "wait":
+				if (words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out number) && number >= 0)
+				{
+					Frames((int)Math.Round(number / FrameTime));
+					return true;
+				}
+				break;
+			case "tap":
+				if (rest.Length > 0)
+				{
+					Tap(rest);
+					return true;
+				}
+				break;
+			case "swipe":
+				if (words.Length == 2 && Swipe(words[1]))
+				{
+					return true;
+				}
+				break;
+			case "doubletap":
+				if (words.Length == 1)
+				{
+					DoubleTap();
+					return true;
+				}
+				break;
+			case "back":
+				if (words.Length == 1)
+				{
+					Input.PressKey(KeyCode.Escape);
+					Frames(1);
+					return true;
+				}
+				break;
+			case "answer":
+				if (words.Length == 2 && (words[1] == "yes" || words[1] == "no"))
+				{
+					Answer(words[1] == "yes" ? AVMsgBoxResponse.YES : AVMsgBoxResponse.NO);
+					return true;
+				}
+				break;
+			case "slide":
+				if (words.Length == 3 && float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out number))
+				{
+					Slide(words[1], number);
+					return true;
+				}
+				break;
+			case "show":
+				if (words.Length == 1)
+				{
+					Show();
+					return true;
+				}
+				break;
+			case "quit":
+				if (words.Length == 1)
+				{
+					// as the game does when the player quits from the main menu
+					PlayerData.SaveAll();
+					return false;
+				}
+				break;
+		}
+		m_Out.WriteLine("unknown command '" + line.Trim() + "'; the commands are: " + Commands);
+		return true;
+	}
+
+	/// <summary>What NGUI's camera does when a shown object is tapped: press, release, click.</summary>
+	private void Tap(string name)
+	{
+		GameObject target = Find(name);
+		if (target == null)
+		{
+			m_Out.WriteLine("nothing called '" + name + "' is on screen");
+			return;
+		}
+		target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+		target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		Frames(1);
+	}
+
+	private void Slide(string name, float value)
+	{
+		GameObject target = Find(name);
+		UISlider slider = target == null ? null : target.GetComponent<UISlider>();
+		if (slider == null)
+		{
+			m_Out.WriteLine("no slider called '" + name + "' is on screen");
+			return;
+		}
+		slider.sliderValue = value;
+		Frames(1);
+	}
+
+	private void Answer(AVMsgBoxResponse response)
+	{
+		if (AVMsgBox.Message == null)
+		{
+			m_Out.WriteLine("no message box is open");
+			return;
+		}
+		AVMsgBox.Answer(response);
+		Frames(1);
+	}
+
+	/// <summary>A finger put down mid-screen, moved a third of the screen and lifted, one frame each.</summary>
+	private bool Swipe(string direction)
+	{
+		Vector2 move;
+		switch (direction)
+		{
+			case "left": move = new Vector2(-Screen.width / 3f, 0f); break;
+			case "right": move = new Vector2(Screen.width / 3f, 0f); break;
+			case "up": move = new Vector2(0f, Screen.height / 3f); break;
+			case "down": move = new Vector2(0f, -Screen.height / 3f); break;
+			default: return false;
+		}
+		Vector2 start = new Vector2(Screen.width / 2f, Screen.height / 2f);
+		Touch(start, Vector2.zero, TouchPhase.Began, 1);
+		Touch(start + move, move, TouchPhase.Moved, 1);
+		Touch(start + move, Vector2.zero, TouchPhase.Ended, 1);
+		return true;
+	}
+
+	private void DoubleTap()
+	{
+		Vector2 at = new Vector2(Screen.width / 2f, Screen.height / 2f);
+		Touch(at, Vector2.zero, TouchPhase.Began, 1);
+		Touch(at, Vector2.zero, TouchPhase.Ended, 1);
+		Touch(at, Vector2.zero, TouchPhase.Began, 2);
+		Touch(at, Vector2.zero, TouchPhase.Ended, 2);
+	}
+
+	private void Touch(Vector2 position, Vector2 delta, TouchPhase phase, int tapCount)
+	{
+		Touch touch = new Touch();
+		touch.fingerId = 0;
+		touch.position = position;
+		touch.deltaPosition = delta;
+		touch.phase = phase;
+		touch.tapCount = tapCount;
+		Input.SetTouches(touch);
+		Frames(1);
+	}
+
+	/// <summary>The shown object called name: in an open dialog first, then the top menu, then anywhere shown.</summary>
+	private GameObject Find(string name)
+	{
+		List<GameObject> places = new List<GameObject>();
+		foreach (GameObject dialog in Dialogs())
+		{
+			places.Add(dialog);
+		}
+		IMenu top = TopMenu();
+		if (top != null)
+		{
+			places.Add(top.gameObject);
+		}
+		foreach (GameObject place in places)
+		{
+			foreach (Transform t in place.GetComponentsInChildren<Transform>(true))
+			{
+				if (t.name == name && t.gameObject.activeInHierarchy)
+				{
+					return t.gameObject;
+				}
+			}
+		}
+		foreach (GameObject go in Player.Objects)
+		{
+			if (go.name == name && go.activeInHierarchy)
+			{
+				return go;
+			}
+		}
+		return null;
+	}
+
+	private static IMenu TopMenu()
+	{
+		if (NMenuManager.Manager == null || NMenuManager.Manager.MenuStack.Count == 0)
+		{
+			return null;
+		}
+		return NMenuManager.Manager.MenuStack.Peek();
+	}
+
+	private static List<GameObject> Dialogs()
+	{
+		List<GameObject> dialogs = new List<GameObject>();
+		if (NMenuManager.Manager != null)
+		{
+			foreach (IDialog dialog in NMenuManager.Manager.OpenDialogs)
+			{
+				dialogs.Add(dialog.gameObject);
+			}
+		}
+		return dialogs;
+	}
+
+	/// <summary>The screen as text: menus, dialogs, message box, what the top screen shows, and the run.</summary>
+	public void Show()
+	{
+		IMenu top = TopMenu();
+		if (top == null)
+		{
+			m_Out.WriteLine("scene " + Player.Scene + ", no menu");
+			ShowParts(null);
+		}
+		else
+		{
+			List<string> stack = new List<string>();
+			foreach (IMenu menu in NMenuManager.Manager.MenuStack)
+			{
+				stack.Add(menu.ToString());
+			}
+			m_Out.WriteLine("menus: " + string.Join(" < ", stack.ToArray()));
+			ShowParts(top.gameObject);
+		}
+		foreach (GameObject dialog in Dialogs())
+		{
+			m_Out.WriteLine("dialog: " + dialog.GetComponent<IDialog>().GetType().Name);
+			ShowParts(dialog);
+		}
+		if (AVMsgBox.Message != null)
+		{
+			m_Out.WriteLine("message box: " + AVMsgBox.Title + ": " + AVMsgBox.Message.Replace(Environment.NewLine, " ") + " (answer yes|no)");
+		}
+		if (GameData.GameState != default(GameState))
+		{
+			m_Out.WriteLine("run: distance " + GameData.DistanceThisRun + ", score " + (int)GameData.ScoreThisRun + ", coins " + GameData.CoinsCollectedOnRun
+				+ ", gems " + GameData.GemsToSpend + ", multiplier x" + GameData.GetCurrentInGameMultiplier());
+		}
+	}
+
+	/// <summary>The active labels (name and text), buttons, sliders and bars under place, or anywhere when place is null.</summary>
+	private void ShowParts(GameObject place)
+	{
+		List<string> buttons = new List<string>();
+		foreach (Component part in Parts(place))
+		{
+			if (!part.gameObject.activeInHierarchy)
+			{
+				continue;
+			}
+			if (part is UILabel)
+			{
+				m_Out.WriteLine("  label " + part.name + ": " + ((UILabel)part).text.Replace("\n", " ").Replace("\r", string.Empty));
+			}
+			else if (part is UISlider)
+			{
+				m_Out.WriteLine("  slider " + part.name + ": " + ((UISlider)part).sliderValue.ToString("0.00", CultureInfo.InvariantCulture));
+			}
+			else if (part is UIFilledSprite)
+			{
+				m_Out.WriteLine("  bar " + part.name + ": " + ((UIFilledSprite)part).fillAmount.ToString("0.00", CultureInfo.InvariantCulture));
+			}
+			else if ((part is ButtonEventHandler || part is ButtonHandler) && !buttons.Contains(part.name))
+			{
+				buttons.Add(part.name);
+			}
+		}
+		if (buttons.Count > 0)
+		{
+			m_Out.WriteLine("  buttons: " + string.Join(", ", buttons.ToArray()));
+		}
+	}
+
+	private static List<Component> Parts(GameObject place)
+	{
+		List<Component> parts = new List<Component>();
+		if (place != null)
+		{
+			parts.AddRange(place.GetComponentsInChildren<Component>(true));
+			return parts;
+		}
+		foreach (GameObject go in Player.Objects)
+		{
+			parts.AddRange(go.GetComponents<Component>());
+		}
+		return parts;
+	}
+}

@@ -1,0 +1,166 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// The game's three scenes, built as Unity would load them: Loader (the phone build's first scene), WebLoader (the
+/// web build's) and Demo (the menus and the level). Both loaders go on to Demo through Application.LoadLevelAsync.
+/// </summary>
+public static class Scenes
+{
+	public static void Register()
+	{
+		Player.RegisterScene("Loader", BuildLoader);
+		Player.RegisterScene("WebLoader", BuildWebLoader);
+		Player.RegisterScene("Demo", BuildDemo);
+	}
+
+	private static void BuildLoader()
+	{
+		Scene scene = new Scene();
+		GameObject root = scene.Add<UIRoot>(null, "UI Root").gameObject;
+		scene.Add<LoadGame>(root, "Loader");
+		scene.Fill();
+	}
+
+	private static void BuildWebLoader()
+	{
+		Scene scene = new Scene();
+		GameObject root = scene.Add<UIRoot>(null, "UI Root").gameObject;
+		scene.Add<LoadWebGame>(root, "WebLoader");
+		scene.Fill();
+	}
+
+	private static void BuildDemo()
+	{
+		Scene scene = new Scene();
+
+		// the level
+		scene.Add<csGranRun>(null, "GranRun");
+		scene.Add<GamePlayer>(null, "GamePlayer");
+		scene.Add<GameCoinManager>(null, "CoinManager");
+		scene.Add<ChavManager>(null, "ChavManager");
+		scene.Add<PoolingManager>(null, "Pool");
+		scene.Add<DailyTaskManager>(null, "DailyTaskManager");
+		scene.Add<MysterySpreadsheet>(null, "MysterySpreadsheet");
+		scene.Add<AudioManager>(null, "AudioManager");
+		scene.Add<InputManager>(null, "InputManager");
+		scene.Add<CameraManager>(null, "CameraManager");
+		Camera camera = scene.Add<Camera>(null, "Main Camera");
+		camera.gameObject.AddComponent<csSmoothFollow>();
+		camera.gameObject.AddComponent<AudioSource>();
+
+		// the menus
+		GameObject root = scene.Add<UIRoot>(null, "UI Root").gameObject;
+		NMenuManager manager = scene.Add<NMenuManager>(root, "MenuManager");
+		DemoPreloader preloader = scene.Add<DemoPreloader>(root, "Preloader");
+		preloader.ownObject = preloader.gameObject;
+		MenuMain main = scene.Add<MenuMain>(root, "MainMenu");
+		MenuPlay play = scene.Add<MenuPlay>(root, "PlayMenu");
+		scene.Add<MenuPause>(root, "PauseMenu");
+		MenuDeath death = scene.Add<MenuDeath>(root, "DeathMenu");
+		scene.Add<MenuResurrection>(root, "ResurrectionMenu");
+		MenuStore store = scene.Add<MenuStore>(root, "StoreMenu");
+		scene.Add<MenuMoreCoins>(root, "MoreCoinsMenu");
+		scene.Add<MenuGetJar>(root, "GetJarMenu");
+		scene.Add<MenuOfferWall>(root, "OfferWallMenu");
+		scene.Add<MenuOptions>(root, "OptionsMenu");
+		scene.Add<MenuMissions>(root, "MissionsMenu");
+		MenuAchievements achievements = scene.Add<MenuAchievements>(root, "AchievementsMenu");
+		scene.Add<MenuDailyTask>(root, "DailyTaskMenu");
+		MenuCostume costume = scene.Add<MenuCostume>(root, "CostumeMenu");
+		MenuCollectables collectables = scene.Add<MenuCollectables>(root, "CollectablesMenu");
+		scene.Add<MenuComingSoon>(root, "ComingSoonMenu");
+		MenuMysteryBox mysteryBox = scene.Add<MenuMysteryBox>(root, "MysteryBoxMenu");
+		MenuMysteryPrize prize = scene.Add<MenuMysteryPrize>(root, "MysteryPrizeMenu");
+		scene.Add<MenuPromotion>(root, "PromotionMenu");
+		scene.Add<MenuResourcePackPromo>(root, "ResourcePackPromoMenu");
+		MenuDayPromo dayPromo = scene.Add<MenuDayPromo>(root, "DayPromoMenu");
+		scene.Add<MenuBunnyPromo>(root, "BunnyPromoMenu");
+		scene.Add<MenuDynamicAd>(root, "DynamicAdMenu");
+		scene.Add<MenuDebug>(root, "DebugMenu");
+		scene.Add<MenuWebBranding>(root, "WebBranding");
+		scene.Add<DailyEventPopup>(root, "DailyEventPopup");
+
+		// arrays the code indexes, as long as it needs them
+		scene.Length("csGranRun.ArtSets", 1);
+		scene.Length("AGArtSet.StraightTiles", 1);
+		scene.Length("GranRunObstacles.DuckObstacles", 1);
+		scene.Length("ChavManager.ChavPrefabs", 1);
+		scene.Length("GameCoinManager.CoinSkins", 1);
+		scene.Length("GamePlayer.PlayerMeshPrefabNames", Characters());
+		scene.Length("MenuDeath.costumeNames", 1);
+		scene.Length("MenuCostume.tokenObjects", MenuMysteryBox.characterAmounts.Length);
+		scene.Length("MenuCostume.SelectionDots", 1);
+		scene.Length("MenuMysteryBox.characterTokenObjects", MenuMysteryBox.characterAmounts.Length);
+		scene.Length("MenuMysteryBox.rewardObject", Enum.GetValues(typeof(MenuMysteryBox.RewardType)).Length);
+		scene.Length("MenuDailyTask.RewardLabels", DailyTaskManager.Rewards.Length);
+		scene.Length("MenuAchievements.Achievements", AchievementData.Achievements.Length);
+		scene.Length("MenuCollectables.prizeBackdrops", 4);
+		scene.Length("MenuCollectables.prizeButtons", 4);
+		scene.Length("MenuCollectables.CollectableItemParentContainers", 1);
+		scene.Length("MenuDayPromo.DayObjects", dayPromo.promoDays);
+		scene.Length("MenuDayPromo.LabelTags", 2);
+		scene.Length("MenuDayPromo.DaysRemainingTextPieces", 2);
+		Prefabs.Level(scene);
+		Prefabs.Characters(scene);
+		scene.Fill();
+
+		// objects one menu shows on another's screen, and the parts the code looks up by name
+		foreach (GameObject panel in new GameObject[] { manager.m_ShadowBackground, manager.m_CoinsPanel, manager.m_GemsPanel, manager.m_MissionPanel, manager.m_ResurrectionWhiteBack })
+		{
+			panel.SetActive(false);
+		}
+		Scene.Move(manager.m_CoinsLabel, manager.m_CoinsPanel, "m_CoinsLabel");
+		Scene.Move(manager.m_GemsLabel, manager.m_GemsPanel, "m_GemsLabel");
+		Scene.Move(manager.m_MissionLabelA, manager.m_MissionPanel, "m_MissionLabelA");
+		Scene.Move(manager.m_MissionLabelB, manager.m_MissionPanel, "m_MissionLabelB");
+		Scene.Move(manager.m_MissionLabelC, manager.m_MissionPanel, "m_MissionLabelC");
+		prize.openPopup.transform.parent = main.Panel.transform;
+		collectables.gameCollectableHUD.transform.parent = play.Panel.transform;
+		costume.SelectionDots[0].transform.parent = costume.SelectionDotGrid.transform;
+		foreach (System.Reflection.FieldInfo field in typeof(MenuStore).GetFields())
+		{
+			MenuStore.StoreProduct product = field.GetValue(store) as MenuStore.StoreProduct;
+			if (product != null)
+			{
+				UnityEngine.Object.Destroy(product.ParentObject);
+				product.ParentObject = product.OnClickHandler.gameObject;
+				Scene.Move(product.DescriptionLabel, product.ParentObject, "ItemDescriptionLabel");
+				Scene.Move(product.PriceLabel, product.ParentObject, "PriceLabel");
+				Scene.Move(product.QuantityLabel, product.ParentObject, "QuantityLabel");
+				Scene.Move(product.UpgradeBar, product.ParentObject, "UpgradeBarSprite");
+				Scene.Move(product.UpgradeText, product.ParentObject, "UpgradeTextSprite");
+				Scene.Move(product.CoinIcon, product.ParentObject, "CoinIconSprite");
+			}
+		}
+		foreach (MenuAchievements.AchievementTab tab in achievements.Achievements)
+		{
+			Scene.Move(tab.Icon, tab.ParentObject, "AchievementIcon");
+			Scene.Move(tab.Title, tab.ParentObject, "Title");
+			Scene.Move(tab.Desc, tab.ParentObject, "Desc");
+		}
+		foreach (ButtonEventHandler button in new ButtonEventHandler[] { death.HomeButton, death.StoreButton, death.PlayAgainButton })
+		{
+			Scene.Child(button.gameObject, "Background", typeof(UISprite));
+		}
+		foreach (GameObject day in dayPromo.DayObjects)
+		{
+			Scene.Child(day, "Tick");
+			Scene.Child(day, "Number");
+			Scene.Child(day, "CoinStar");
+		}
+		Prefabs.Clips(mysteryBox.ballObject.gameObject, "Idle", "Play", "FastPlay");
+		scene.Fill();
+	}
+
+	/// <summary>How many characters there are: the player's prefab names are indexed by character ID.</summary>
+	private static int Characters()
+	{
+		int count = 0;
+		foreach (AGCharacterData data in AGCharacterData.StaticList)
+		{
+			count = Math.Max(count, data.ID + 1);
+		}
+		return count;
+	}
+}
