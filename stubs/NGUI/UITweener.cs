@@ -163,24 +163,26 @@ public class TweenAlpha : UITweener
 {
 	public float from = 1f;
 	public float to = 1f;
+	UIWidget mWidget;
+	UIPanel mPanel;
 
-	// The UIPanel on the object, else the first widget on it or below; with neither, there is nothing to fade.
+	// As NGUI: the UIPanel on the object, else the first widget on it or below, found at Awake; with neither, nothing fades.
+	void Awake()
+	{
+		mPanel = GetComponent<UIPanel>();
+		if (mPanel == null)
+			mWidget = GetComponentInChildren<UIWidget>();
+	}
+
 	public float alpha
 	{
-		get
-		{
-			UIPanel panel = GetComponent<UIPanel>();
-			UIWidget widget = GetComponentInChildren<UIWidget>();
-			return panel != null ? panel.alpha : (widget != null ? widget.alpha : 0f);
-		}
+		get { return mWidget != null ? mWidget.alpha : (mPanel != null ? mPanel.alpha : 0f); }
 		set
 		{
-			UIPanel panel = GetComponent<UIPanel>();
-			UIWidget widget = GetComponentInChildren<UIWidget>();
-			if (panel != null)
-				panel.alpha = value;
-			else if (widget != null)
-				widget.alpha = value;
+			if (mWidget != null)
+				mWidget.alpha = value;
+			else if (mPanel != null)
+				mPanel.alpha = value;
 		}
 	}
 
@@ -199,19 +201,17 @@ public class TweenColor : UITweener
 {
 	public Color from = Color.white;
 	public Color to = Color.white;
+	UIWidget mWidget;
+
+	void Awake() { mWidget = GetComponentInChildren<UIWidget>(); }
 
 	public Color color
 	{
-		get
-		{
-			UIWidget widget = GetComponentInChildren<UIWidget>();
-			return widget != null ? widget.color : Color.black;
-		}
+		get { return mWidget != null ? mWidget.color : Color.black; }
 		set
 		{
-			UIWidget widget = GetComponentInChildren<UIWidget>();
-			if (widget != null)
-				widget.color = value;
+			if (mWidget != null)
+				mWidget.color = value;
 		}
 	}
 

@@ -581,14 +581,15 @@ namespace UnityEngine
 
 		static bool Copyable(Type type)
 		{
-			if (type.IsValueType || type == typeof(string) || typeof(Object).IsAssignableFrom(type))
+			if (type.IsPrimitive || type.IsEnum || type == typeof(string) || typeof(Object).IsAssignableFrom(type))
 				return true;
 			if (type.IsArray)
 				return type.GetArrayRank() == 1 && Copyable(type.GetElementType());
 			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
 				return Copyable(type.GetGenericArguments()[0]);
-			return type.IsClass && !type.IsAbstract && !type.IsGenericType && type.Assembly != typeof(object).Assembly
-				&& !typeof(Delegate).IsAssignableFrom(type) && type.IsDefined(typeof(SerializableAttribute), false);
+			if (type.IsAbstract || type.IsGenericType || type.Assembly == typeof(object).Assembly || typeof(Delegate).IsAssignableFrom(type))
+				return false;
+			return type.Assembly == typeof(Object).Assembly || type.IsDefined(typeof(SerializableAttribute), false);
 		}
 
 		static object CopyValue(object value, Dictionary<object, object> map, int depth)
