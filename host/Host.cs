@@ -59,20 +59,30 @@ public class Host
 			case "tap":
 				if (rest.Length > 0)
 				{
-					Tap(rest);
+					if (!MessageBoxOpen())
+					{
+						Tap(rest);
+					}
 					return true;
 				}
 				break;
 			case "swipe":
-				if (words.Length == 2 && Swipe(words[1]))
+				if (words.Length == 2 && (words[1] == "left" || words[1] == "right" || words[1] == "up" || words[1] == "down"))
 				{
+					if (!MessageBoxOpen())
+					{
+						Swipe(words[1]);
+					}
 					return true;
 				}
 				break;
 			case "doubletap":
 				if (words.Length == 1)
 				{
-					DoubleTap();
+					if (!MessageBoxOpen())
+					{
+						DoubleTap();
+					}
 					return true;
 				}
 				break;
@@ -118,6 +128,17 @@ public class Host
 		return true;
 	}
 
+	/// <summary>The device's message box is modal: touches do not reach the game while it is open.</summary>
+	private bool MessageBoxOpen()
+	{
+		if (AVMsgBox.Message == null)
+		{
+			return false;
+		}
+		m_Out.WriteLine("a message box is open (answer yes|no): " + AVMsgBox.Title);
+		return true;
+	}
+
 	/// <summary>What NGUI's camera does when a shown object is tapped: press, release, click.</summary>
 	private void Tap(string name)
 	{
@@ -158,22 +179,19 @@ public class Host
 	}
 
 	/// <summary>A finger put down mid-screen, moved a third of the screen and lifted, one frame each.</summary>
-	private bool Swipe(string direction)
+	private void Swipe(string direction)
 	{
-		Vector2 move;
+		Vector2 move = new Vector2(0f, -Screen.height / 3f);
 		switch (direction)
 		{
 			case "left": move = new Vector2(-Screen.width / 3f, 0f); break;
 			case "right": move = new Vector2(Screen.width / 3f, 0f); break;
 			case "up": move = new Vector2(0f, Screen.height / 3f); break;
-			case "down": move = new Vector2(0f, -Screen.height / 3f); break;
-			default: return false;
 		}
 		Vector2 start = new Vector2(Screen.width / 2f, Screen.height / 2f);
 		Touch(start, Vector2.zero, TouchPhase.Began, 1);
 		Touch(start + move, move, TouchPhase.Moved, 1);
 		Touch(start + move, Vector2.zero, TouchPhase.Ended, 1);
-		return true;
 	}
 
 	private void DoubleTap()
@@ -270,6 +288,12 @@ public class Host
 			}
 			m_Out.WriteLine("menus: " + string.Join(" < ", stack.ToArray()));
 			ShowParts(top.gameObject);
+			// the coins, gems and mission panels the manager shows over the menus, and the web build's branding
+			ShowParts(NMenuManager.Manager.gameObject);
+			if (NMenuManager.Manager.m_WebBrandingMenu.IsPanelShowing())
+			{
+				ShowParts(NMenuManager.Manager.m_WebBrandingMenu.gameObject);
+			}
 		}
 		foreach (GameObject dialog in Dialogs())
 		{
@@ -280,7 +304,7 @@ public class Host
 		{
 			m_Out.WriteLine("message box: " + AVMsgBox.Title + ": " + AVMsgBox.Message.Replace(Environment.NewLine, " ") + " (answer yes|no)");
 		}
-		if (GameData.GameState != default(GameState))
+		if (GameData.GameState == GameState.Playing || GameData.GameState == GameState.Pause)
 		{
 			m_Out.WriteLine("run: distance " + GameData.DistanceThisRun + ", score " + (int)GameData.ScoreThisRun + ", coins " + GameData.CoinsCollectedOnRun
 				+ ", gems " + GameData.GemsToSpend + ", multiplier x" + GameData.GetCurrentInGameMultiplier());

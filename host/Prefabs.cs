@@ -51,7 +51,7 @@ public static class Prefabs
 		{
 			scene.Prefab("MenuOfferWall." + tile, delegate(GameObject go)
 			{
-				go.AddComponent<OfferWallSlot>();
+				go.AddComponent<OfferWallSlot>().IconHolder = Scene.Child(go, "IconHolder", typeof(MeshRenderer));
 				go.AddComponent<ButtonEventHandler>();
 				Scene.Child(go, "TileIcon");
 				Scene.Child(go, "TileLoadIcon");

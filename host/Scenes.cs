@@ -34,12 +34,12 @@ public static class Scenes
 	{
 		Scene scene = new Scene();
 
-		// the level
+		// the level (the pool wakes first: the level builds its first cells from it)
+		scene.Add<PoolingManager>(null, "Pool");
 		scene.Add<csGranRun>(null, "GranRun");
 		scene.Add<GamePlayer>(null, "GamePlayer");
 		scene.Add<GameCoinManager>(null, "CoinManager");
 		scene.Add<ChavManager>(null, "ChavManager");
-		scene.Add<PoolingManager>(null, "Pool");
 		scene.Add<DailyTaskManager>(null, "DailyTaskManager");
 		scene.Add<MysterySpreadsheet>(null, "MysterySpreadsheet");
 		scene.Add<AudioManager>(null, "AudioManager");
@@ -51,6 +51,7 @@ public static class Scenes
 
 		// the menus
 		GameObject root = scene.Add<UIRoot>(null, "UI Root").gameObject;
+		root.AddComponent<NGUIResolutionManager>();
 		NMenuManager manager = scene.Add<NMenuManager>(root, "MenuManager");
 		DemoPreloader preloader = scene.Add<DemoPreloader>(root, "Preloader");
 		preloader.ownObject = preloader.gameObject;
@@ -60,9 +61,9 @@ public static class Scenes
 		MenuDeath death = scene.Add<MenuDeath>(root, "DeathMenu");
 		scene.Add<MenuResurrection>(root, "ResurrectionMenu");
 		MenuStore store = scene.Add<MenuStore>(root, "StoreMenu");
-		scene.Add<MenuMoreCoins>(root, "MoreCoinsMenu");
+		MenuMoreCoins moreCoins = scene.Add<MenuMoreCoins>(root, "MoreCoinsMenu");
 		scene.Add<MenuGetJar>(root, "GetJarMenu");
-		scene.Add<MenuOfferWall>(root, "OfferWallMenu");
+		MenuOfferWall offerWall = scene.Add<MenuOfferWall>(root, "OfferWallMenu");
 		scene.Add<MenuOptions>(root, "OptionsMenu");
 		scene.Add<MenuMissions>(root, "MissionsMenu");
 		MenuAchievements achievements = scene.Add<MenuAchievements>(root, "AchievementsMenu");
@@ -76,7 +77,7 @@ public static class Scenes
 		scene.Add<MenuResourcePackPromo>(root, "ResourcePackPromoMenu");
 		MenuDayPromo dayPromo = scene.Add<MenuDayPromo>(root, "DayPromoMenu");
 		scene.Add<MenuBunnyPromo>(root, "BunnyPromoMenu");
-		scene.Add<MenuDynamicAd>(root, "DynamicAdMenu");
+		MenuDynamicAd dynamicAd = scene.Add<MenuDynamicAd>(root, "DynamicAdMenu");
 		scene.Add<MenuDebug>(root, "DebugMenu");
 		scene.Add<MenuWebBranding>(root, "WebBranding");
 		scene.Add<DailyEventPopup>(root, "DailyEventPopup");
@@ -150,6 +151,18 @@ public static class Scenes
 			Scene.Child(day, "CoinStar");
 		}
 		Prefabs.Clips(mysteryBox.ballObject.gameObject, "Idle", "Play", "FastPlay");
+		moreCoins.ResourcesButton.gameObject.AddComponent<UIImageButton>();
+		moreCoins.resourceNormal.AddComponent<UISprite>();
+		moreCoins.resourcePro.AddComponent<UISprite>();
+		moreCoins.ScrollPanel.gameObject.AddComponent<UIDraggablePanel>();
+		store.ScrollPanel.AddComponent<UIPanel>();
+		store.ScrollPanel.AddComponent<UIDraggablePanel>();
+		offerWall.ScrollPanel.AddComponent<UIPanel>();
+		offerWall.ScrollPanel.AddComponent<UIDraggablePanel>();
+		death.FacebookButton.gameObject.AddComponent<UIImageButton>();
+		achievements.GameCenterButton.gameObject.AddComponent<UIImageButton>();
+		Scene.Child(achievements.GameCenterButton.gameObject, "Background", typeof(UISprite));
+		dynamicAd.Advert.gameObject.AddComponent<UITexture>();
 		scene.Fill();
 	}
 
