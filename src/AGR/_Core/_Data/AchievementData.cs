@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using AVAndroidInterface;
+using static AVAndroidInterface;
 
 public class AchievementData
 {

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using AVAndroidInterface;
+using static AVAndroidInterface;
 
 public static class GameData
 {

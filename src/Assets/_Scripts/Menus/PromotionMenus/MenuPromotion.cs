@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using com.ootii.DynamicAds;
 using AVInAppPurchase;
-using AVAndroidInterface;
+using static AVAndroidInterface;
 
 public class MenuPromotion : IMenu
 {

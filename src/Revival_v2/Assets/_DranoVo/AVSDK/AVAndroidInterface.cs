@@ -639,6 +639,18 @@ public class AVAndroidInterface : MonoBehaviour
 
 
     // ********************
+    // Ad Consent Form API
+    // ********************	
+    public class AdConsentForm
+    {
+		public static void SetPersonalisedAdsStatus(bool areAllowed)
+		{
+			AVAndroidInterface.CallMainActivityFunction("SetPersonalisedAdsStatus", areAllowed);
+		}
+    }
+
+
+    // ********************
     // In App Billing API
     // ********************	
     public class InAppBilling
