@@ -4,7 +4,7 @@ using UnityEngine;
 public class AVHouseAd
 {
 	public string adURL;
-	public Texture image;
+	public Texture2D image;
 	public string slotId;
 
 	public void AdvertPressed()
