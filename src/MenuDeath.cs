@@ -929,7 +929,7 @@ public class MenuDeath : IMenu
 
 	private IEnumerator TallyScores()
 	{
-        yield return new WaitForSeconds(this.TWEEN_POSITION_TIME);
+        yield return new WaitForSeconds(TWEEN_POSITION_TIME);
         yield return StartCoroutine(TallyScoreLabel((int)GameData.ScoreThisRun, ScoreValueLabel, new Vector3(-201, -60, 0)));
         yield return StartCoroutine(TallyScoreLabel((int)GameData.DistanceThisRun, DistanceValueLabel, new Vector3(0.5f, -60, 0)));
         yield return StartCoroutine(TallyScoreLabel((int)GameData.CoinsCollectedOnRun, CoinValueLabel, new Vector3(198, -60, 0)));

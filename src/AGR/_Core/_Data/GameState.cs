@@ -1,0 +1,7 @@
+public enum GameState
+{
+    Menu,
+    Playing,
+    Pause,
+    Death
+}

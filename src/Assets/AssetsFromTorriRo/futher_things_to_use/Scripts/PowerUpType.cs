@@ -1,0 +1,11 @@
+public enum PowerUpType {
+	CoinMultiplier,
+	CollectablesCharacter,
+	DailyTaskLetter,
+	Invincibility,
+	Magnet,
+	MysteryBoxToken,
+	SlowTime,
+	Sprint,
+	TripleValue
+}

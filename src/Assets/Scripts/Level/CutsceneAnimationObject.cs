@@ -1,0 +1,5 @@
+using UnityEngine;
+
+// Marks the animated doors of the start tile ("idle", "start", "endStart").
+public class CutsceneAnimationObject : MonoBehaviour {
+}
