@@ -1,4 +1,4 @@
-// Stands in for Unity's legacy Animation, AnimationClip/State, Animator and AudioSource: they keep their clips and settings; a clip plays for zero seconds, sound is silent.
+// Stands in for Unity's legacy Animation, AnimationClip/State, Animator, AudioSource and AudioClip: they keep their clips and settings; a clip plays for zero seconds, sound is silent.
 using System;
 using System.Collections.Generic;
 
@@ -102,10 +102,15 @@ namespace UnityEngine
 		public float volume = 1f;
 		public float pitch = 1f;
 		public float time;
+		public AudioClip clip;
+		public bool loop;
 
 		// There is no sound device and no clip to play: nothing is ever playing.
 		public bool isPlaying { get { return false; } }
 		public void Play() { }
+		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 		public void Stop() { }
 	}
+
+	public class AudioClip : Object { }
 }
