@@ -146,13 +146,8 @@ public class NMenuManager : IMenuManager {
 	public void PopMenu(bool showPrevious) {
 		MenuStack.Pop().Hide();
 
-		if(showPrevious) {
-			if(MenuStack.Count > 0) {
-				ShowMenu(MenuStack.Peek());
-			} else {
-				// the main menu was closed: the player has chosen to quit
-				Application.Quit();
-			}
+		if(showPrevious && MenuStack.Count > 0) {
+			ShowMenu(MenuStack.Peek());
 		}
 	}
 
