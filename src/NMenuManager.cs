@@ -213,7 +213,7 @@ public class NMenuManager : IMenuManager {
 	}
 
 	public void DisplayCostumePanel(int characterID, bool left, bool forceStop) {
-		// preselect the character: Show() stops the character select on CurrentSelectedOrderSkin
+		// preselect the character; the flags are MoveCurrentSkin's, and Show() already makes the forced stop on it
 		AGCharacterData[] ordered = AGCharacterData.GetOrderedCharacters();
 		for(int i = 0; i < ordered.Length; i++) {
 			if(ordered[i].ID == characterID) {
