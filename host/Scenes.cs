@@ -163,7 +163,6 @@ public static class Scenes
 		achievements.GameCenterButton.gameObject.AddComponent<UIImageButton>();
 		Scene.Child(achievements.GameCenterButton.gameObject, "Background", typeof(UISprite));
 		dynamicAd.Advert.gameObject.AddComponent<UITexture>();
-		scene.Fill();
 	}
 
 	/// <summary>How many characters there are: the player's prefab names are indexed by character ID.</summary>

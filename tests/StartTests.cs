@@ -15,6 +15,7 @@ public class StartTests
 		StringWriter output = new StringWriter();
 		Host host = new Host(output);
 
+		// the preloader hands over after its five seconds; on a first start the menu goes on into the tutorial run 0.4 s later
 		host.Start("Loader");
 		host.Run("wait 5.2");
 		host.Run("show");
