@@ -1,0 +1,63 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in and the game keep their state in statics, as Unity's one player does: one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// The game started through the host's scenes and commands, with a prefs file of its own, as a player starts it.
+/// </summary>
+public class TestGame : IDisposable
+{
+	public readonly string PrefsFile = Path.Combine(Path.GetTempPath(), "angrygranrun-test-" + Guid.NewGuid().ToString("N") + ".prefs");
+
+	private StringWriter m_Output;
+	private Host m_Host;
+
+	/// <summary>A first start on a fresh prefs file; with tutorialDone the player has been through the tutorial before.</summary>
+	public TestGame(bool tutorialDone = false, string firstScene = "Loader")
+	{
+		Environment.SetEnvironmentVariable("ANGRYGRANRUN_PREFS", PrefsFile);
+		Player.Reset();
+		if (tutorialDone)
+		{
+			PlayerPrefs.SetInt("FinishedTutorial", 1);
+			PlayerPrefs.Save();
+		}
+		Start(firstScene);
+	}
+
+	private void Start(string firstScene)
+	{
+		m_Output = new StringWriter();
+		m_Host = new Host(m_Output);
+		m_Host.Start(firstScene);
+	}
+
+	/// <summary>Runs the commands and returns what they printed.</summary>
+	public string Run(params string[] lines)
+	{
+		m_Output.GetStringBuilder().Clear();
+		foreach (string line in lines)
+		{
+			m_Host.Run(line);
+		}
+		return m_Output.ToString();
+	}
+
+	/// <summary>Quits as the player does and starts the game again on the same prefs file.</summary>
+	public void Restart(string firstScene = "Loader")
+	{
+		m_Host.Run("quit");
+		Player.Reset();
+		Start(firstScene);
+	}
+
+	public void Dispose()
+	{
+		Player.Reset();
+		File.Delete(PrefsFile);
+	}
+}
