@@ -304,11 +304,55 @@ public class Host
 		{
 			m_Out.WriteLine("message box: " + AVMsgBox.Title + ": " + AVMsgBox.Message.Replace(Environment.NewLine, " ") + " (answer yes|no)");
 		}
-		if (GameData.GameState == GameState.Playing || GameData.GameState == GameState.Pause)
+		if (top != null && NMenuManager.Manager.MenuStack.Contains(NMenuManager.Manager.m_PlayMenu))
 		{
 			m_Out.WriteLine("run: distance " + GameData.DistanceThisRun + ", score " + (int)GameData.ScoreThisRun + ", coins " + GameData.CoinsCollectedOnRun
 				+ ", gems " + GameData.GemsToSpend + ", multiplier x" + GameData.GetCurrentInGameMultiplier());
+			ShowStreet();
 		}
+	}
+
+	/// <summary>What the player sees of the street: the cell Gran is on (how far along) and the next ones.</summary>
+	private void ShowStreet()
+	{
+		List<string> cells = new List<string>();
+		stCell cell = GameData.PlayerCurrentCell;
+		for (int i = 0; i < 4 && cell != null; i++)
+		{
+			stCell before = cell.GetNeighbour();
+			string text = cell.CellType.ToString();
+			if (cell.CellDirectionSecondary != enCellDir.None)
+			{
+				text = "Junction";
+			}
+			else if (before != null && before.CellDirection != cell.CellDirection)
+			{
+				text = ((int)cell.CellDirection - (int)before.CellDirection + 4) % 4 == 1 ? "Corner right" : "Corner left";
+			}
+			if (cell.PowerUp != null)
+			{
+				text += " with " + cell.PowerUp.type;
+			}
+			if (i == 0)
+			{
+				text += " " + (int)(Mathf.Clamp01(GameData.PlayerTimer) * 100) + "%";
+			}
+			cells.Add(text);
+			cell = Ahead(cell);
+		}
+		m_Out.WriteLine("  street: " + string.Join(", ", cells.ToArray()));
+	}
+
+	private static stCell Ahead(stCell cell)
+	{
+		switch (cell.CellDirection)
+		{
+			case enCellDir.North: return cell.NeighbourN;
+			case enCellDir.East: return cell.NeighbourE;
+			case enCellDir.South: return cell.NeighbourS;
+			case enCellDir.West: return cell.NeighbourW;
+		}
+		return null;
 	}
 
 	/// <summary>The active labels (name and text), buttons, sliders and bars under place, or anywhere when place is null.</summary>

@@ -36,7 +36,7 @@ public static class Scenes
 
 		// the level (the pool wakes first: the level builds its first cells from it)
 		scene.Add<PoolingManager>(null, "Pool");
-		scene.Add<csGranRun>(null, "GranRun");
+		csGranRun granRun = scene.Add<csGranRun>(null, "GranRun");
 		scene.Add<GamePlayer>(null, "GamePlayer");
 		scene.Add<GameCoinManager>(null, "CoinManager");
 		scene.Add<ChavManager>(null, "ChavManager");
@@ -57,9 +57,9 @@ public static class Scenes
 		preloader.ownObject = preloader.gameObject;
 		MenuMain main = scene.Add<MenuMain>(root, "MainMenu");
 		MenuPlay play = scene.Add<MenuPlay>(root, "PlayMenu");
-		scene.Add<MenuPause>(root, "PauseMenu");
+		MenuPause pause = scene.Add<MenuPause>(root, "PauseMenu");
 		MenuDeath death = scene.Add<MenuDeath>(root, "DeathMenu");
-		scene.Add<MenuResurrection>(root, "ResurrectionMenu");
+		MenuResurrection resurrection = scene.Add<MenuResurrection>(root, "ResurrectionMenu");
 		MenuStore store = scene.Add<MenuStore>(root, "StoreMenu");
 		MenuMoreCoins moreCoins = scene.Add<MenuMoreCoins>(root, "MoreCoinsMenu");
 		scene.Add<MenuGetJar>(root, "GetJarMenu");
@@ -105,6 +105,14 @@ public static class Scenes
 		Prefabs.Level(scene);
 		Prefabs.Characters(scene);
 		scene.Fill();
+		// the London streets: corners, punks and the narrow and crossroad obstacles
+		granRun.ArtSets[0].UseObstacleTiles = true;
+		// the run's menus (scene data): the HUD and the death screen show their own counts; the pause dims the street and
+		// shows the missions (it waits for their tabs); the save-me pop-up dims it; the main menu shows the player's coins and gems
+		pause.RequiresShadowBackground = true;
+		pause.RequiresMissionPanel = true;
+		resurrection.RequiresShadowBackground = true;
+		main.RequiresCoinsGemsShown = true;
 
 		// objects one menu shows on another's screen, and the parts the code looks up by name
 		foreach (GameObject panel in new GameObject[] { manager.m_ShadowBackground, manager.m_CoinsPanel, manager.m_GemsPanel, manager.m_MissionPanel, manager.m_ResurrectionWhiteBack })

@@ -85,17 +85,20 @@ public class stCell {
     m_Cables = new List<Component>();
   }
 
-  // The next cell, the one in the direction of travel.
+  // The cell before this one on the track: the neighbour it was joined to, not the one ahead in CellDirection.
+  // csGranRun asks it of the newest cell, which has nothing ahead yet.
   public stCell GetNeighbour() {
-    switch (CellDirection) {
-      case enCellDir.North:
-        return NeighbourN;
-      case enCellDir.East:
-        return NeighbourE;
-      case enCellDir.South:
-        return NeighbourS;
-      case enCellDir.West:
-        return NeighbourW;
+    if (NeighbourN != null && CellDirection != enCellDir.North) {
+      return NeighbourN;
+    }
+    if (NeighbourE != null && CellDirection != enCellDir.East) {
+      return NeighbourE;
+    }
+    if (NeighbourS != null && CellDirection != enCellDir.South) {
+      return NeighbourS;
+    }
+    if (NeighbourW != null && CellDirection != enCellDir.West) {
+      return NeighbourW;
     }
 
     return null;
