@@ -61,9 +61,12 @@ public static class Scenes
 		MenuDeath death = scene.Add<MenuDeath>(root, "DeathMenu");
 		scene.Add<MenuResurrection>(root, "ResurrectionMenu");
 		MenuStore store = scene.Add<MenuStore>(root, "StoreMenu");
+		store.RequiresCoinsShown = true;
 		MenuMoreCoins moreCoins = scene.Add<MenuMoreCoins>(root, "MoreCoinsMenu");
+		moreCoins.RequiresCoinsGemsShown = true;
 		scene.Add<MenuGetJar>(root, "GetJarMenu");
 		MenuOfferWall offerWall = scene.Add<MenuOfferWall>(root, "OfferWallMenu");
+		offerWall.RequiresCoinsGemsShown = true;
 		scene.Add<MenuOptions>(root, "OptionsMenu");
 		scene.Add<MenuMissions>(root, "MissionsMenu");
 		MenuAchievements achievements = scene.Add<MenuAchievements>(root, "AchievementsMenu");
@@ -74,7 +77,8 @@ public static class Scenes
 		MenuMysteryBox mysteryBox = scene.Add<MenuMysteryBox>(root, "MysteryBoxMenu");
 		MenuMysteryPrize prize = scene.Add<MenuMysteryPrize>(root, "MysteryPrizeMenu");
 		scene.Add<MenuPromotion>(root, "PromotionMenu");
-		scene.Add<MenuResourcePackPromo>(root, "ResourcePackPromoMenu");
+		MenuResourcePackPromo resourcePromo = scene.Add<MenuResourcePackPromo>(root, "ResourcePackPromoMenu");
+		resourcePromo.RequiresShadowBackground = true;
 		MenuDayPromo dayPromo = scene.Add<MenuDayPromo>(root, "DayPromoMenu");
 		scene.Add<MenuBunnyPromo>(root, "BunnyPromoMenu");
 		MenuDynamicAd dynamicAd = scene.Add<MenuDynamicAd>(root, "DynamicAdMenu");
@@ -150,6 +154,24 @@ public static class Scenes
 			Scene.Child(day, "Number");
 			Scene.Child(day, "CoinStar");
 		}
+		// the consumables' prices are the labels' own text
+		store.DoubleJumpProduct.PriceLabel.text = PlayerData.DoubleJumpPrice.ToString("N0");
+		store.ResurrectionProduct.PriceLabel.text = PlayerData.ResurrectionPrice.ToString("N0");
+		store.SuperResurrectionProduct.PriceLabel.text = PlayerData.SuperResurrectionPrice.ToString("N0");
+		store.BoostProduct.PriceLabel.text = PlayerData.BoostPrice.ToString("N0");
+		store.SuperBoostProduct.PriceLabel.text = PlayerData.SuperBoostPrice.ToString("N0");
+		// one button a pack, and the promo shows the more-coins screen's resource pack price
+		foreach (ButtonEventHandler button in new ButtonEventHandler[] { moreCoins.BronzeButton, moreCoins.SilverButton, moreCoins.GoldButton, moreCoins.GoldTwoButton, moreCoins.ResourcesButton })
+		{
+			UnityEngine.Object.Destroy(button.gameObject);
+		}
+		moreCoins.BronzeButton = moreCoins.GoldPack1Button.ButtonHandler;
+		moreCoins.SilverButton = moreCoins.GoldPack2Button.ButtonHandler;
+		moreCoins.GoldButton = moreCoins.GoldPack3Button.ButtonHandler;
+		moreCoins.GoldTwoButton = moreCoins.GoldPack4Button.ButtonHandler;
+		moreCoins.ResourcesButton = moreCoins.ResourceButton.ButtonHandler;
+		UnityEngine.Object.Destroy(resourcePromo.storeResourcePrice.gameObject);
+		resourcePromo.storeResourcePrice = moreCoins.ResourceButton.priceLabel.label;
 		Prefabs.Clips(mysteryBox.ballObject.gameObject, "Idle", "Play", "FastPlay");
 		moreCoins.ResourcesButton.gameObject.AddComponent<UIImageButton>();
 		moreCoins.resourceNormal.AddComponent<UISprite>();

@@ -51,12 +51,23 @@ public class TestGame : IDisposable
 	public void Restart(string firstScene = "Loader")
 	{
 		m_Host.Run("quit");
+		CloseMessageBoxes();
 		Player.Reset();
 		Start(firstScene);
 	}
 
+	/// <summary>The device's message boxes go with the game that opened them: no later start finds them open.</summary>
+	private static void CloseMessageBoxes()
+	{
+		while (AVMsgBox.Message != null)
+		{
+			AVMsgBox.Answer(AVMsgBoxResponse.NO);
+		}
+	}
+
 	public void Dispose()
 	{
+		CloseMessageBoxes();
 		Player.Reset();
 		File.Delete(PrefsFile);
 	}
