@@ -31,14 +31,19 @@ public class Host
 
 	public void Frames(int count)
 	{
-		for (int i = 0; i < count; i++)
+		for (int i = 0; i < count && !Player.HasQuit; i++)
 		{
 			Player.Frame(FrameTime);
 		}
 	}
 
-	/// <summary>Runs one command; false once the game has quit.</summary>
+	/// <summary>Runs one command; false once the game has quit (the quit command, or the game's Application.Quit).</summary>
 	public bool Run(string line)
+	{
+		return Command(line) && !Player.HasQuit;
+	}
+
+	private bool Command(string line)
 	{
 		string[] words = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0)

@@ -64,7 +64,7 @@ public static class Scenes
 		MenuMoreCoins moreCoins = scene.Add<MenuMoreCoins>(root, "MoreCoinsMenu");
 		scene.Add<MenuGetJar>(root, "GetJarMenu");
 		MenuOfferWall offerWall = scene.Add<MenuOfferWall>(root, "OfferWallMenu");
-		scene.Add<MenuOptions>(root, "OptionsMenu");
+		MenuOptions options = scene.Add<MenuOptions>(root, "OptionsMenu");
 		scene.Add<MenuMissions>(root, "MissionsMenu");
 		MenuAchievements achievements = scene.Add<MenuAchievements>(root, "AchievementsMenu");
 		scene.Add<MenuDailyTask>(root, "DailyTaskMenu");
@@ -78,7 +78,7 @@ public static class Scenes
 		MenuDayPromo dayPromo = scene.Add<MenuDayPromo>(root, "DayPromoMenu");
 		scene.Add<MenuBunnyPromo>(root, "BunnyPromoMenu");
 		MenuDynamicAd dynamicAd = scene.Add<MenuDynamicAd>(root, "DynamicAdMenu");
-		scene.Add<MenuDebug>(root, "DebugMenu");
+		MenuDebug debug = scene.Add<MenuDebug>(root, "DebugMenu");
 		scene.Add<MenuWebBranding>(root, "WebBranding");
 		scene.Add<DailyEventPopup>(root, "DailyEventPopup");
 
@@ -102,6 +102,7 @@ public static class Scenes
 		scene.Length("MenuDayPromo.DayObjects", dayPromo.promoDays);
 		scene.Length("MenuDayPromo.LabelTags", 2);
 		scene.Length("MenuDayPromo.DaysRemainingTextPieces", 2);
+		scene.Length("MenuDebug.btn_IAPs", AVInAppUnity.PurchaseList.Length);
 		Prefabs.Level(scene);
 		Prefabs.Characters(scene);
 		scene.Fill();
@@ -163,6 +164,16 @@ public static class Scenes
 		achievements.GameCenterButton.gameObject.AddComponent<UIImageButton>();
 		Scene.Child(achievements.GameCenterButton.gameObject, "Background", typeof(UISprite));
 		dynamicAd.Advert.gameObject.AddComponent<UITexture>();
+		foreach (ButtonEventHandler button in debug.btn_IAPs)
+		{
+			Scene.Child(button.gameObject, "Label", typeof(UILabel));
+		}
+
+		// the menus' inspector flags: options, the debug list and the house ad are screens of their own over a shadow
+		// (the web branding is shown beside the top menu, never as one: its flags are not read)
+		options.RequiresShadowBackground = true;
+		debug.RequiresShadowBackground = true;
+		dynamicAd.RequiresShadowBackground = true;
 	}
 
 	/// <summary>How many characters there are: the player's prefab names are indexed by character ID.</summary>

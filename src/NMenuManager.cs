@@ -144,9 +144,13 @@ public class NMenuManager : IMenuManager {
 	}
 
 	public void PopMenu(bool showPrevious) {
-		MenuStack.Pop().Hide();
+		IMenu menu = MenuStack.Pop();
+		menu.Hide();
 
-		if(showPrevious && MenuStack.Count > 0) {
+		if(menu == m_MainMenu) {
+			// the main menu closes only when the player has chosen to quit
+			Application.Quit();
+		} else if(showPrevious && MenuStack.Count > 0) {
 			ShowMenu(MenuStack.Peek());
 		}
 	}

@@ -20,6 +20,9 @@ namespace UnityEngine
 
 		public static void OpenURL(string url) { Console.WriteLine("OpenURL: " + url); }
 
+		// Ends the player once the frame is over: the host stops there.
+		public static void Quit() { Player.HasQuit = true; }
+
 		// There is no screen to capture.
 		public static void CaptureScreenshot(string filename, int superSize) { }
 

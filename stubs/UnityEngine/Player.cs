@@ -36,6 +36,9 @@ namespace UnityEngine
 		// The name of the scene loaded last.
 		public static string Scene { get { return s_Scene; } }
 
+		// Set by Application.Quit: the player ends.
+		public static bool HasQuit { get; internal set; }
+
 		public static void RegisterScene(string name, Action build) { s_Scenes[name] = build; }
 
 		public static void RegisterResource(string path, Func<Object> factory)
@@ -147,6 +150,7 @@ namespace UnityEngine
 			s_AssetDepth = s_DeferDepth = 0;
 			s_Scene = s_LevelToLoad = null;
 			s_LevelOperation = null;
+			HasQuit = false;
 			Time.Reset();
 			Input.Reset();
 			Random.Reset();
