@@ -59,14 +59,25 @@ public static class Prefabs
 		}
 	}
 
-	/// <summary>The characters under Resources: the running player, the costume shown in the menus, the death screen's.</summary>
-	public static void Characters(Scene scene)
+	/// <summary>The characters under Resources: the running player, the costume shown in the menus, the death screen's.
+	/// Returns the player's prefab names, indexed by character ID, as GamePlayer holds them.</summary>
+	public static string[] Characters(Scene scene)
 	{
 		List<string> runners = new List<string>();
 		List<string> costumes = new List<string>();
+		string[] names = new string[0];
 		runners.Add(GamePlayer.PlayerPrefabPath);
 		foreach (AGCharacterData data in AGCharacterData.StaticList)
 		{
+			if (names.Length <= data.ID)
+			{
+				Array.Resize(ref names, data.ID + 1);
+			}
+			if (!string.IsNullOrEmpty(data.PrefabName))
+			{
+				names[data.ID] = "prefab_player_" + data.PrefabName.ToLower();
+				runners.Add(GamePlayer.PlayerPrefabPath + names[data.ID]);
+			}
 			if (!string.IsNullOrEmpty(data.ResourcePath))
 			{
 				runners.Add(data.ResourcePath);
@@ -86,6 +97,7 @@ public static class Prefabs
 			scene.Resource(path, delegate(GameObject go) { Scene.Child(go, "charBoughtSprite", typeof(UISprite)); });
 		}
 		scene.Resource("CostumeDeath/", Blank);
+		return names;
 	}
 
 	private static void Blank(GameObject go)

@@ -37,7 +37,7 @@ public static class Scenes
 		// the level (the pool wakes first: the level builds its first cells from it)
 		scene.Add<PoolingManager>(null, "Pool");
 		scene.Add<csGranRun>(null, "GranRun");
-		scene.Add<GamePlayer>(null, "GamePlayer");
+		GamePlayer player = scene.Add<GamePlayer>(null, "GamePlayer");
 		scene.Add<GameCoinManager>(null, "CoinManager");
 		scene.Add<ChavManager>(null, "ChavManager");
 		scene.Add<DailyTaskManager>(null, "DailyTaskManager");
@@ -70,13 +70,20 @@ public static class Scenes
 		scene.Add<MenuDailyTask>(root, "DailyTaskMenu");
 		MenuCostume costume = scene.Add<MenuCostume>(root, "CostumeMenu");
 		MenuCollectables collectables = scene.Add<MenuCollectables>(root, "CollectablesMenu");
-		scene.Add<MenuComingSoon>(root, "ComingSoonMenu");
+		MenuComingSoon comingSoon = scene.Add<MenuComingSoon>(root, "ComingSoonMenu");
 		MenuMysteryBox mysteryBox = scene.Add<MenuMysteryBox>(root, "MysteryBoxMenu");
 		MenuMysteryPrize prize = scene.Add<MenuMysteryPrize>(root, "MysteryPrizeMenu");
-		scene.Add<MenuPromotion>(root, "PromotionMenu");
+		MenuPromotion promotion = scene.Add<MenuPromotion>(root, "PromotionMenu");
 		scene.Add<MenuResourcePackPromo>(root, "ResourcePackPromoMenu");
 		MenuDayPromo dayPromo = scene.Add<MenuDayPromo>(root, "DayPromoMenu");
-		scene.Add<MenuBunnyPromo>(root, "BunnyPromoMenu");
+		// the day promo is the 12 days of Xmas (the main menu's btn_12DaysOfXmas and xmasPromoData): one data object for both
+		dayPromo.characterPromo = MenuDayPromo.CharacterPromo.Xmas;
+		dayPromo.promoDays = 12;
+		dayPromo.costumeID = AGCharacterData.Snowman.ID;
+		DayPromoData xmasData = scene.Add<DayPromoData>(root, "XmasPromoData");
+		xmasData.promoName = "Xmas";
+		xmasData.dayAmount = 12;
+		MenuBunnyPromo bunnyPromo = scene.Add<MenuBunnyPromo>(root, "BunnyPromoMenu");
 		MenuDynamicAd dynamicAd = scene.Add<MenuDynamicAd>(root, "DynamicAdMenu");
 		scene.Add<MenuDebug>(root, "DebugMenu");
 		scene.Add<MenuWebBranding>(root, "WebBranding");
@@ -88,7 +95,6 @@ public static class Scenes
 		scene.Length("GranRunObstacles.DuckObstacles", 1);
 		scene.Length("ChavManager.ChavPrefabs", 1);
 		scene.Length("GameCoinManager.CoinSkins", 1);
-		scene.Length("GamePlayer.PlayerMeshPrefabNames", Characters());
 		scene.Length("MenuDeath.costumeNames", 1);
 		scene.Length("MenuCostume.tokenObjects", MenuMysteryBox.characterAmounts.Length);
 		scene.Length("MenuCostume.SelectionDots", 1);
@@ -103,7 +109,7 @@ public static class Scenes
 		scene.Length("MenuDayPromo.LabelTags", 2);
 		scene.Length("MenuDayPromo.DaysRemainingTextPieces", 2);
 		Prefabs.Level(scene);
-		Prefabs.Characters(scene);
+		player.PlayerMeshPrefabNames = Prefabs.Characters(scene);
 		scene.Fill();
 
 		// objects one menu shows on another's screen, and the parts the code looks up by name
@@ -163,16 +169,25 @@ public static class Scenes
 		achievements.GameCenterButton.gameObject.AddComponent<UIImageButton>();
 		Scene.Child(achievements.GameCenterButton.gameObject, "Background", typeof(UISprite));
 		dynamicAd.Advert.gameObject.AddComponent<UITexture>();
-	}
-
-	/// <summary>How many characters there are: the player's prefab names are indexed by character ID.</summary>
-	private static int Characters()
-	{
-		int count = 0;
-		foreach (AGCharacterData data in AGCharacterData.StaticList)
+		Scene.Move(costume.CoinLabel, costume.MoneyParent, "CoinLabel");
+		// the costume menu's character data: each field is the character of its name (three are spelt otherwise)
+		foreach (System.Reflection.FieldInfo field in typeof(GranRunCharacters).GetFields())
 		{
-			count = Math.Max(count, data.ID + 1);
+			GranRunCharacters.CharacterData data = field.GetValue(costume.Characters) as GranRunCharacters.CharacterData;
+			if (data != null)
+			{
+				string name = field.Name == "RussianGirl" ? "RussiaGirl" : field.Name == "Guard" ? "Guardian" : field.Name == "Rollerskater" ? "RollerSkater" : field.Name;
+				data.characterName = (GranRunCharacters.CharacterNames)Enum.Parse(typeof(GranRunCharacters.CharacterNames), name);
+			}
 		}
-		return count;
+
+		// the screens that show the coins (where coins are spent) and the shadow behind (the popups and boards over the level)
+		costume.RequiresCoinsShown = true;
+		costume.RequiresShadowBackground = true;
+		promotion.RequiresCoinsShown = true;
+		foreach (IMenu menu in new IMenu[] { promotion, collectables, bunnyPromo, dayPromo, comingSoon })
+		{
+			menu.RequiresShadowBackground = true;
+		}
 	}
 }

@@ -209,7 +209,8 @@ public class NMenuManager : IMenuManager {
 	}
 
 	public void DisplayCostumePanel() {
-		DisplayMenu(m_CostumeMenu);
+		// opens on the character the player has selected
+		DisplayCostumePanel(PlayerData.SkinSelected, true, true);
 	}
 
 	public void DisplayCostumePanel(int characterID, bool left, bool forceStop) {
@@ -220,7 +221,7 @@ public class NMenuManager : IMenuManager {
 				m_CostumeMenu.CurrentSelectedOrderSkin = i;
 			}
 		}
-		DisplayCostumePanel();
+		DisplayMenu(m_CostumeMenu);
 	}
 
 	public void DisplayCollectableMenu() {

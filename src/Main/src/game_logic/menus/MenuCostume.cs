@@ -638,7 +638,7 @@ public class MenuCostume : IMenu
         }
         else
         {
-            if (Characters.IsCharacterLocked(left ? skinRightModel : skinLeftModel))
+            if (Characters.IsCharacterLocked(left ? skinRightModel : skinLeft2Model))
             {
                 SetCostumePadlocked();
             }
@@ -646,7 +646,7 @@ public class MenuCostume : IMenu
             {
                 SetCostumeUnlocked();
             }
-            newSelection = AGCharacterData.GetDataForType(left ? skinRightModel : skinLeftModel);
+            newSelection = AGCharacterData.GetDataForType(left ? skinRightModel : skinLeft2Model);
 			CurrentSelectedOrderSkin = RoundSkinIndex(left ? CurrentSelectedOrderSkin+1 : CurrentSelectedOrderSkin-1);
             StartCoroutine(CycleCharacters(left, oldSkinLeft2, oldSkinLeft, oldSkinRight, oldSkinRight2));
         }
