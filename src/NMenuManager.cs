@@ -213,7 +213,8 @@ public class NMenuManager : IMenuManager {
 	}
 
 	public void DisplayCostumePanel() {
-		DisplayMenu(m_CostumeMenu);
+		// opens on the character the player has selected
+		DisplayCostumePanel(PlayerData.SkinSelected, true, true);
 	}
 
 	public void DisplayCostumePanel(int characterID, bool left, bool forceStop) {
@@ -224,7 +225,7 @@ public class NMenuManager : IMenuManager {
 				m_CostumeMenu.CurrentSelectedOrderSkin = i;
 			}
 		}
-		DisplayCostumePanel();
+		DisplayMenu(m_CostumeMenu);
 	}
 
 	public void DisplayCollectableMenu() {
