@@ -37,7 +37,7 @@ public static class Scenes
 		// the level (the pool wakes first: the level builds its first cells from it)
 		scene.Add<PoolingManager>(null, "Pool");
 		csGranRun granRun = scene.Add<csGranRun>(null, "GranRun");
-		scene.Add<GamePlayer>(null, "GamePlayer");
+		GamePlayer player = scene.Add<GamePlayer>(null, "GamePlayer");
 		scene.Add<GameCoinManager>(null, "CoinManager");
 		scene.Add<ChavManager>(null, "ChavManager");
 		scene.Add<DailyTaskManager>(null, "DailyTaskManager");
@@ -61,24 +61,35 @@ public static class Scenes
 		MenuDeath death = scene.Add<MenuDeath>(root, "DeathMenu");
 		MenuResurrection resurrection = scene.Add<MenuResurrection>(root, "ResurrectionMenu");
 		MenuStore store = scene.Add<MenuStore>(root, "StoreMenu");
+		store.RequiresCoinsShown = true;
 		MenuMoreCoins moreCoins = scene.Add<MenuMoreCoins>(root, "MoreCoinsMenu");
+		moreCoins.RequiresCoinsGemsShown = true;
 		scene.Add<MenuGetJar>(root, "GetJarMenu");
 		MenuOfferWall offerWall = scene.Add<MenuOfferWall>(root, "OfferWallMenu");
-		scene.Add<MenuOptions>(root, "OptionsMenu");
+		offerWall.RequiresCoinsGemsShown = true;
+		MenuOptions options = scene.Add<MenuOptions>(root, "OptionsMenu");
 		scene.Add<MenuMissions>(root, "MissionsMenu");
 		MenuAchievements achievements = scene.Add<MenuAchievements>(root, "AchievementsMenu");
 		scene.Add<MenuDailyTask>(root, "DailyTaskMenu");
 		MenuCostume costume = scene.Add<MenuCostume>(root, "CostumeMenu");
 		MenuCollectables collectables = scene.Add<MenuCollectables>(root, "CollectablesMenu");
-		scene.Add<MenuComingSoon>(root, "ComingSoonMenu");
+		MenuComingSoon comingSoon = scene.Add<MenuComingSoon>(root, "ComingSoonMenu");
 		MenuMysteryBox mysteryBox = scene.Add<MenuMysteryBox>(root, "MysteryBoxMenu");
 		MenuMysteryPrize prize = scene.Add<MenuMysteryPrize>(root, "MysteryPrizeMenu");
-		scene.Add<MenuPromotion>(root, "PromotionMenu");
-		scene.Add<MenuResourcePackPromo>(root, "ResourcePackPromoMenu");
+		MenuPromotion promotion = scene.Add<MenuPromotion>(root, "PromotionMenu");
+		MenuResourcePackPromo resourcePromo = scene.Add<MenuResourcePackPromo>(root, "ResourcePackPromoMenu");
+		resourcePromo.RequiresShadowBackground = true;
 		MenuDayPromo dayPromo = scene.Add<MenuDayPromo>(root, "DayPromoMenu");
-		scene.Add<MenuBunnyPromo>(root, "BunnyPromoMenu");
+		// the day promo is the 12 days of Xmas (the main menu's btn_12DaysOfXmas and xmasPromoData): one data object for both
+		dayPromo.characterPromo = MenuDayPromo.CharacterPromo.Xmas;
+		dayPromo.promoDays = 12;
+		dayPromo.costumeID = AGCharacterData.Snowman.ID;
+		DayPromoData xmasData = scene.Add<DayPromoData>(root, "XmasPromoData");
+		xmasData.promoName = "Xmas";
+		xmasData.dayAmount = 12;
+		MenuBunnyPromo bunnyPromo = scene.Add<MenuBunnyPromo>(root, "BunnyPromoMenu");
 		MenuDynamicAd dynamicAd = scene.Add<MenuDynamicAd>(root, "DynamicAdMenu");
-		scene.Add<MenuDebug>(root, "DebugMenu");
+		MenuDebug debug = scene.Add<MenuDebug>(root, "DebugMenu");
 		scene.Add<MenuWebBranding>(root, "WebBranding");
 		scene.Add<DailyEventPopup>(root, "DailyEventPopup");
 
@@ -88,7 +99,6 @@ public static class Scenes
 		scene.Length("GranRunObstacles.DuckObstacles", 1);
 		scene.Length("ChavManager.ChavPrefabs", 1);
 		scene.Length("GameCoinManager.CoinSkins", 1);
-		scene.Length("GamePlayer.PlayerMeshPrefabNames", Characters());
 		scene.Length("MenuDeath.costumeNames", 1);
 		scene.Length("MenuCostume.tokenObjects", MenuMysteryBox.characterAmounts.Length);
 		scene.Length("MenuCostume.SelectionDots", 1);
@@ -102,8 +112,9 @@ public static class Scenes
 		scene.Length("MenuDayPromo.DayObjects", dayPromo.promoDays);
 		scene.Length("MenuDayPromo.LabelTags", 2);
 		scene.Length("MenuDayPromo.DaysRemainingTextPieces", 2);
+		scene.Length("MenuDebug.btn_IAPs", AVInAppUnity.PurchaseList.Length);
 		Prefabs.Level(scene);
-		Prefabs.Characters(scene);
+		player.PlayerMeshPrefabNames = Prefabs.Characters(scene);
 		scene.Fill();
 		// the London streets: corners, punks and the narrow and crossroad obstacles
 		granRun.ArtSets[0].UseObstacleTiles = true;
@@ -158,6 +169,24 @@ public static class Scenes
 			Scene.Child(day, "Number");
 			Scene.Child(day, "CoinStar");
 		}
+		// the consumables' prices are the labels' own text
+		store.DoubleJumpProduct.PriceLabel.text = PlayerData.DoubleJumpPrice.ToString("N0");
+		store.ResurrectionProduct.PriceLabel.text = PlayerData.ResurrectionPrice.ToString("N0");
+		store.SuperResurrectionProduct.PriceLabel.text = PlayerData.SuperResurrectionPrice.ToString("N0");
+		store.BoostProduct.PriceLabel.text = PlayerData.BoostPrice.ToString("N0");
+		store.SuperBoostProduct.PriceLabel.text = PlayerData.SuperBoostPrice.ToString("N0");
+		// one button a pack, and the promo shows the more-coins screen's resource pack price
+		foreach (ButtonEventHandler button in new ButtonEventHandler[] { moreCoins.BronzeButton, moreCoins.SilverButton, moreCoins.GoldButton, moreCoins.GoldTwoButton, moreCoins.ResourcesButton })
+		{
+			UnityEngine.Object.Destroy(button.gameObject);
+		}
+		moreCoins.BronzeButton = moreCoins.GoldPack1Button.ButtonHandler;
+		moreCoins.SilverButton = moreCoins.GoldPack2Button.ButtonHandler;
+		moreCoins.GoldButton = moreCoins.GoldPack3Button.ButtonHandler;
+		moreCoins.GoldTwoButton = moreCoins.GoldPack4Button.ButtonHandler;
+		moreCoins.ResourcesButton = moreCoins.ResourceButton.ButtonHandler;
+		UnityEngine.Object.Destroy(resourcePromo.storeResourcePrice.gameObject);
+		resourcePromo.storeResourcePrice = moreCoins.ResourceButton.priceLabel.label;
 		Prefabs.Clips(mysteryBox.ballObject.gameObject, "Idle", "Play", "FastPlay");
 		moreCoins.ResourcesButton.gameObject.AddComponent<UIImageButton>();
 		moreCoins.resourceNormal.AddComponent<UISprite>();
@@ -171,16 +200,35 @@ public static class Scenes
 		achievements.GameCenterButton.gameObject.AddComponent<UIImageButton>();
 		Scene.Child(achievements.GameCenterButton.gameObject, "Background", typeof(UISprite));
 		dynamicAd.Advert.gameObject.AddComponent<UITexture>();
-	}
-
-	/// <summary>How many characters there are: the player's prefab names are indexed by character ID.</summary>
-	private static int Characters()
-	{
-		int count = 0;
-		foreach (AGCharacterData data in AGCharacterData.StaticList)
+		foreach (ButtonEventHandler button in debug.btn_IAPs)
 		{
-			count = Math.Max(count, data.ID + 1);
+			Scene.Child(button.gameObject, "Label", typeof(UILabel));
 		}
-		return count;
+		Scene.Move(costume.CoinLabel, costume.MoneyParent, "CoinLabel");
+		// the costume menu's character data: each field is the character of its name (three are spelt otherwise)
+		foreach (System.Reflection.FieldInfo field in typeof(GranRunCharacters).GetFields())
+		{
+			GranRunCharacters.CharacterData data = field.GetValue(costume.Characters) as GranRunCharacters.CharacterData;
+			if (data != null)
+			{
+				string name = field.Name == "RussianGirl" ? "RussiaGirl" : field.Name == "Guard" ? "Guardian" : field.Name == "Rollerskater" ? "RollerSkater" : field.Name;
+				data.characterName = (GranRunCharacters.CharacterNames)Enum.Parse(typeof(GranRunCharacters.CharacterNames), name);
+			}
+		}
+
+		// the menus' inspector flags: options, the debug list and the house ad are screens of their own over a shadow
+		// (the web branding is shown beside the top menu, never as one: its flags are not read)
+		options.RequiresShadowBackground = true;
+		debug.RequiresShadowBackground = true;
+		dynamicAd.RequiresShadowBackground = true;
+
+		// the screens that show the coins (where coins are spent) and the shadow behind (the popups and boards over the level)
+		costume.RequiresCoinsShown = true;
+		costume.RequiresShadowBackground = true;
+		promotion.RequiresCoinsShown = true;
+		foreach (IMenu menu in new IMenu[] { promotion, collectables, bunnyPromo, dayPromo, comingSoon })
+		{
+			menu.RequiresShadowBackground = true;
+		}
 	}
 }

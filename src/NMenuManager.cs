@@ -144,9 +144,13 @@ public class NMenuManager : IMenuManager {
 	}
 
 	public void PopMenu(bool showPrevious) {
-		MenuStack.Pop().Hide();
+		IMenu menu = MenuStack.Pop();
+		menu.Hide();
 
-		if(showPrevious && MenuStack.Count > 0) {
+		if(menu == m_MainMenu) {
+			// the main menu closes only when the player has chosen to quit
+			Application.Quit();
+		} else if(showPrevious && MenuStack.Count > 0) {
 			ShowMenu(MenuStack.Peek());
 		}
 	}
@@ -209,7 +213,8 @@ public class NMenuManager : IMenuManager {
 	}
 
 	public void DisplayCostumePanel() {
-		DisplayMenu(m_CostumeMenu);
+		// opens on the character the player has selected
+		DisplayCostumePanel(PlayerData.SkinSelected, true, true);
 	}
 
 	public void DisplayCostumePanel(int characterID, bool left, bool forceStop) {
@@ -220,7 +225,7 @@ public class NMenuManager : IMenuManager {
 				m_CostumeMenu.CurrentSelectedOrderSkin = i;
 			}
 		}
-		DisplayCostumePanel();
+		DisplayMenu(m_CostumeMenu);
 	}
 
 	public void DisplayCollectableMenu() {
