@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -31,6 +32,7 @@ public class TestGame : IDisposable
 
 	private void Start(string firstScene)
 	{
+		ClearAchievements();
 		m_Output = new StringWriter();
 		m_Host = new Host(m_Output);
 		m_Host.Start(firstScene);
@@ -54,6 +56,17 @@ public class TestGame : IDisposable
 		CloseMessageBoxes();
 		Player.Reset();
 		Start(firstScene);
+	}
+
+	/// <summary>A start is a new process: the game keeps the achievements in statics and reads from the prefs file only
+	/// those it holds, so those an earlier game in this process won are cleared first (else they raise the multiplier).</summary>
+	private static void ClearAchievements()
+	{
+		FieldInfo progress = typeof(AchievementData.Achievement).GetField("_Progress", BindingFlags.Instance | BindingFlags.NonPublic);
+		foreach (AchievementData.Achievement achievement in AchievementData.Achievements)
+		{
+			progress.SetValue(achievement, 0);
+		}
 	}
 
 	/// <summary>The device's message boxes go with the game that opened them: no later start finds them open.</summary>
