@@ -311,7 +311,7 @@ public class Host
 		}
 	}
 
-	/// <summary>The active labels (name and text), buttons, sliders and bars under place, or anywhere when place is null.</summary>
+	/// <summary>The active labels (name and text), buttons, sliders, bars and named sprites under place, or anywhere when place is null.</summary>
 	private void ShowParts(GameObject place)
 	{
 		List<string> buttons = new List<string>();
@@ -332,6 +332,10 @@ public class Host
 			else if (part is UIFilledSprite)
 			{
 				m_Out.WriteLine("  bar " + part.name + ": " + ((UIFilledSprite)part).fillAmount.ToString("0.00", CultureInfo.InvariantCulture));
+			}
+			else if (part is UISprite && ((UISprite)part).spriteName.Length > 0)
+			{
+				m_Out.WriteLine("  sprite " + part.name + ": " + ((UISprite)part).spriteName);
 			}
 			else if ((part is ButtonEventHandler || part is ButtonHandler) && !buttons.Contains(part.name))
 			{

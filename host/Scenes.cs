@@ -57,7 +57,7 @@ public static class Scenes
 		preloader.ownObject = preloader.gameObject;
 		MenuMain main = scene.Add<MenuMain>(root, "MainMenu");
 		MenuPlay play = scene.Add<MenuPlay>(root, "PlayMenu");
-		scene.Add<MenuPause>(root, "PauseMenu");
+		MenuPause pause = scene.Add<MenuPause>(root, "PauseMenu");
 		MenuDeath death = scene.Add<MenuDeath>(root, "DeathMenu");
 		scene.Add<MenuResurrection>(root, "ResurrectionMenu");
 		MenuStore store = scene.Add<MenuStore>(root, "StoreMenu");
@@ -65,7 +65,7 @@ public static class Scenes
 		scene.Add<MenuGetJar>(root, "GetJarMenu");
 		MenuOfferWall offerWall = scene.Add<MenuOfferWall>(root, "OfferWallMenu");
 		scene.Add<MenuOptions>(root, "OptionsMenu");
-		scene.Add<MenuMissions>(root, "MissionsMenu");
+		MenuMissions missions = scene.Add<MenuMissions>(root, "MissionsMenu");
 		MenuAchievements achievements = scene.Add<MenuAchievements>(root, "AchievementsMenu");
 		scene.Add<MenuDailyTask>(root, "DailyTaskMenu");
 		MenuCostume costume = scene.Add<MenuCostume>(root, "CostumeMenu");
@@ -116,9 +116,25 @@ public static class Scenes
 		Scene.Move(manager.m_MissionLabelA, manager.m_MissionPanel, "m_MissionLabelA");
 		Scene.Move(manager.m_MissionLabelB, manager.m_MissionPanel, "m_MissionLabelB");
 		Scene.Move(manager.m_MissionLabelC, manager.m_MissionPanel, "m_MissionLabelC");
+		Scene.Move(manager.m_MissionSkipA, manager.m_MissionPanel, "m_MissionSkipA");
+		Scene.Move(manager.m_MissionSkipB, manager.m_MissionPanel, "m_MissionSkipB");
+		Scene.Move(manager.m_MissionSkipC, manager.m_MissionPanel, "m_MissionSkipC");
 		prize.openPopup.transform.parent = main.Panel.transform;
 		collectables.gameCollectableHUD.transform.parent = play.Panel.transform;
 		costume.SelectionDots[0].transform.parent = costume.SelectionDotGrid.transform;
+		// the costume list's entries are scene data: each is the character it is named after
+		foreach (System.Reflection.FieldInfo field in typeof(GranRunCharacters).GetFields())
+		{
+			GranRunCharacters.CharacterData entry = field.GetValue(costume.Characters) as GranRunCharacters.CharacterData;
+			foreach (AGCharacterData data in AGCharacterData.StaticList)
+			{
+				if (entry != null && (string.Equals(data.CharacterEnum.ToString(), field.Name, StringComparison.OrdinalIgnoreCase) || data.PrefabName == field.Name))
+				{
+					entry.characterName = data.CharacterEnum;
+					entry.Name = data.Name;
+				}
+			}
+		}
 		foreach (System.Reflection.FieldInfo field in typeof(MenuStore).GetFields())
 		{
 			MenuStore.StoreProduct product = field.GetValue(store) as MenuStore.StoreProduct;
@@ -140,6 +156,20 @@ public static class Scenes
 			Scene.Move(tab.Title, tab.ParentObject, "Title");
 			Scene.Move(tab.Desc, tab.ParentObject, "Desc");
 		}
+		// the achievement tabs' texts are the scene's, one tab an achievement
+		for (int i = 0; i < achievements.Achievements.Length; i++)
+		{
+			achievements.Achievements[i].Title.text = AchievementData.Achievements[i].Title;
+			achievements.Achievements[i].Desc.text = AchievementData.Achievements[i].Description;
+		}
+		// the panels each menu shows with it (scene data): the mission tabs with the missions and the pause,
+		// the coins where coins are spent (skipping a mission, buying a mystery token), the shadow behind the pop-ups
+		missions.RequiresMissionPanel = true;
+		missions.RequiresCoinsShown = true;
+		pause.RequiresMissionPanel = true;
+		mysteryBox.RequiresShadowBackground = true;
+		prize.RequiresShadowBackground = true;
+		prize.RequiresCoinsShown = true;
 		foreach (ButtonEventHandler button in new ButtonEventHandler[] { death.HomeButton, death.StoreButton, death.PlayAgainButton })
 		{
 			Scene.Child(button.gameObject, "Background", typeof(UISprite));

@@ -33,7 +33,7 @@ public class MenuDailyTask : IMenu {
 		DailyTaskManager task = DailyTaskManager.Manager;
 
 		string currentWord = task.GetCurrentWord().ToUpper();
-		if(currentWord == string.Empty) {
+		if(currentWord == string.Empty || !task.WordAvailable) {
 			WordLabel.text = "Come back tomorrow for a new word!";
 		} else {
 			int collected = Mathf.Min(task.GetNumLettersCollected(), currentWord.Length);

@@ -64,6 +64,9 @@ public class NMenuManager : IMenuManager {
 	public UILabel					m_MissionLabelA;
 	public UILabel					m_MissionLabelB;
 	public UILabel					m_MissionLabelC;
+	public ButtonEventHandler		m_MissionSkipA;
+	public ButtonEventHandler		m_MissionSkipB;
+	public ButtonEventHandler		m_MissionSkipC;
 	public GameObject				m_ResurrectionWhiteBack;
 	public ParticleSystem			m_MenuParticles;
 	public UIAtlas					CrossplatformAtlas;
@@ -84,6 +87,10 @@ public class NMenuManager : IMenuManager {
 	void Start() {
 		PlayerPrefs.SetInt("NumTimesOpenedApp", PlayerPrefs.GetInt("NumTimesOpenedApp", 0) + 1);
 		PlayerPrefs.Save();
+
+		m_MissionSkipA.onTouchUpInside += SkipMissionOnClick;
+		m_MissionSkipB.onTouchUpInside += SkipMissionOnClick;
+		m_MissionSkipC.onTouchUpInside += SkipMissionOnClick;
 
 		AGPurchases.Instance.Init();
 		AchievementData.LoadAchievements();
@@ -320,12 +327,15 @@ public class NMenuManager : IMenuManager {
 
 	// -------- The run -----------
 
+	// each run counts the achievements earned so far in the score multiplier
 	public void PlayGame() {
+		GameData.CalculateMultiplier();
 		m_GranRun.StartNewGame();
 		DisplayPlayMenu();
 	}
 
 	public void RestartGame() {
+		GameData.CalculateMultiplier();
 		m_GranRun.RunAgain();
 	}
 
@@ -419,15 +429,37 @@ public class NMenuManager : IMenuManager {
 
 	// -------- Mission panel -----------
 
-	void UpdateMissionTabs() {
-		MissionSet set = Mission.MissionSets[Mathf.Min(Mission.CurrentMissionIndex, Mission.MissionSets.Length - 1)];
-		UpdateMissionTab(m_MissionLabelA, set.MissionA);
-		UpdateMissionTab(m_MissionLabelB, set.MissionB);
-		UpdateMissionTab(m_MissionLabelC, set.MissionC);
+	MissionSet CurrentMissionSet() {
+		return Mission.MissionSets[Mathf.Min(Mission.CurrentMissionIndex, Mission.MissionSets.Length - 1)];
 	}
 
-	void UpdateMissionTab(UILabel label, Mission mission) {
-		label.text = Mission.GenerateDescriptionFromMission(mission) + Environment.NewLine + mission.Progress.ToString("N0") + " / " + mission.Goal.ToString("N0");
+	void UpdateMissionTabs() {
+		MissionSet set = CurrentMissionSet();
+		UpdateMissionTab(m_MissionLabelA, m_MissionSkipA, set.MissionA);
+		UpdateMissionTab(m_MissionLabelB, m_MissionSkipB, set.MissionB);
+		UpdateMissionTab(m_MissionLabelC, m_MissionSkipC, set.MissionC);
+	}
+
+	void UpdateMissionTab(UILabel label, ButtonEventHandler skip, Mission mission) {
+		bool open = mission.Progress < mission.Goal;
+		label.text = Mission.GenerateDescriptionFromMission(mission) + Environment.NewLine + mission.Progress.ToString("N0") + " / " + mission.Goal.ToString("N0")
+			+ (open ? Environment.NewLine + "Skip: " + mission.Cost.ToString("N0") + " coins" : string.Empty);
+		NGUITools.SetActive(skip.gameObject, open);
+	}
+
+	// a mission is skipped for its cost in coins: it counts as completed
+	void SkipMissionOnClick(System.Object sender, EventArgs e) {
+		MissionSet set = CurrentMissionSet();
+		Mission mission = sender == m_MissionSkipA ? set.MissionA : (sender == m_MissionSkipB ? set.MissionB : set.MissionC);
+		if(mission.Progress >= mission.Goal || CanSpendAmountAndPurchase(mission.Cost) != PurchaseResult.SUCCESS)
+			return;
+
+		mission.skipping = true;
+		mission.Progress = mission.Goal;
+		Mission.SaveAll();
+
+		UpdateMissionTabs();
+		m_MissionsMenu.UpdateAllMissionTabs();
 	}
 
 	public IEnumerator AnimateHideMissionTabs() {
