@@ -7,7 +7,7 @@ using Xunit;
 // Missions, achievements, the daily task, the day's event and the mystery box, through the host's scenes and commands.
 // Where a run cannot reach a pick-up in a test's time (a word's other letters, a mystery token at 1,500 m and more),
 // it is made as GamePlayer makes it when Gran touches one.
-public class ProgressTests
+public class ProgressTests : IDisposable
 {
 	// the achievements live in statics, as in one start of the player: a fresh player has earned none
 	static void NoAchievementsYet()
@@ -17,6 +17,12 @@ public class ProgressTests
 		{
 			progress.SetValue(achievement, 0);
 		}
+	}
+
+	// the next test's player starts with none either
+	public void Dispose()
+	{
+		NoAchievementsYet();
 	}
 
 	// waits (doing the lines) half a second at a time until the screen shows what is asked; returns the screen
