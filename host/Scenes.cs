@@ -68,7 +68,7 @@ public static class Scenes
 		MenuOfferWall offerWall = scene.Add<MenuOfferWall>(root, "OfferWallMenu");
 		offerWall.RequiresCoinsGemsShown = true;
 		MenuOptions options = scene.Add<MenuOptions>(root, "OptionsMenu");
-		scene.Add<MenuMissions>(root, "MissionsMenu");
+		MenuMissions missions = scene.Add<MenuMissions>(root, "MissionsMenu");
 		MenuAchievements achievements = scene.Add<MenuAchievements>(root, "AchievementsMenu");
 		scene.Add<MenuDailyTask>(root, "DailyTaskMenu");
 		MenuCostume costume = scene.Add<MenuCostume>(root, "CostumeMenu");
@@ -135,6 +135,9 @@ public static class Scenes
 		Scene.Move(manager.m_MissionLabelA, manager.m_MissionPanel, "m_MissionLabelA");
 		Scene.Move(manager.m_MissionLabelB, manager.m_MissionPanel, "m_MissionLabelB");
 		Scene.Move(manager.m_MissionLabelC, manager.m_MissionPanel, "m_MissionLabelC");
+		Scene.Move(manager.m_MissionSkipA, manager.m_MissionPanel, "m_MissionSkipA");
+		Scene.Move(manager.m_MissionSkipB, manager.m_MissionPanel, "m_MissionSkipB");
+		Scene.Move(manager.m_MissionSkipC, manager.m_MissionPanel, "m_MissionSkipC");
 		prize.openPopup.transform.parent = main.Panel.transform;
 		collectables.gameCollectableHUD.transform.parent = play.Panel.transform;
 		costume.SelectionDots[0].transform.parent = costume.SelectionDotGrid.transform;
@@ -158,6 +161,12 @@ public static class Scenes
 			Scene.Move(tab.Icon, tab.ParentObject, "AchievementIcon");
 			Scene.Move(tab.Title, tab.ParentObject, "Title");
 			Scene.Move(tab.Desc, tab.ParentObject, "Desc");
+		}
+		// the achievement tabs' texts are the scene's, one tab an achievement
+		for (int i = 0; i < achievements.Achievements.Length; i++)
+		{
+			achievements.Achievements[i].Title.text = AchievementData.Achievements[i].Title;
+			achievements.Achievements[i].Desc.text = AchievementData.Achievements[i].Description;
 		}
 		foreach (ButtonEventHandler button in new ButtonEventHandler[] { death.HomeButton, death.StoreButton, death.PlayAgainButton })
 		{
@@ -213,6 +222,7 @@ public static class Scenes
 			{
 				string name = field.Name == "RussianGirl" ? "RussiaGirl" : field.Name == "Guard" ? "Guardian" : field.Name == "Rollerskater" ? "RollerSkater" : field.Name;
 				data.characterName = (GranRunCharacters.CharacterNames)Enum.Parse(typeof(GranRunCharacters.CharacterNames), name);
+				data.Name = AGCharacterData.GetDataForType(data.characterName).Name;
 			}
 		}
 
@@ -230,5 +240,14 @@ public static class Scenes
 		{
 			menu.RequiresShadowBackground = true;
 		}
+
+		// the mission tabs come with the missions and the pause; the coins where a mission is skipped or a token bought;
+		// the mystery box and prize are popups over a shadow
+		missions.RequiresMissionPanel = true;
+		missions.RequiresCoinsShown = true;
+		pause.RequiresMissionPanel = true;
+		mysteryBox.RequiresShadowBackground = true;
+		prize.RequiresShadowBackground = true;
+		prize.RequiresCoinsShown = true;
 	}
 }
