@@ -37,20 +37,26 @@ public class ProgressTests : IDisposable
 		return screen;
 	}
 
-	// a player watching the road: slides under the obstacles, jumps the others and up to what hangs over the road
+	// a player watching the road: slides under the obstacles, jumps the others and up to what hangs over the road,
+	// turns at the corners
 	static void RunJumping(TestGame game, Func<bool> until, float seconds)
 	{
 		for (int frame = 0; frame < seconds * 30 && !until(); frame++)
 		{
 			stCell cell = GameData.PlayerCurrentCell;
 			bool now = cell != null && GameData.PlayerTimer > 0.25f && GameData.PlayerTimer < 0.45f;
+			stCell before = now ? cell.GetNeighbour() : null;
 			if (now && cell.CellType == enCellType.DuckObstacle)
 			{
 				game.Run("swipe down");
 			}
+			else if (before != null && before.CellDirection != cell.CellDirection)
+			{
+				game.Run(((int)cell.CellDirection - (int)before.CellDirection + 4) % 4 == 1 ? "swipe right" : "swipe left");
+			}
 			else
 			{
-				game.Run(now && (cell.CellType == enCellType.JumpObstacle || cell.PowerUp != null) ? "swipe up" : "wait 0.0333");
+				game.Run(now && (cell.CellType == enCellType.JumpObstacle || cell.CellType == enCellType.DuckJump || cell.PowerUp != null) ? "swipe up" : "wait 0.0333");
 			}
 		}
 	}
@@ -184,7 +190,7 @@ public class ProgressTests : IDisposable
 			Assert.Contains("label DayLabel: DAY 1", screen);
 
 			game.Run("back", "wait 1", "tap btn_Screen");
-			RunJumping(game, delegate() { return DailyTaskManager.Manager.GetNumLettersCollected() > 0; }, 20);
+			RunJumping(game, delegate() { return DailyTaskManager.Manager.GetNumLettersCollected() > 0; }, 60);
 			screen = game.Run("wait 0.5", "show");
 			Assert.Contains("label LettersLabel: [FFBA00]" + word[0] + "[888888]" + word.Substring(1), screen);
 

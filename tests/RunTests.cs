@@ -42,6 +42,8 @@ public class RunTests
 			Assert.StartsWith("menus: Play < Main Menu", run);
 			Assert.True(GameData.DistanceThisRun > 0 && GameData.ScoreThisRun > 0);
 
+			// some coins, then Gran is left alone
+			Follow(game, delegate() { return GameData.CoinsCollectedOnRun > 0; }, 30);
 			string saveMe = WaitFor(game, NMenuManager.Manager.m_ResurrectionMenu, 20);
 			Assert.StartsWith("menus: Resurrection < Play", saveMe);
 			Assert.True(Gran().IsDead);
@@ -106,7 +108,7 @@ public class RunTests
 			Assert.Contains("message box: NOT ENOUGH GEMS!", game.Run("tap ButtonSaveMe", "show"));
 			Assert.StartsWith("menus: Level End < Main Menu", game.Run("answer yes", "wait 1", "show"));
 			Assert.Equal(0, PlayerData.Gems);
-			Assert.Empty(Player.Errors);
+			Assert.True(Player.Errors.Count == 0, string.Join("\n", Player.Errors));
 		}
 	}
 
@@ -140,10 +142,11 @@ public class RunTests
 			int multiplier = GameData.GetCurrentInGameMultiplier() + achievements;
 			GameData.ScoreMultiplier += achievements;
 			float score = GameData.ScoreThisRun;
+			int coins = GameData.CoinsCollectedOnRun;
 			game.Run("wait 1");
 
-			float expected = 100 * GameData.PlayerRunSpeed * multiplier;
-			Assert.Equal(0, GameData.CoinsCollectedOnRun);
+			// and ten points a coin picked up, times the multiplier too
+			float expected = (100 * GameData.PlayerRunSpeed + 10 * (GameData.CoinsCollectedOnRun - coins)) * multiplier;
 			Assert.InRange(GameData.ScoreThisRun - score, expected * 0.98f, expected * 1.02f);
 		}
 	}
@@ -162,10 +165,8 @@ public class RunTests
 
 			// the coin bar is one coin short of full
 			GameData.MultiplierHeight = 0.995f;
-			for (int i = 0; i < 100 && GameData.CoinsCollectedOnRun == 0; i++)
-			{
-				game.Run("wait 0.1");
-			}
+			int coins = GameData.CoinsCollectedOnRun;
+			Follow(game, delegate() { return GameData.CoinsCollectedOnRun > coins; }, 30);
 			Assert.Equal(1, GameData.ScoreCoinMultiplier);
 			Assert.Contains("MultiplierBarLabel: " + (multiplier + 2) + "x", game.Run("show"));
 		}

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -32,7 +33,7 @@ public class TestGame : IDisposable
 
 	private void Start(string firstScene)
 	{
-		ClearAchievements();
+		ResetGameStatics();
 		m_Output = new StringWriter();
 		m_Host = new Host(m_Output);
 		m_Host.Start(firstScene);
@@ -58,10 +59,32 @@ public class TestGame : IDisposable
 		Start(firstScene);
 	}
 
-	/// <summary>A start is a new process: the game keeps the achievements in statics and reads from the prefs file only
-	/// those it holds, so those an earlier game in this process won are cleared first (else they raise the multiplier).</summary>
-	private static void ClearAchievements()
+	// GameData's statics as a new process has them, taken before the first game
+	private static Dictionary<FieldInfo, object> s_FreshGameData;
+
+	/// <summary>A start is a new process, but the game keeps its state in statics: the run's data (GameData) begins as at
+	/// the first start (a game left in a run, in the tutorial or with forced cells would carry them into the next one),
+	/// and no achievement is won but those the prefs file holds (the game reads only those; others raised the multiplier).</summary>
+	private static void ResetGameStatics()
 	{
+		if (s_FreshGameData == null)
+		{
+			s_FreshGameData = new Dictionary<FieldInfo, object>();
+			foreach (FieldInfo field in typeof(GameData).GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+			{
+				if (!field.IsLiteral && !field.IsInitOnly)
+				{
+					s_FreshGameData[field] = field.GetValue(null);
+				}
+			}
+		}
+		foreach (KeyValuePair<FieldInfo, object> field in s_FreshGameData)
+		{
+			field.Key.SetValue(null, field.Value);
+		}
+		GameData.TileForceSpawnList.Clear();
+		GameData.CoinsToSpend = GameData.GemsToSpend = GameData.CoinsCollectedOnRun = 0;
+
 		FieldInfo progress = typeof(AchievementData.Achievement).GetField("_Progress", BindingFlags.Instance | BindingFlags.NonPublic);
 		foreach (AchievementData.Achievement achievement in AchievementData.Achievements)
 		{
