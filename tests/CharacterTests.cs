@@ -25,23 +25,10 @@ public class CharacterTests : IDisposable
 		m_Billed.Add(id.AndroidID);
 	}
 
-	/// <summary>A player who has been through the tutorial, on the main menu with the daily event closed.</summary>
-	private static TestGame MainMenu(int coins)
-	{
-		TestGame game = new TestGame(tutorialDone: true);
-		game.Run("wait 7");
-		if (NMenuManager.Manager.OpenDialogs.Count > 0)
-		{
-			game.Run("back", "wait 1");
-		}
-		PlayerData.Coins = coins;
-		return game;
-	}
-
 	[Fact]
 	public void TheCostumeScreenBrowsesAndSellsCharactersForCoinsAndKeepsThem()
 	{
-		using (TestGame game = MainMenu(20000))
+		using (TestGame game = TestGame.OnMainMenu(20000))
 		{
 			string screen = game.Run("tap btn_Costumes", "wait 1", "show");
 			Assert.Contains("menus: Costumes < Main Menu", screen);
@@ -90,7 +77,7 @@ public class CharacterTests : IDisposable
 	[InlineData("Arab Prince", "prefab_player_arabprince", "multiplier x1", "GemsRequiredLabel: FREE")]
 	public void TheNextRunIsTheSelectedCharacterWithItsAbility(string character, string prefab, string multiplier, string saveMe)
 	{
-		using (TestGame game = MainMenu(0))
+		using (TestGame game = TestGame.OnMainMenu(0))
 		{
 			AGCharacterData.GetDataForName(character).UnlockAndSelect();
 
@@ -111,7 +98,7 @@ public class CharacterTests : IDisposable
 	[Fact]
 	public void TheMainMenuShowsTheCharacterScreensTheirDatesAndStateAllow()
 	{
-		using (TestGame game = MainMenu(0))
+		using (TestGame game = TestGame.OnMainMenu(0))
 		{
 			string screen = game.Run("show");
 			Assert.Equal(DateTime.Now <= AGCharacterData.EasterBunny.CollectableCutoffDate, screen.Contains("btn_EasterPromo"));
@@ -133,7 +120,7 @@ public class CharacterTests : IDisposable
 	[Fact]
 	public void TheTwelveDaysOfXmasStampOneDayADayAndSendBuyingToBilling()
 	{
-		using (TestGame game = MainMenu(0))
+		using (TestGame game = TestGame.OnMainMenu(0))
 		{
 			string screen = game.Run("tap btn_12DaysOfXmas", "wait 3", "show");
 			Assert.StartsWith("menus: Day Promo Menu < Main Menu", screen);
@@ -152,7 +139,7 @@ public class CharacterTests : IDisposable
 	[Fact]
 	public void TheTwelfthDayUnlocksAndSelectsTheSnowman()
 	{
-		using (TestGame game = MainMenu(0))
+		using (TestGame game = TestGame.OnMainMenu(0))
 		{
 			PlayerData.SetIntSecure("XmasDaysCompleted", 11);
 			PlayerPrefs.SetString(AVUtility.ScrambleStringFlip("XmasTimeStamp"), DateTime.Now.Date.AddDays(-1).ToString());
@@ -170,7 +157,7 @@ public class CharacterTests : IDisposable
 	[Fact]
 	public void TheCollectablesScreenShowsProgressAndSendsBuyingToBilling()
 	{
-		using (TestGame game = MainMenu(0))
+		using (TestGame game = TestGame.OnMainMenu(0))
 		{
 			NMenuManager.Manager.DisplayCollectableMenu();
 			string screen = game.Run("wait 1", "show");
@@ -189,7 +176,7 @@ public class CharacterTests : IDisposable
 	[Fact]
 	public void CollectableTokensGivePrizesAndTheCharacterWhenComplete()
 	{
-		using (TestGame game = MainMenu(0))
+		using (TestGame game = TestGame.OnMainMenu(0))
 		{
 			MenuCollectables collectables = NMenuManager.Manager.GetCollectablesMenu();
 			int[] before = { PlayerData.Resurrection, PlayerData.Boost, PlayerData.SuperResurrection, PlayerData.SuperBoost };
@@ -215,7 +202,7 @@ public class CharacterTests : IDisposable
 	[Fact]
 	public void TheEasterBunnyAndPromotionScreensDoWhatTheirButtonsSay()
 	{
-		using (TestGame game = MainMenu(0))
+		using (TestGame game = TestGame.OnMainMenu(0))
 		{
 			NMenuManager.Manager.DisplayEasterBunny();
 			string screen = game.Run("wait 1", "show");
@@ -246,7 +233,7 @@ public class CharacterTests : IDisposable
 	[InlineData(31, 1000000, false, "agr_character_guardian")]
 	public void CharactersCostTheirPrice(int id, int coins, bool bought, string billed)
 	{
-		using (TestGame game = MainMenu(coins))
+		using (TestGame game = TestGame.OnMainMenu(coins))
 		{
 			AGCharacterData character = AGCharacterData.GetDataForID(id);
 			NMenuManager.Manager.DisplayCostumePanel(id, true, true);
@@ -277,7 +264,7 @@ public class CharacterTests : IDisposable
 	[Fact]
 	public void CharactersSoldForAWhileAreListedOnlyOnceUnlocked()
 	{
-		using (TestGame game = MainMenu(0))
+		using (TestGame game = TestGame.OnMainMenu(0))
 		{
 			NMenuManager.Manager.DisplayCostumePanel(AGCharacterData.Santa.ID, true, true);
 			Assert.Contains("NameLabel: Angry Gran", game.Run("wait 1", "show"));

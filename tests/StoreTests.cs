@@ -7,22 +7,10 @@ using Xunit;
 // from the main menu. Runs are another issue's: a test sets PlayerData.Coins as a player with saved coins has them.
 public class StoreTests
 {
-	private static TestGame Start(int coins)
-	{
-		TestGame game = new TestGame(tutorialDone: true);
-		game.Run("wait 7");
-		if (NMenuManager.Manager.OpenDialogs.Count > 0)
-		{
-			game.Run("back", "wait 1");
-		}
-		PlayerData.Coins = coins;
-		return game;
-	}
-
 	[Fact]
 	public void AnUpgradeTakesItsPriceAndIsKeptAfterARestart()
 	{
-		using (TestGame game = Start(1000))
+		using (TestGame game = TestGame.OnMainMenu(1000))
 		{
 			string screen = game.Run("tap btn_Store", "wait 1", "tap SprintProduct.OnClickHandler", "show");
 
@@ -41,7 +29,7 @@ public class StoreTests
 	[Fact]
 	public void EachLevelCostsItsPriceAndTheTopLevelCannotBeBought()
 	{
-		using (TestGame game = Start(1000000))
+		using (TestGame game = TestGame.OnMainMenu(1000000))
 		{
 			game.Run("tap btn_Store", "wait 1");
 			MenuStore store = NMenuManager.Manager.m_MenuStore;
@@ -83,7 +71,7 @@ public class StoreTests
 	[InlineData("no", "menus: Store < Main Menu")]
 	public void TooFewCoinsTakeNothingAndOfferMoreCoins(string answer, string then)
 	{
-		using (TestGame game = Start(300))
+		using (TestGame game = TestGame.OnMainMenu(300))
 		{
 			string screen = game.Run("tap btn_Store", "wait 1", "tap DoubleJumpProduct.OnClickHandler", "tap MagnetProduct.OnClickHandler", "show");
 
@@ -104,7 +92,7 @@ public class StoreTests
 	{
 		List<AVInAppID> asked = new List<AVInAppID>();
 		Action<AVInAppID> failed = delegate(AVInAppID id) { asked.Add(id); };
-		using (TestGame game = Start(1000))
+		using (TestGame game = TestGame.OnMainMenu(1000))
 		{
 			int gems = PlayerData.Gems;
 			AVInAppUnity.Instance.PurchaseFailedHandle += failed;
@@ -129,7 +117,7 @@ public class StoreTests
 	[Fact]
 	public void TheGetJarScreenShowsTheCoinsAndGoesBack()
 	{
-		using (TestGame game = Start(1000))
+		using (TestGame game = TestGame.OnMainMenu(1000))
 		{
 			game.Run("tap btn_Store", "wait 1", "tap MoreCoinsButton", "wait 1");
 			// what MenuMoreCoins.FreeCoinsOnClick opens; no button of this version calls it
@@ -145,7 +133,7 @@ public class StoreTests
 	[Fact]
 	public void TheOfferWallVideoGivesAGemADayThenCoins()
 	{
-		using (TestGame game = Start(0))
+		using (TestGame game = TestGame.OnMainMenu(0))
 		{
 			int gems = PlayerData.Gems;
 			string screen = game.Run("tap btn_Store", "wait 1", "tap FreeCoinsButton", "wait 1", "tap 9 Offer_btn_Random 0", "show");
@@ -165,7 +153,7 @@ public class StoreTests
 	[Fact]
 	public void TheFollowTileOpensThePageAndRewardsWhenThePlayerComesBack()
 	{
-		using (TestGame game = Start(0))
+		using (TestGame game = TestGame.OnMainMenu(0))
 		{
 			StringWriter opened = new StringWriter();
 			TextWriter output = Console.Out;
@@ -186,7 +174,7 @@ public class StoreTests
 	[Fact]
 	public void TheMainMenuGemVideoGivesOneGemADay()
 	{
-		using (TestGame game = Start(0))
+		using (TestGame game = TestGame.OnMainMenu(0))
 		{
 			int gems = PlayerData.Gems;
 			string screen = game.Run("tap btn_GemVideo", "show");
@@ -208,7 +196,7 @@ public class StoreTests
 	[Fact]
 	public void TheResourcePackPromoOffersThePackThroughBilling()
 	{
-		using (TestGame game = Start(1000))
+		using (TestGame game = TestGame.OnMainMenu(1000))
 		{
 			// as the death screen opens it after the fifth run
 			NMenuManager.Manager.DisplayResourcePackPromoMenu();
@@ -228,7 +216,7 @@ public class StoreTests
 	public void TheStoreAndPacksShowASaleOnWeekendsOnly()
 	{
 		bool weekend = DateTime.Now.DayOfWeek == DayOfWeek.Saturday || DateTime.Now.DayOfWeek == DayOfWeek.Sunday;
-		using (TestGame game = Start(0))
+		using (TestGame game = TestGame.OnMainMenu(0))
 		{
 			string screen = game.Run("tap btn_Store", "wait 1", "tap MoreCoinsButton", "wait 1", "show");
 			MenuMoreCoins moreCoins = NMenuManager.Manager.GetMoreCoinsMenu();

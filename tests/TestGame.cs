@@ -39,6 +39,19 @@ public class TestGame : IDisposable
 		m_Host.Start(firstScene);
 	}
 
+	/// <summary>A player who has been through the tutorial, on the main menu with the day's event closed, with saved coins.</summary>
+	public static TestGame OnMainMenu(int coins)
+	{
+		TestGame game = new TestGame(tutorialDone: true);
+		game.Run("wait 7");
+		if (NMenuManager.Manager.OpenDialogs.Count > 0)
+		{
+			game.Run("back", "wait 1");
+		}
+		PlayerData.Coins = coins;
+		return game;
+	}
+
 	/// <summary>Runs the commands and returns what they printed.</summary>
 	public string Run(params string[] lines)
 	{
