@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -12,7 +13,7 @@ public class Host
 {
 	public const float FrameTime = 1f / 30f;
 
-	public const string Commands = "wait SECONDS, tap NAME, swipe left|right|up|down, doubletap, back, answer yes|no, slide NAME VALUE, show, quit";
+	public const string Commands = "wait SECONDS, tap NAME, swipe left|right|up|down, doubletap, tilt X, back, answer yes|no, slide NAME VALUE, show, quit";
 
 	private TextWriter m_Out;
 
@@ -88,6 +89,14 @@ public class Host
 					{
 						DoubleTap();
 					}
+					return true;
+				}
+				break;
+			case "tilt":
+				// the device's sideways tilt, -1 (left) to 1 (right), held until the next tilt as a phone stays tilted
+				if (words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out number) && number >= -1 && number <= 1)
+				{
+					Input.SetAcceleration(new Vector3(number, 0f, 0f));
 					return true;
 				}
 				break;
@@ -317,11 +326,15 @@ public class Host
 		}
 	}
 
-	/// <summary>What the player sees of the street: the cell Gran is on (how far along) and the next ones.</summary>
+	/// <summary>What the player sees of the street: the cell Gran is on (how far along) and the next ones, where the punks
+	/// still ahead stand across them, and where Gran is across the street (- left, + right of the middle).</summary>
 	private void ShowStreet()
 	{
 		List<string> cells = new List<string>();
 		stCell cell = GameData.PlayerCurrentCell;
+		GamePlayer player = (GamePlayer)UnityEngine.Object.FindObjectOfType(typeof(GamePlayer));
+		Transform gran = (Transform)typeof(GamePlayer).GetField("PlayerTransform", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(player);
+		ChavManager chavs = (ChavManager)UnityEngine.Object.FindObjectOfType(typeof(ChavManager));
 		for (int i = 0; i < 4 && cell != null; i++)
 		{
 			stCell before = cell.GetNeighbour();
@@ -342,10 +355,42 @@ public class Host
 			{
 				text += " " + (int)(Mathf.Clamp01(GameData.PlayerTimer) * 100) + "%";
 			}
+			foreach (Chav chav in chavs.Chavs)
+			{
+				Vector3 offset = chav.Position - cell.CellPosition;
+				if (gran != null && chav.ChavActive && !chav.Smashed && offset.x >= -3f && offset.x < 3f && offset.z >= -3f && offset.z < 3f
+					&& Vector3.Dot(chav.Position - gran.position, Forward(cell.CellDirection)) > -0.1f)
+				{
+					text += (text.Contains(" punks ") ? " " : " punks ") + Across(chav.Position, cell);
+				}
+			}
 			cells.Add(text);
 			cell = Ahead(cell);
 		}
 		m_Out.WriteLine("  street: " + string.Join(", ", cells.ToArray()));
+		if (gran != null && GameData.PlayerCurrentCell != null)
+		{
+			m_Out.WriteLine("  across: Gran " + Across(gran.position, GameData.PlayerCurrentCell) + " (- left, + right)");
+		}
+	}
+
+	/// <summary>How far position stands to the right of the middle of cell's street, signed.</summary>
+	private static string Across(Vector3 position, stCell cell)
+	{
+		Vector3 forward = Forward(cell.CellDirection);
+		float right = Vector3.Dot(position - cell.CellPosition, new Vector3(forward.z, 0f, -forward.x));
+		return right.ToString("+0.00;-0.00;0.00", CultureInfo.InvariantCulture);
+	}
+
+	private static Vector3 Forward(enCellDir direction)
+	{
+		switch (direction)
+		{
+			case enCellDir.East: return Vector3.right;
+			case enCellDir.South: return Vector3.back;
+			case enCellDir.West: return Vector3.left;
+		}
+		return Vector3.forward;
 	}
 
 	private static stCell Ahead(stCell cell)

@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -234,6 +236,42 @@ public class RunTests
 			File.WriteAllLines(game.PrefsFile, lines);
 			Player.Reset();
 			Assert.Equal(0, PlayerData.Gems);
+		}
+	}
+
+	[Fact]
+	public void TiltingTowardWhereShowSaysThePunksStandBashesThemAndAwayBashesNone()
+	{
+		int bashed = LeanWithThePunks(true);
+		Assert.True(bashed > 0);
+		Assert.Equal(GameData.ChavsSpawned, bashed);
+		Assert.Equal(0, LeanWithThePunks(false));
+	}
+
+	/// <summary>Follows the street to the first punks and past them, tilting each frame toward (or away from) the next
+	/// punk that show places across the street, as far as Gran stands from it. Returns the punks bashed.</summary>
+	private static int LeanWithThePunks(bool toward)
+	{
+		using (TestGame game = new TestGame(tutorialDone: true))
+		{
+			Play(game);
+			bool seen = false;
+			Follow(game, delegate()
+			{
+				string show = game.Run("show");
+				Match punk = Regex.Match(show, @"punks ([-+]?[0-9.]+)");
+				float gran = float.Parse(Regex.Match(show, @"across: Gran ([-+]?[0-9.]+)").Groups[1].Value, CultureInfo.InvariantCulture);
+				float place = punk.Success ? float.Parse(punk.Groups[1].Value, CultureInfo.InvariantCulture) : 0f;
+				if (!toward)
+				{
+					place = place > 0 ? -0.27f : 0.27f;
+				}
+				game.Run("tilt " + Mathf.Clamp((place - gran) * 5f, -1f, 1f).ToString(CultureInfo.InvariantCulture));
+				seen |= punk.Success;
+				return seen && !punk.Success;
+			}, 60);
+			Assert.Contains("Punks Bashed", game.Run("show"));
+			return GameData.ChavsBashedOnRun;
 		}
 	}
 
