@@ -355,14 +355,19 @@ public class Host
 			{
 				text += " " + (int)(Mathf.Clamp01(GameData.PlayerTimer) * 100) + "%";
 			}
+			string punks = string.Empty;
 			foreach (Chav chav in chavs.Chavs)
 			{
 				Vector3 offset = chav.Position - cell.CellPosition;
 				if (gran != null && chav.ChavActive && !chav.Smashed && offset.x >= -3f && offset.x < 3f && offset.z >= -3f && offset.z < 3f
 					&& Vector3.Dot(chav.Position - gran.position, Forward(cell.CellDirection)) > -0.1f)
 				{
-					text += (text.Contains(" punks ") ? " " : " punks ") + Across(chav.Position, cell);
+					punks += " " + Across(chav.Position, cell);
 				}
+			}
+			if (punks.Length > 0)
+			{
+				text += " punks" + punks;
 			}
 			cells.Add(text);
 			cell = Ahead(cell);
