@@ -602,7 +602,7 @@ public class MenuDeath : IMenu
 				}
 				else if(AVFacebookManager.Instance().IsLoggedIn())
 				{					
-					if (GameData.ScoreThisRun > 1) {
+					if (GameData.ScoreThisRun > 1 && !GameData.HasPostedToFacebook) {
 						GameData.HasPostedToFacebook = true;
 						
 						var txt = new StringBuilder();
@@ -902,10 +902,18 @@ public class MenuDeath : IMenu
 						{
 							SetupFacebookGUI(friends[1], this.FriendB, friends.Count > 1, 2);
 						}
+						else
+						{
+							SetupFacebookGUI(null, this.FriendB, false, 2);
+						}
 						
 						if(friends.Count > 2)
 						{
 							SetupFacebookGUI(friends[2], this.FriendC, friends.Count > 2, 3);
+						}
+						else
+						{
+							SetupFacebookGUI(null, this.FriendC, false, 3);
 						}
 					}
 					else

@@ -90,6 +90,10 @@ public class CharacterTests : IDisposable
 				game.Run("wait 1");
 			}
 			Assert.Contains(saveMe, game.Run("show"));
+
+			// saved, free or with the gem tutorial's gems, the tutorial is done with
+			game.Run("tap ButtonSaveMe", "wait 1");
+			Assert.Equal(1, PlayerPrefs.GetInt("GemTutorial"));
 		}
 	}
 

@@ -123,6 +123,31 @@ public class ProgressTests : IDisposable
 		}
 	}
 
+	// the last mission of set 14 and the first of set 15 keep their progress apart over a new start
+	[Fact]
+	public void EachMissionsProgressIsSavedAsItsOwn()
+	{
+		using (TestGame game = new TestGame(tutorialDone: true))
+		{
+			game.Run("wait 0.5");
+			while (Mission.CurrentMissionIndex < 13)
+			{
+				MissionSet set = Mission.MissionSets[Mission.CurrentMissionIndex];
+				set.MissionA.Progress = set.MissionA.Goal;
+				set.MissionB.Progress = set.MissionB.Goal;
+				set.MissionC.Progress = set.MissionC.Goal;
+			}
+			Mission.AddProgressToMissions(MissionType.CollectCoins, 2000);
+			// as a run's end saves them
+			Mission.SaveAll();
+			game.Restart();
+			game.Run("wait 0.5");
+			Assert.Equal(13, Mission.CurrentMissionIndex);
+			Assert.Equal(2000, Mission.MissionSets[13].MissionC.Progress);
+			Assert.Equal(0, Mission.MissionSets[14].MissionA.Progress);
+		}
+	}
+
 	[Fact]
 	public void AnAchievementEarnedInARunIsAnnouncedThenListedAsUnlockedAndCounted()
 	{

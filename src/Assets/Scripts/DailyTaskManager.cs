@@ -210,7 +210,7 @@ public class DailyTaskManager : MonoBehaviour
         
         TimeSpan dateDiff = DateTime.Now - TimeOfLastCheck;
         
-        if (dateDiff.Seconds > 10)
+        if (dateDiff.TotalSeconds > 10)
         {
             if (DateTime.Now.Date.Day != TimeOfLastCheck.Date.Day
                 || DateTime.Now.Date.Month != TimeOfLastCheck.Date.Month)

@@ -37,7 +37,8 @@ public class DayPromoData : MonoBehaviour
         {
             if (m_NumberOfDaysCompleted == dayAmount - 1)
             {
-                DateTime startTime = DateTime.Parse(PlayerPrefs.GetString("AnalyticsStart" + promoName));
+                DateTime startTime;
+                DateTime.TryParse(PlayerPrefs.GetString("AnalyticsStart" + promoName), out startTime);
                 TimeSpan duration = DateTime.Now.Date.Subtract(startTime);
             }
 

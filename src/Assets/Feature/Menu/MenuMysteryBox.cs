@@ -154,8 +154,9 @@ public class MenuMysteryBox : IMenu {
         
         
         int totalChance = 0;
+        bool isJackpotIncreased = chancesList == mysterySheet.boxChances && AGDailyEvents.Instance.IsEventActive() && AGDailyEvents.Instance.CurrentEvent.Type == AGEventType.JackpotChanceIncrease;
         for (int i = 0; i < chancesList.Count; i++) {    
-            if (i == 3 && AGDailyEvents.Instance.IsEventActive() && AGDailyEvents.Instance.CurrentEvent.Type == AGEventType.JackpotChanceIncrease) {
+            if (i == 3 && isJackpotIncreased) {
                 totalChance += ((int)(chancesList[i] * AGDailyEvents.Instance.CurrentEvent.Multiplier));                
             } else {
                 totalChance += chancesList[i];
@@ -167,7 +168,7 @@ public class MenuMysteryBox : IMenu {
         int currentChance = 0;
         for (int i = 0; i < chancesList.Count; i++) {
             
-            currentChance += chancesList[i];
+            currentChance += (i == 3 && isJackpotIncreased) ? (int)(chancesList[i] * AGDailyEvents.Instance.CurrentEvent.Multiplier) : chancesList[i];
 
             if (newRndChance <= currentChance) {
                 return i;
@@ -189,6 +190,7 @@ public class MenuMysteryBox : IMenu {
         switch (currentReward) {
 
             case RewardType.Coins:
+            case RewardType.Coins2:
                 PlayerData.Coins += currentRewardValue;
                 rewardLabel.text = currentRewardValue + "x Coins";
                 break;
@@ -378,6 +380,7 @@ public class MenuMysteryBox : IMenu {
         for (int i = 0; i < NumTests; i++)
         {
             WorkOutRandomReward();
+            AddTestResult(currentReward.ToString());
         }
 
         var keys = m_TestRewards.Keys.ToList();

@@ -66,6 +66,13 @@ public class MenuResurrection : IMenu
             AVAdwhirlManager.Instance.HideAdvert();
             NMenuManager.Manager.PopMenu();
             Flurry.TrackEvent("Resurrected", "Arabian Prince Ability (1)", "Cost");
+
+            if (m_ShowingTutorial)
+            {
+                PlayerPrefs.SetInt("GemTutorial", 1);
+                PlayerPrefs.Save();
+                m_ShowingTutorial = false;
+            }
         }
 		else if (NMenuManager.Manager.CanSpendGemAmountAndPurchase(resurrectionCost) == NMenuManager.PurchaseResult.HAS_ENOUGH_GEMS)
 		{

@@ -348,11 +348,7 @@ public class MenuPlay : IMenu
 				{
 									
 						int my_score = (int)GameData.ScoreThisRun;
-						int next_friend_index = 0;
-						if (AVFacebookManager.Instance().facebookFriends.Count > 0) 
-						{
-							next_friend_index = AVFacebookManager.Instance().facebookFriends.Count - 1;
-						}
+						int next_friend_index = -1;
 						for (int i = AVFacebookManager.Instance().facebookFriends.Count - 1; i >= 0; i--) {
 							if ((AVFacebookManager.Instance().facebookFriends [i].ID != AVFacebookManager.Instance().myFacebookID) && (AVFacebookManager.Instance().facebookFriends [i].Score > 0) && (my_score < AVFacebookManager.Instance().facebookFriends [i].Score)) {
 							next_friend_index = i;
@@ -360,7 +356,7 @@ public class MenuPlay : IMenu
 							}
 						}
 	
-						if (next_friend_index == 0) {
+						if (next_friend_index == -1) {
 				hasBeatAll = true;
 				toBeatFriend =null;
 					} else {

@@ -68,7 +68,7 @@ public class MenuCollectables : IMenu
 	
 	private void Initialize()
 	{
-		if (PlayerPrefs.GetInt("AlertCollectable1" + GameConstants.VersionBase()) != 0)
+		if (PlayerPrefs.GetInt("AlertCollectable0" + GameConstants.VersionBase()) != 0)
 		{
 			alertIcon.SetActive(false);
 		}

@@ -363,8 +363,6 @@ public class MenuMoreCoins : IMenu
     {
         SetUpResourcePack();
         SetIAPIDs();
-
-        StartCoroutine(UpdateTimers());
         
         AVInAppUnity.Instance.OnPurchaseDataUpdated += OnPurchaseDataUpdated;
     }
@@ -400,7 +398,10 @@ public class MenuMoreCoins : IMenu
         ScrollPanel.onChange += delegate
         {
             if (ScrollPanel.transform.position.y < TopArrowTransformCutoff)
+            {
                 TopArrow.SetActive(false);
+                BottomArrow.SetActive(true);
+            }
             else
             {
                 TopArrow.SetActive(true);
@@ -445,6 +446,8 @@ public class MenuMoreCoins : IMenu
             GemPack2Button.SetAsSale();
             GemPack3Button.SetAsSale();
             GemPack4Button.SetAsSale();
+
+            StartCoroutine(UpdateTimers());
         }
         else
         {
@@ -479,7 +482,7 @@ public class MenuMoreCoins : IMenu
 
     IEnumerator UpdateTimers()
     {
-        while (SaleManager.IsSaleDay())
+        while (SaleManager.IsSaleDay() && IsPanelShowing())
         {
             string timeStamp = SaleManager.TimeUntilSaleEnd();
 

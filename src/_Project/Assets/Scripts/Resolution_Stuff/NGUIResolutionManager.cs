@@ -58,6 +58,9 @@ public class NGUIResolutionManager : MonoBehaviour
     bool m_TakingScreenshot;
     IEnumerator Async_TakeScreenshot()
     {
+        if (m_TakingScreenshot)
+            yield break;
+
         m_TakingScreenshot = true;
 
         Camera c = GetComponentInChildren<Camera>();

@@ -136,7 +136,7 @@ public class Mission
 			new Mission("Mission 42", 5000, 3500, MissionType.CollectCoins)),
 		// 15
 		new MissionSet(
-			new Mission("Mission 42", 5000000, 3700, MissionType.GainPoints),
+			new Mission("Mission 42b", 5000000, 3700, MissionType.GainPoints),
 			new Mission("Mission 43", 500, 3700, MissionType.CollectCoins, true),
 			new Mission("Mission 44", 2, 3700, MissionType.BeatFriend)),
 		// 16

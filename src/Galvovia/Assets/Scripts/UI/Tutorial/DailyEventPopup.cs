@@ -176,7 +176,8 @@ public class DailyEventPopup : IDialog
 			m_CharacterModel.transform.localRotation = Quaternion.identity;
 			m_CharacterModel.transform.localScale = Vector3.one;
 
-			UISprite bought = m_CharacterModel.transform.FindChild("charBoughtSprite").GetComponent<UISprite>();
+			Transform boughtChild = m_CharacterModel.transform.FindChild("charBoughtSprite");
+			UISprite bought = boughtChild != null ? boughtChild.GetComponent<UISprite>() : null;
 			if(bought != null)
 			{
 				bought.gameObject.SetActive(false);

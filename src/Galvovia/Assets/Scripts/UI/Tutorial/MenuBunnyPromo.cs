@@ -71,7 +71,7 @@ public class MenuBunnyPromo : IMenu
 
 			timeRemaining.text += ts.Seconds + " Seconds";
 
-			if(ts.Seconds < 0)
+			if(ts.TotalSeconds < 0)
 			{
 				timeRemaining.text = "Easter is Over Now";
 			}

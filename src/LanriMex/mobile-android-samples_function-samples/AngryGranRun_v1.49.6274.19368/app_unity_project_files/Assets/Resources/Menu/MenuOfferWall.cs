@@ -407,7 +407,7 @@ public class MenuOfferWall : IMenu
 
     void CompleteReward(OfferWallSlot RewardButton, bool removeButton)
     {
-        if (RewardButton.gameObject == null)
+        if (RewardButton == null)
             return;
 
         if (RewardButton.RewardType == OfferWallSlot.eRewardType.Coins)
