@@ -127,7 +127,7 @@ public class PoolingManager : MonoBehaviour
 	{		
 		for(int i=m_PooledObjects.Count-1; i>=0; i--)
 		{
-			GameObject.Destroy(m_PooledObjects[i]);
+			GameObject.Destroy(m_PooledObjects[i].gameObject);
 			m_PooledObjects.RemoveAt(i);
 		}
 	}

@@ -225,6 +225,12 @@ public class CharacterTests : IDisposable
 			NMenuManager.Manager.DisplayPromotionMenu();
 			Assert.StartsWith("menus: Main Menu", game.Run("wait 1", "tap ButtonBuyCharacter", "wait 1", "show"));
 			Assert.Equal(AGCharacterData.Gran.ID, PlayerData.SkinSelected);
+
+			// a promoted character still locked (the roller skater) is offered for coins
+			NMenuManager.Manager.GetPromoMenu().costumeID = AGCharacterData.Chad_RollerSkater.ID;
+			NMenuManager.Manager.DisplayPromotionMenu();
+			Assert.StartsWith("menus: Character Advertisement < Main Menu", game.Run("wait 1", "show"));
+			Assert.True(NMenuManager.Manager.GetPromoMenu().coinButton.activeSelf);
 		}
 	}
 

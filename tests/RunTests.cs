@@ -197,6 +197,34 @@ public class RunTests
 		}
 	}
 
+	// on top of the cells passed, a boost runs 25 m a second and a super boost 100, each only its own
+	[Theory]
+	[InlineData("BoostButton", 25)]
+	[InlineData("SuperBoostButton", 100)]
+	public void ABoostAddsItsOwnMetresASecondToTheCellsPassed(string button, int metresASecond)
+	{
+		using (TestGame game = new TestGame(tutorialDone: true))
+		{
+			PlayerPrefs.SetInt("GemTutorial", 1);
+			game.Run("wait 7");
+			PlayerData.Boost = PlayerData.SuperBoost = 1;
+			game.Run("tap btn_Screen", "wait 0.5", "tap " + button);
+			int distance = GameData.DistanceThisRun, cells = 0;
+			stCell cell = GameData.PlayerCurrentCell;
+			for (int frame = 0; frame < 90; frame++)
+			{
+				game.Run("wait 0.034");
+				if (GameData.PlayerCurrentCell != cell)
+				{
+					cell = GameData.PlayerCurrentCell;
+					cells++;
+				}
+			}
+			Assert.False(Gran().IsDead);
+			Assert.InRange(GameData.DistanceThisRun - distance - 25 * cells, metresASecond * 3 - 1, metresASecond * 3);
+		}
+	}
+
 	[Theory]
 	[InlineData(0, true)]
 	[InlineData(10000000, false)]

@@ -57,6 +57,7 @@ public class GamePlayer : MonoBehaviour
 	private float m_TargetTilt; //The target tilt, before interpolation
 	private float m_tilt; //The actual tilt
 	private float m_Stumble; //The value of the gran stumble
+	private float m_BoostDistance; //The boosts' distance not yet added to the run, under a metre
 	
 	private bool m_LeaningLeft = false; //Whether the player is currently leaning left
 	private bool m_LeaningRight = false; //Whether the player is currently leaning right
@@ -648,7 +649,7 @@ public class GamePlayer : MonoBehaviour
 
     void CrossFadeAnimation(string animationName, float fadeLength = 0.3f)
 	{
-		CrossFadeAnimation(m_PlayerObject, animationName, 0.3f);
+		CrossFadeAnimation(m_PlayerObject, animationName, fadeLength);
 	}
 
     void CrossFadeAnimation(GameObject go, string animationName, float fadeLength = 0.3f)
@@ -749,7 +750,7 @@ public class GamePlayer : MonoBehaviour
 	{
 		if(GameData.GameState == GameState.Playing)
 		{
-			Rect resurrectArea = new Rect(Screen.width - 80, Screen.height - (250 * DrawingSettings.HeightMultiplier), 120, (150 * DrawingSettings.HeightMultiplier));
+			Rect resurrectArea = new Rect(Screen.width - 120, Screen.height - (250 * DrawingSettings.HeightMultiplier), 120, (150 * DrawingSettings.HeightMultiplier));
 			bool endedInResurrectionArea = resurrectArea.Contains(t.position);
 
 			if(endedInResurrectionArea && rezTouchStart)
@@ -2051,9 +2052,11 @@ public class GamePlayer : MonoBehaviour
 				m_ShieldInstance.renderer.enabled = false;
                 GameData.PlayerRunSpeed = 0.65f;
             }
-            else
+            else if (GameData.IsBoosting)
             {
-                GameData.AddDistanceToRun((int)(25f * dt));
+                m_BoostDistance += 25f * dt;
+                GameData.AddDistanceToRun((int)m_BoostDistance);
+                m_BoostDistance -= (int)m_BoostDistance;
 				GameData.PlayerRunSpeed = GameData.PlayerRunSpeed;
             }
 
@@ -2066,9 +2069,11 @@ public class GamePlayer : MonoBehaviour
 				m_ShieldInstance.renderer.enabled = false;
                 GameData.PlayerRunSpeed = 0.8f;
             }
-            else
+            else if (GameData.IsSuperBoosting)
             {
-                GameData.AddDistanceToRun((int)(100f * dt));
+                m_BoostDistance += 100f * dt;
+                GameData.AddDistanceToRun((int)m_BoostDistance);
+                m_BoostDistance -= (int)m_BoostDistance;
 				GameData.PlayerRunSpeed = GameData.PlayerRunSpeed;
             }
 

@@ -96,6 +96,7 @@ public class ChavManager : MonoBehaviour
                 Chavs.Remove(chav);
                 InactiveChavs.Add(chav);
                 chav.SetObjectInactive();
+                index--;
             }
         }
     }

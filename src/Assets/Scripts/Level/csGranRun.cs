@@ -233,7 +233,7 @@ public class csGranRun : MonoBehaviour {
     smoothedXAcc = Mathf.Lerp(smoothedXAcc, Input.acceleration.x, Time.deltaTime * smoothDamping);
     smoothedZAcc = Mathf.Lerp(smoothedZAcc, Input.acceleration.z, Time.deltaTime * smoothDamping);
 
-    t.Rotate(smoothedXAcc * 10.0f, 180.0f - (smoothedXAcc * 7.0f), 0);
+    t.Rotate(smoothedYAcc * 10.0f, 180.0f - (smoothedXAcc * 7.0f), 0);
   }
 
   private void BlankFunction() {
@@ -741,7 +741,7 @@ public class csGranRun : MonoBehaviour {
             MenuCollectables.isCollectablesActive &&
             Time.time - lastCollectableTime >= SpawnCollectableTime() &&
             !MenuCollectables.HasUnlocked() &&
-            UnityEngine.Random.Range(0.0f, 1.0f) > 0.05f * dailyEventModifier)
+            UnityEngine.Random.Range(0.0f, 1.0f) > 0.05f / dailyEventModifier)
             {
               if (DateTime.Now <= AGTheme.CurrentTheme.CollectableCutoffDate) {
                   lastCollectableTime = Time.time;

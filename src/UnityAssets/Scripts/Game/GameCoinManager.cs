@@ -67,10 +67,9 @@ public class GameCoinManager : MonoBehaviour
     
     public Coin SpawnCoin(Vector3 pos)
     {
-        CoinsSpawnedThisRun++;
-
         if (InactiveCoins.Count > 0)
         {
+            CoinsSpawnedThisRun++;
             Coin c = InactiveCoins.Pop();
             SetCoinValueAndMesh(c);
 

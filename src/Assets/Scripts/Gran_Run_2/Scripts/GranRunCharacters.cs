@@ -197,6 +197,7 @@ public class GranRunCharacters {
 				Mexican,
 				Guard,
 				BrazilianGirl,
+				Rollerskater,
 				CarpetMan,
 				Kangoroo
 				};
