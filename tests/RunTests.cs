@@ -43,6 +43,9 @@ public class RunTests
 			string run = Play(game);
 			Assert.StartsWith("menus: Play < Main Menu", run);
 			Assert.True(GameData.DistanceThisRun > 0 && GameData.ScoreThisRun > 0);
+			// the billboard that shows a power-up over Gran is a square
+			GameObject billboard = Player.Objects.Find(delegate(GameObject go) { return go.name == "Billboard"; });
+			Assert.Equal(new int[] { 0, 2, 1, 2, 3, 1 }, billboard.GetComponent<MeshFilter>().mesh.triangles);
 
 			// some coins, then Gran is left alone
 			Follow(game, delegate() { return GameData.CoinsCollectedOnRun > 0; }, 30);

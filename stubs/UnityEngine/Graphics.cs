@@ -32,7 +32,12 @@ namespace UnityEngine
 		public Mesh mesh;
 	}
 
-	public class Mesh : Object { }
+	public class Mesh : Object
+	{
+		public Vector3[] vertices;
+		public Vector2[] uv;
+		public int[] triangles;
+	}
 
 	public class Material : Object
 	{

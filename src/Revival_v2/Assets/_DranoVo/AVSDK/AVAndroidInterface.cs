@@ -256,8 +256,10 @@ public class AVAndroidInterface : MonoBehaviour
     {
         try
         {
-			AndroidJavaClass logObj = new AndroidJavaClass(AndroidPackageName + newactivityID);
-			logObj.CallStatic(func, tag, msg);
+			using (AndroidJavaClass logObj = new AndroidJavaClass(AndroidPackageName + newactivityID))
+			{
+				logObj.CallStatic(func, tag, msg);
+			}
         }
         catch (Exception)
         {
