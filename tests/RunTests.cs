@@ -184,17 +184,8 @@ public class RunTests
 		{
 			PlayerPrefs.SetInt("GemTutorial", 1);
 			Play(game);
-			int distance = GameData.DistanceThisRun, cells = 0;
-			stCell cell = GameData.PlayerCurrentCell;
-			for (int frame = 0; frame < 900 && !Gran().IsDead; frame++)
-			{
-				game.Run("wait 0.034");
-				if (GameData.PlayerCurrentCell != cell)
-				{
-					cell = GameData.PlayerCurrentCell;
-					cells++;
-				}
-			}
+			int distance = GameData.DistanceThisRun;
+			int cells = CellsPassed(game, 900);
 			Assert.True(cells > 0);
 			Assert.Equal(distance + 25 * cells, GameData.DistanceThisRun);
 		}
@@ -212,17 +203,8 @@ public class RunTests
 			game.Run("wait 7");
 			PlayerData.Boost = PlayerData.SuperBoost = 1;
 			game.Run("tap btn_Screen", "wait 0.5", "tap " + button);
-			int distance = GameData.DistanceThisRun, cells = 0;
-			stCell cell = GameData.PlayerCurrentCell;
-			for (int frame = 0; frame < 90; frame++)
-			{
-				game.Run("wait 0.034");
-				if (GameData.PlayerCurrentCell != cell)
-				{
-					cell = GameData.PlayerCurrentCell;
-					cells++;
-				}
-			}
+			int distance = GameData.DistanceThisRun;
+			int cells = CellsPassed(game, 90);
 			Assert.False(Gran().IsDead);
 			Assert.InRange(GameData.DistanceThisRun - distance - 25 * cells, metresASecond * 3 - 1, metresASecond * 3);
 		}
@@ -310,6 +292,23 @@ public class RunTests
 	private static string Play(TestGame game)
 	{
 		return game.Run("wait 7", "tap btn_Screen", "wait 3", "show");
+	}
+
+	/// <summary>Runs frame by frame, for the frames given or until Gran dies, and returns the cells she passed.</summary>
+	private static int CellsPassed(TestGame game, int frames)
+	{
+		int cells = 0;
+		stCell cell = GameData.PlayerCurrentCell;
+		for (int frame = 0; frame < frames && !Gran().IsDead; frame++)
+		{
+			game.Run("wait 0.034");
+			if (GameData.PlayerCurrentCell != cell)
+			{
+				cell = GameData.PlayerCurrentCell;
+				cells++;
+			}
+		}
+		return cells;
 	}
 
 	private static GamePlayer Gran()
