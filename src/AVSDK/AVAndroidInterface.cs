@@ -795,7 +795,7 @@ public class AVAndroidInterface : MonoBehaviour
 
 		private static void CheckManagerLoaded()
 		{
-			billingManager = (AndroidJavaObject)AVAndroidInterface.CallMainActivityFunction<AndroidJavaObject>("getBillingManager",false);
+			billingManager = AVAndroidInterface.CallMainActivityFunction<AndroidJavaObject>("getBillingManager",false);
 		}
 
 		public static void SetEncodedPublicKey(string key)
