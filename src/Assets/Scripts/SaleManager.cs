@@ -9,63 +9,63 @@ public class SaleManager
 
 	public static string TimeUntilSaleEnd()
 	{
-		DateTime d = SaleManager.Next(DateTime.Now.Date, DayOfWeek.Monday);
-		TimeSpan timeSpan = d - DateTime.Now;
-		string text = (timeSpan.Hours >= 10) ? timeSpan.Hours.ToString() : ("0" + timeSpan.Hours.ToString());
-		string text2 = (timeSpan.Minutes >= 10) ? timeSpan.Minutes.ToString() : ("0" + timeSpan.Minutes.ToString());
-		string text3 = (timeSpan.Seconds >= 10) ? timeSpan.Seconds.ToString() : ("0" + timeSpan.Seconds.ToString());
+		DateTime saleEnd = SaleManager.Next(DateTime.Now.Date, DayOfWeek.Monday);
+		TimeSpan timeSpan = saleEnd - DateTime.Now;
+		string hours = (timeSpan.Hours >= 10) ? timeSpan.Hours.ToString() : ("0" + timeSpan.Hours.ToString());
+		string minutes = (timeSpan.Minutes >= 10) ? timeSpan.Minutes.ToString() : ("0" + timeSpan.Minutes.ToString());
+		string seconds = (timeSpan.Seconds >= 10) ? timeSpan.Seconds.ToString() : ("0" + timeSpan.Seconds.ToString());
 		if ((int)timeSpan.TotalDays == 1)
 		{
 			return string.Concat(new string[]
 			{
 				((int)timeSpan.TotalDays).ToString(),
 				" DAY ",
-				text,
+				hours,
 				":",
-				text2,
+				minutes,
 				":",
-				text3
+				seconds
 			});
 		}
 		return string.Concat(new string[]
 		{
 			((int)timeSpan.TotalDays).ToString(),
 			" DAYS ",
-			text,
+			hours,
 			":",
-			text2,
+			minutes,
 			":",
-			text3
+			seconds
 		});
 	}
 
 	public static string TimeUntilNextSale()
 	{
-		DateTime d = SaleManager.Next(DateTime.Now.Date, DayOfWeek.Saturday);
-		TimeSpan timeSpan = d - DateTime.Now;
-		string text = (timeSpan.Hours >= 10) ? timeSpan.Hours.ToString() : ("0" + timeSpan.Hours.ToString());
-		string text2 = (timeSpan.Minutes >= 10) ? timeSpan.Minutes.ToString() : ("0" + timeSpan.Minutes.ToString());
-		string text3 = (timeSpan.Seconds >= 10) ? timeSpan.Seconds.ToString() : ("0" + timeSpan.Seconds.ToString());
+		DateTime nextSale = SaleManager.Next(DateTime.Now.Date, DayOfWeek.Saturday);
+		TimeSpan timeSpan = nextSale - DateTime.Now;
+		string hours = (timeSpan.Hours >= 10) ? timeSpan.Hours.ToString() : ("0" + timeSpan.Hours.ToString());
+		string minutes = (timeSpan.Minutes >= 10) ? timeSpan.Minutes.ToString() : ("0" + timeSpan.Minutes.ToString());
+		string seconds = (timeSpan.Seconds >= 10) ? timeSpan.Seconds.ToString() : ("0" + timeSpan.Seconds.ToString());
 		return string.Concat(new string[]
 		{
 			((int)timeSpan.TotalDays).ToString(),
 			" DAYS ",
-			text,
+			hours,
 			":",
-			text2,
+			minutes,
 			":",
-			text3
+			seconds
 		});
 	}
 
 	public static DateTime Next(DateTime curr, DayOfWeek dayOfWeek)
 	{
-		int dayOfWeek2 = (int)curr.DayOfWeek;
-		int num = (int)dayOfWeek;
-		if (num <= dayOfWeek2)
+		int currentDay = (int)curr.DayOfWeek;
+		int targetDay = (int)dayOfWeek;
+		if (targetDay <= currentDay)
 		{
-			num += 7;
+			targetDay += 7;
 		}
-		return curr.AddDays((double)(num - dayOfWeek2));
+		return curr.AddDays(targetDay - currentDay);
 	}
 }
