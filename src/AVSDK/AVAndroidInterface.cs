@@ -444,7 +444,7 @@ public class AVAndroidInterface : MonoBehaviour
     // ********************	
     public class AdWhirl
     {
-		public static void SetupAmazonAdsWithWith(string key)
+		public static void SetupAmazonAdsWithKey(string key)
 		{
 			AVAndroidInterface.CallVoidFunction("SetupAmazonAdsWithKey", "(Ljava/lang/String;)V", key);
 		}
