@@ -199,7 +199,7 @@ public class MenuOfferWall : IMenu
         {
             DateTime tweetTime = DateTime.Parse(tweetTimeString);
             TimeSpan dif = DateTime.Now - tweetTime;
-            if (dif.TotalHours < 12)
+            if (dif.TotalHours < TweetResetTimeInHours)
             {
                 canTweet = false;
             }
@@ -475,7 +475,7 @@ public class MenuOfferWall : IMenu
     {
         UIDraggablePanel scroll = ScrollPanel.GetComponent<UIDraggablePanel>();
 
-        scroll.SetDragAmount(0f, 0.0002752546f * (float)position, true);
+        scroll.SetDragAmount(0f, 0.0002752546f * position, true);
         ScrollPanel.transform.localPosition = new Vector3(-160f, -ScrollPanel.GetComponent<UIPanel>().clipRange.y, 0f);
     }
 
