@@ -15,15 +15,15 @@ public class FindAltas : MonoBehaviour
 
     private void Find()
     {
-        UISlicedSprite[] temp = Resources.FindObjectsOfTypeAll<UISlicedSprite>();
-        Debug.Log("UISpriteList Length: " + temp.Length);
+        UISlicedSprite[] sprites = Resources.FindObjectsOfTypeAll<UISlicedSprite>();
+        Debug.Log("UISpriteList Length: " + sprites.Length);
 
-        for (int i = 0; i < temp.Length; i++)
+        for (int i = 0; i < sprites.Length; i++)
         {
-            if (temp[i].atlas == null)
+            if (sprites[i].atlas == null)
             {
-                nameList.Add(temp[i].name);
-                Debug.Log(i + ": " + temp[i].name);
+                nameList.Add(sprites[i].name);
+                Debug.Log(i + ": " + sprites[i].name);
             }
         }
     }
