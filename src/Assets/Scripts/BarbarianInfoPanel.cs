@@ -61,7 +61,7 @@ public class BarbarianInfoPanel : IMenu
 
     IEnumerator AnimatedShow()
     {
-        ScaleParent.transform.localScale = new Vector3(0.25f, 0.25f, 0.25f);;
+        ScaleParent.transform.localScale = new Vector3(0.25f, 0.25f, 0.25f);
         TweenScale scaleTween = TweenScale.Begin(ScaleParent, 0.75f, Vector3.one);
         scaleTween.method = UITweener.Method.EaseInOut;
 
