@@ -3,7 +3,7 @@ using System.Collections;
 
 public class ScaleMe : MonoBehaviour
 {
-    private Transform myRect;
+    private Transform myTransform;
 
     [SerializeField]
     private float speed = 1.0f;
@@ -16,9 +16,9 @@ public class ScaleMe : MonoBehaviour
 
     void OnEnable()
     {
-        if (myRect == null)
+        if (myTransform == null)
         {
-            myRect = GetComponent<Transform>();
+            myTransform = GetComponent<Transform>();
         }
 
         StartCoroutine(ScaleObject());
@@ -32,7 +32,7 @@ public class ScaleMe : MonoBehaviour
         {
             float additionalScale = Mathf.PingPong(Time.time * speed, scaleDifference);
 
-            myRect.localScale = Vector3.one * (minScale + additionalScale);
+            myTransform.localScale = Vector3.one * (minScale + additionalScale);
 
             yield return null;
         }
