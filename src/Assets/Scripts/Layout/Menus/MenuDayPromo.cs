@@ -427,16 +427,16 @@ public class MenuDayPromo : IMenu
         }
         Vector3 positionOffsetA = Vector3.one;
         Vector3 positionOffsetB = Vector3.one;
-        Vector3 velocityA = new Vector3(150, 250, 0f);
-        Vector3 velocityB = new Vector3(200, 150, 0f);
+        Vector3 velocityB = new Vector3(150, 250, 0f);
+        Vector3 velocityA = new Vector3(200, 150, 0f);
         Vector3 gravity = new Vector3(0, -1750, 0);
         Vector3[] startingPositions = new Vector3[] { LabelTags[0].transform.localPosition, LabelTags[1].transform.localPosition };
         while (positionOffsetA.y > -1000)
         {
-            positionOffsetA += velocityB * Time.deltaTime;
-            velocityB += gravity * Time.deltaTime;
-            positionOffsetB += velocityA * Time.deltaTime;
+            positionOffsetA += velocityA * Time.deltaTime;
             velocityA += gravity * Time.deltaTime;
+            positionOffsetB += velocityB * Time.deltaTime;
+            velocityB += gravity * Time.deltaTime;
             LabelTags[0].transform.localPosition = startingPositions[0] + positionOffsetA;
             LabelTags[1].transform.localPosition = startingPositions[1] + positionOffsetB;
             yield return new WaitForEndOfFrame();
