@@ -253,7 +253,7 @@ public class MenuDeath : IMenu
 	public override void Show()
 	{
 		var uiRoot = FindObjectOfType<UIRoot>();
-		m_UIRatio = (float)FindObjectOfType<UIRoot>().manualHeight / (float)Screen.height;
+		m_UIRatio = (float)uiRoot.manualHeight / Screen.height;
 				
 		base.Show();
 		androidAdvertWeb.transform.localPosition = new Vector3(-120, 0 , 0);
@@ -268,25 +268,25 @@ public class MenuDeath : IMenu
 			
 			lastCostume = (GameObject) GameObject.Instantiate(Resources.Load("CostumeDeath/" + costumeNames[rand]));
 		
-			var lTemp = new Vector3(-153f,-69f,-79f);
+			var costumePosition = new Vector3(-153f,-69f,-79f);
 			
-			var lTempScale = new Vector3(1131f,1131f,1131f);
+			var costumeScale = new Vector3(1131f,1131f,1131f);
 			
 			lastCostume.transform.parent = costumeParent;
-			lastCostume.transform.localPosition = lTemp;
-			lastCostume.transform.localScale = lTempScale;
+			lastCostume.transform.localPosition = costumePosition;
+			lastCostume.transform.localScale = costumeScale;
 		}
 		else
 		{
 			lastCostume = (GameObject) GameObject.Instantiate(Resources.Load("CostumeDeath/" + costumeNames[rand]));
 		
-			var lTemp = new Vector3(-153f,-69f,-79f);
+			var costumePosition = new Vector3(-153f,-69f,-79f);
 			
-			var lTempScale = new Vector3(1131f,1131f,1131f);
+			var costumeScale = new Vector3(1131f,1131f,1131f);
 			
 			lastCostume.transform.parent = costumeParent;
-			lastCostume.transform.localPosition = lTemp;
-			lastCostume.transform.localScale = lTempScale;
+			lastCostume.transform.localPosition = costumePosition;
+			lastCostume.transform.localScale = costumeScale;
 		}
 		
 		Resources.UnloadUnusedAssets();
@@ -661,11 +661,11 @@ public class MenuDeath : IMenu
 	
 	public void LoadPromoTime()
 	{
-		string temp = PlayerPrefs.GetString(AVUtility.ScrambleStringFlip("PromoTime"), string.Empty);
+		string savedPromoTime = PlayerPrefs.GetString(AVUtility.ScrambleStringFlip("PromoTime"), string.Empty);
 		
-		if(temp != string.Empty)
+		if(savedPromoTime != string.Empty)
 		{
-			m_CurrentTimePromo = System.DateTime.Parse(temp);
+			m_CurrentTimePromo = System.DateTime.Parse(savedPromoTime);
 		}
 		else
 		{
@@ -939,8 +939,8 @@ public class MenuDeath : IMenu
 	{
         yield return new WaitForSeconds(TWEEN_POSITION_TIME);
         yield return StartCoroutine(TallyScoreLabel((int)GameData.ScoreThisRun, ScoreValueLabel, new Vector3(-201, -60, 0)));
-        yield return StartCoroutine(TallyScoreLabel((int)GameData.DistanceThisRun, DistanceValueLabel, new Vector3(0.5f, -60, 0)));
-        yield return StartCoroutine(TallyScoreLabel((int)GameData.CoinsCollectedOnRun, CoinValueLabel, new Vector3(198, -60, 0)));
+        yield return StartCoroutine(TallyScoreLabel(GameData.DistanceThisRun, DistanceValueLabel, new Vector3(0.5f, -60, 0)));
+        yield return StartCoroutine(TallyScoreLabel(GameData.CoinsCollectedOnRun, CoinValueLabel, new Vector3(198, -60, 0)));
 
         LoadPromoTime();
         didShowPromo = false;
