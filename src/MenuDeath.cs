@@ -26,7 +26,7 @@ public class MenuDeath : IMenu
 	
 	private const float ADVERT_HEIGHT_OFFSET = -25;
 	private const float AMAZON_ADVERT_HEIGHT_OFFSET = -10;
-	private const float CharacterSelectHeight = 0.05f;
+	private const float SocialTabButtonSwapDelay = 0.05f;
 	private const float CharacterSelectDistance = 0.125f;
 	private const float CharacterSelectLargeSize = 1.6f;
 	private const float CharacterSelectSmallSize = 0.6f;
@@ -745,7 +745,7 @@ public class MenuDeath : IMenu
 	{
         SocialTabCloseButton.gameObject.SetActive(true);
 		
-		yield return new WaitForSeconds(CharacterSelectHeight);
+		yield return new WaitForSeconds(SocialTabButtonSwapDelay);
 		
 		SocialTabOpenButton.gameObject.SetActive(false);
 		
@@ -767,7 +767,7 @@ public class MenuDeath : IMenu
 		
 		this.SocialTabOpenButton.gameObject.SetActive(true);
 		
-		yield return new WaitForSeconds(CharacterSelectHeight);
+		yield return new WaitForSeconds(SocialTabButtonSwapDelay);
 		
 		SocialTabCloseButton.gameObject.SetActive(false);
 		
