@@ -149,8 +149,8 @@ public class MenuPlay : IMenu
 
 	void OnApplicationPause(bool pauseStatus)
 	{
-		System.DateTime st= new System.DateTime(1970,1,1, 0, 0, 0, DateTimeKind.Utc);
-		double currentTime =(System.DateTime.UtcNow - st).TotalSeconds;
+		System.DateTime epoch= new System.DateTime(1970,1,1, 0, 0, 0, DateTimeKind.Utc);
+		double currentTime =(System.DateTime.UtcNow - epoch).TotalSeconds;
 
 		if(pauseStatus == true)
 		{
@@ -838,18 +838,18 @@ public class MenuPlay : IMenu
 	{
 		CollectPanelLabel.text = NMenuManager.Manager.GetCollectablesMenu().GetAmountString();
 		
-		string text = GameData.ScoreThisRun.ToString("N0");
+		string scoreText = GameData.ScoreThisRun.ToString("N0");
 
-		if (ScoreLabel.text.Length != text.Length)
+		if (ScoreLabel.text.Length != scoreText.Length)
 		{
-			ScoreLabel.text = text;
+			ScoreLabel.text = scoreText;
 
 			Bounds size = NGUIMath.CalculateRelativeWidgetBounds(ScorePanelObject.transform, ScoreLabel.transform);
 			ScorePanelBack.transform.localPosition = new Vector3(-size.size.x * 0.8f, 0, 0);
 		}
 		else
 		{
-			ScoreLabel.text = text;
+			ScoreLabel.text = scoreText;
 		}
 
 		if (!m_DistanceShown && GameData.DistanceThisRun % 250 == 0 && GameData.DistanceThisRun != 0)
@@ -932,9 +932,9 @@ public class MenuPlay : IMenu
 
 	private void InitCollectableItem()
 	{
-		csGranRun _csGranRun = FindObjectOfType<csGranRun>();
+		csGranRun granRun = FindObjectOfType<csGranRun>();
 
-		GameObject goCollectable = (GameObject)Instantiate(_csGranRun.PickupPrefabs.CollectablesCharacterPrefab);
+		GameObject goCollectable = (GameObject)Instantiate(granRun.PickupPrefabs.CollectablesCharacterPrefab);
 		goCollectable.transform.parent = CollectableParentContainer.transform;
 		goCollectable.layer = CollectableParentContainer.layer;
 		goCollectable.transform.localPosition = Vector3.zero;
