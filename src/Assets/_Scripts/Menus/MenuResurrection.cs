@@ -22,7 +22,7 @@ public class MenuResurrection : IMenu
 	private bool m_Showing = false;
 	private bool m_Paused = false;
 	
-	private GamePlayer yourMother;
+	private GamePlayer m_Player;
 
     public GameObject TutorialParent;
     private bool m_ShowingTutorial = false;
@@ -32,7 +32,7 @@ public class MenuResurrection : IMenu
 	private void Start()
 	{
 		ButtonSaveMe.onTouchUpInside += new BtnEventHandle(ButtonSaveMeOnClick);
-		yourMother = FindObjectOfType(typeof(GamePlayer)) as GamePlayer;
+		m_Player = FindObjectOfType(typeof(GamePlayer)) as GamePlayer;
 		
 		AVInAppUnity.Instance.PurchaseFailedHandle += OnPurchaseFailed;
         ButtonAreaCancel.onTouchUpInside += new BtnEventHandle(ButtonAreaCancelOnClick);
@@ -62,7 +62,7 @@ public class MenuResurrection : IMenu
         {
             m_Showing = false;
             GameData.BoughtResurrectionsThisRun++;
-            yourMother.OnMenuResurrect();
+            m_Player.OnMenuResurrect();
             AVAdwhirlManager.Instance.HideAdvert();
             NMenuManager.Manager.PopMenu();
             Flurry.TrackEvent("Resurrected", "Arabian Prince Ability (1)", "Cost");
@@ -79,7 +79,7 @@ public class MenuResurrection : IMenu
 			m_Showing = false;
 			
 			GameData.BoughtResurrectionsThisRun++;
-			yourMother.OnMenuResurrect();
+			m_Player.OnMenuResurrect();
             AVAdwhirlManager.Instance.HideAdvert();
             NMenuManager.Manager.PopMenu();
 
@@ -190,7 +190,7 @@ public class MenuResurrection : IMenu
 			m_Showing = false;
 			
 			GameData.BoughtResurrectionsThisRun++;
-			yourMother.OnMenuResurrect();
+			m_Player.OnMenuResurrect();
             AVAdwhirlManager.Instance.HideAdvert();
             NMenuManager.Manager.PopMenu();
 		}
@@ -299,7 +299,7 @@ public class MenuResurrection : IMenu
 			StartCoroutine(AnimatedHide(delegate
 			{
 				NMenuManager.Manager.PopMenu();
-                yourMother.SendToDeathMenu();
+                m_Player.SendToDeathMenu();
 			}));
 		}
 	}
