@@ -24,9 +24,9 @@ public class MenuDebug : IMenu
         {
             if (AVInAppUnity.PurchaseList.Length > i) // make sure we wont go out of range
             {
-                UILabel temp = btn_IAPs[i].GetComponentsInChildren<UILabel>(true)[0]; // Get the button label
-                if (temp != null)
-                    temp.text = AVInAppUnity.PurchaseList[i].AndroidID; // set its text
+                UILabel buttonLabel = btn_IAPs[i].GetComponentsInChildren<UILabel>(true)[0]; // Get the button label
+                if (buttonLabel != null)
+                    buttonLabel.text = AVInAppUnity.PurchaseList[i].AndroidID; // set its text
                 AVInAppID id = AVInAppUnity.PurchaseList[i]; // get a copy of the corresponding AVInAppID
                 btn_IAPs[i].onTouchUpInside += (sender, e) => { IAPButtonPress(id); }; // set the buttons behaviour
             }
