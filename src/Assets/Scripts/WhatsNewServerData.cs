@@ -41,21 +41,21 @@ public class WhatsNewServerData : MonoBehaviour
 			{
 				if (this.www.error == null)
 				{
-					TorriRo.Debug.Trace("WhatsNewServerData", this.www.text, new object[0]);
-					JSONNode jsonnode = JSON.Parse(this.www.text);
+					TorriRo.Debug.Trace("WhatsNewServerData", this.www.text);
+					JSONNode json = JSON.Parse(this.www.text);
 					if (this.www.text != null)
 					{
-						if (jsonnode["version"] != null)
+						if (json["version"] != null)
 						{
-							this.versionCode = (string)jsonnode["version"];
+							this.versionCode = json["version"];
 						}
-						if (jsonnode["text"] != null)
+						if (json["text"] != null)
 						{
-							this.updateDescription = (string)jsonnode["text"];
+							this.updateDescription = json["text"];
 						}
-						if (jsonnode["image"] != null)
+						if (json["image"] != null)
 						{
-							this.imageURL = (string)jsonnode["image"];
+							this.imageURL = json["image"];
 						}
 					}
 				}
