@@ -107,7 +107,7 @@ public class MenuPlay : IMenu
 
 	#endregion
 
-	#region Constants
+	#region State
 
 	private bool m_DistanceShown;
 
