@@ -183,8 +183,7 @@ public class MenuDeath : IMenu
 	void FacebookLoggedIn()
 	{
 		if (AVFacebookManager.Instance().SupportedPlatforms()) {
-			var loginLabelString = AVFacebookManager.Instance().hasLoggedIn;
-			FacebookLoginLabel.text = loginLabelString;
+			FacebookLoginLabel.text = AVFacebookManager.Instance().hasLoggedIn;
 			
 			LoadFacebookScores();
 		}
