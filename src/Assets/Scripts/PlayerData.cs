@@ -427,35 +427,35 @@ public class PlayerData
 		PlayerPrefs.Save();
 	}
 
-	public static bool GetBoolSecure(string val)
+	public static bool GetBoolSecure(string key)
 	{
-		return PlayerPrefs.GetInt(AVUtility.ScrambleStringFlip(val), 0) == 1;
+		return PlayerPrefs.GetInt(AVUtility.ScrambleStringFlip(key), 0) == 1;
 	}
 
-	public static bool GetBoolSecure(string val, bool defaultVal)
+	public static bool GetBoolSecure(string key, bool defaultVal)
 	{
-		return PlayerPrefs.GetInt(AVUtility.ScrambleStringFlip(val), (!defaultVal) ? 0 : 1) == 1;
+		return PlayerPrefs.GetInt(AVUtility.ScrambleStringFlip(key), (!defaultVal) ? 0 : 1) == 1;
 	}
 
-	public static void SetBoolSecure(string val, bool flag)
+	public static void SetBoolSecure(string key, bool value)
 	{
-		PlayerPrefs.SetInt(AVUtility.ScrambleStringFlip(val), (!flag) ? 0 : 1);
+		PlayerPrefs.SetInt(AVUtility.ScrambleStringFlip(key), (!value) ? 0 : 1);
 	}
 
-	public static int GetIntSecure(string val)
+	public static int GetIntSecure(string key)
 	{
-		int @int = PlayerPrefs.GetInt(AVUtility.ScrambleStringFlip(val));
-		if (AVUtility.ScrambleStringFlip(@int.ToString()) == PlayerPrefs.GetString(val))
+		int storedValue = PlayerPrefs.GetInt(AVUtility.ScrambleStringFlip(key));
+		if (AVUtility.ScrambleStringFlip(storedValue.ToString()) == PlayerPrefs.GetString(key))
 		{
-			return @int;
+			return storedValue;
 		}
 		return 0;
 	}
 
-	public static void SetIntSecure(string val, int num)
+	public static void SetIntSecure(string key, int value)
 	{
-		PlayerPrefs.SetInt(AVUtility.ScrambleStringFlip(val), num);
-		PlayerPrefs.SetString(val, AVUtility.ScrambleStringFlip(num.ToString()));
+		PlayerPrefs.SetInt(AVUtility.ScrambleStringFlip(key), value);
+		PlayerPrefs.SetString(key, AVUtility.ScrambleStringFlip(value.ToString()));
 	}
 
 	public static int FacebookLiked
