@@ -543,8 +543,7 @@ public class PlayerData
 	{
 		get
 		{
-			float @float = PlayerPrefs.GetFloat("Sensitivity", 0.5f);
-			return @float;
+			return PlayerPrefs.GetFloat("Sensitivity", PlayerData.DefaultSensitivity);
 		}
 		set
 		{
@@ -556,7 +555,7 @@ public class PlayerData
 	{
 		get
 		{
-			return PlayerPrefs.GetFloat("Music", 1f);
+			return PlayerPrefs.GetFloat("Music", PlayerData.DefaultMusicLevel);
 		}
 		set
 		{
@@ -568,7 +567,7 @@ public class PlayerData
 	{
 		get
 		{
-			return PlayerPrefs.GetFloat("Sound", 1f);
+			return PlayerPrefs.GetFloat("Sound", PlayerData.DefaultSoundLevel);
 		}
 		set
 		{
@@ -652,7 +651,7 @@ public class PlayerData
 	{
 		get
 		{
-			return (float)PlayerPrefs.GetInt("BestScore");
+			return PlayerPrefs.GetInt("BestScore");
 		}
 		set
 		{
