@@ -302,7 +302,7 @@ public class PlayerData
 	{
 		get
 		{
-			return PlayerData.InvincibilityDistances[GameData.InvincibilityLevel] + ((PlayerData._SkinSelected != 3) ? 0 : 250);
+			return PlayerData.InvincibilityDistances[GameData.InvincibilityLevel] + ((PlayerData._SkinSelected != AGCharacterData.Hippy.ID) ? 0 : 250);
 		}
 	}
 
@@ -318,7 +318,7 @@ public class PlayerData
 	{
 		get
 		{
-			return (PlayerData._SkinSelected != 8 && PlayerData._SkinSelected != 6) ? 0f : 5f;
+			return (PlayerData._SkinSelected != AGCharacterData.SkaterGirl.ID && PlayerData._SkinSelected != AGCharacterData.Penguin.ID) ? 0f : 5f;
 		}
 	}
 
@@ -326,7 +326,7 @@ public class PlayerData
 	{
 		get
 		{
-			return (PlayerData._SkinSelected != 6) ? 0f : 5f;
+			return (PlayerData._SkinSelected != AGCharacterData.Penguin.ID) ? 0f : 5f;
 		}
 	}
 
@@ -334,7 +334,7 @@ public class PlayerData
 	{
 		get
 		{
-			return (PlayerData._SkinSelected != 9) ? 1f : 1.25f;
+			return (PlayerData._SkinSelected != AGCharacterData.Ninja.ID) ? 1f : 1.25f;
 		}
 	}
 
@@ -342,7 +342,7 @@ public class PlayerData
 	{
 		get
 		{
-			return (PlayerData._SkinSelected != 12) ? 0f : 0.1f;
+			return (PlayerData._SkinSelected != AGCharacterData.CaptainCuddles.ID) ? 0f : 0.1f;
 		}
 	}
 
@@ -350,11 +350,11 @@ public class PlayerData
 	{
 		get
 		{
-			if (PlayerData._SkinSelected == 11)
+			if (PlayerData._SkinSelected == AGCharacterData.Barbarian.ID)
 			{
 				return 2f;
 			}
-			if (PlayerData._SkinSelected == 18)
+			if (PlayerData._SkinSelected == AGCharacterData.Rio_Footballer.ID)
 			{
 				return 3f;
 			}
@@ -366,7 +366,7 @@ public class PlayerData
 	{
 		get
 		{
-			return (PlayerData._SkinSelected != 16) ? 1f : 2f;
+			return (PlayerData._SkinSelected != AGCharacterData.Cupid.ID) ? 1f : 2f;
 		}
 	}
 
@@ -374,7 +374,7 @@ public class PlayerData
 	{
 		get
 		{
-			return (PlayerData._SkinSelected != 15) ? 0f : 0.3f;
+			return (PlayerData._SkinSelected != AGCharacterData.GingerbreadMan.ID) ? 0f : 0.3f;
 		}
 	}
 
@@ -382,7 +382,7 @@ public class PlayerData
 	{
 		get
 		{
-			return (PlayerData._SkinSelected != 14) ? 0f : 0.25f;
+			return (PlayerData._SkinSelected != AGCharacterData.Snowman.ID) ? 0f : 0.25f;
 		}
 	}
 
@@ -1306,7 +1306,7 @@ public class PlayerData
 		if (PlayerPrefs.GetInt("AwardedNewYear", 0) == 0)
 		{
 			PlayerPrefs.SetInt("AwardedNewYear", 1);
-			if (PlayerData.SkinSelected == 10)
+			if (PlayerData.SkinSelected == AGCharacterData.Xmas.ID)
 			{
 				PlayerData.SkinSelected = 0;
 			}
