@@ -33,24 +33,24 @@ public class MysterySpreadsheet : MonoBehaviour
 	void Start ()
 	{	
 		//Load Inital Boxes
-		TextAsset txt = (TextAsset)Resources.Load ("MysteryBoxes/InitalBoxes", typeof (TextAsset));
-		LoadSpreadsheetInital (txt.text);
+		TextAsset initialText = (TextAsset)Resources.Load ("MysteryBoxes/InitalBoxes", typeof (TextAsset));
+		LoadSpreadsheetInital (initialText.text);
 		
 		//Load Common Boxes
-		TextAsset txt1 = (TextAsset)Resources.Load ("MysteryBoxes/Common", typeof (TextAsset));
-		LoadSpreadsheetRandom (txt1.text, commonObjectType, commonObjectValue, commonObjectChance, commonCharacterIDs);
+		TextAsset commonText = (TextAsset)Resources.Load ("MysteryBoxes/Common", typeof (TextAsset));
+		LoadSpreadsheetRandom (commonText.text, commonObjectType, commonObjectValue, commonObjectChance, commonCharacterIDs);
 		
 		//Load UnCommon Boxes
-		TextAsset txt2 = (TextAsset)Resources.Load ("MysteryBoxes/UnCommon", typeof (TextAsset));
-		LoadSpreadsheetRandom (txt2.text, uncommonObjectType, uncommonObjectValue, uncommonObjectChance, uncommonCharacterIDs);
+		TextAsset uncommonText = (TextAsset)Resources.Load ("MysteryBoxes/UnCommon", typeof (TextAsset));
+		LoadSpreadsheetRandom (uncommonText.text, uncommonObjectType, uncommonObjectValue, uncommonObjectChance, uncommonCharacterIDs);
 		
 		//Load Rare Boxes
-		TextAsset txt3 = (TextAsset)Resources.Load ("MysteryBoxes/Rare", typeof (TextAsset));
-		LoadSpreadsheetRandom (txt3.text, rareObjectType, rareObjectValue, rareObjectChance, rareCharacterIDs);
+		TextAsset rareText = (TextAsset)Resources.Load ("MysteryBoxes/Rare", typeof (TextAsset));
+		LoadSpreadsheetRandom (rareText.text, rareObjectType, rareObjectValue, rareObjectChance, rareCharacterIDs);
 
 		//Load Jackpot Boxes
-		TextAsset txt4 = (TextAsset)Resources.Load ("MysteryBoxes/Jackpot", typeof (TextAsset));
-		LoadSpreadsheetRandom (txt4.text, jackPotObjectType, jackPotObjectValue, jackPotObjectChance, jackPotCharacterIDs);
+		TextAsset jackpotText = (TextAsset)Resources.Load ("MysteryBoxes/Jackpot", typeof (TextAsset));
+		LoadSpreadsheetRandom (jackpotText.text, jackPotObjectType, jackPotObjectValue, jackPotObjectChance, jackPotCharacterIDs);
 	}
 
 	public void LoadNewCommon ()
