@@ -374,7 +374,7 @@ public class GamePlayer : MonoBehaviour
 		
 		m_PreviousPositionForCoinCalc = Vector3.zero;
 		
-		if(PlayerData.SkinSelected == 22)
+		if(PlayerData.SkinSelected == AGCharacterData.Hotdog.ID)
 		{
 			GameConstants.AnimationSpeedSlide = 0.35f;
 		}
@@ -979,7 +979,7 @@ public class GamePlayer : MonoBehaviour
 	{
         if (this.m_PlayerSlide <= 0.2f)
         {
-			if(PlayerData.SkinSelected == 22)//If we're Santa, we have a longer than average slide
+			if(PlayerData.SkinSelected == AGCharacterData.Hotdog.ID)//If we're the Hotdog Hero, we have a longer than average slide
 			{
 				m_PlayerSlide = 2;
 			}
