@@ -208,12 +208,12 @@ public class GamePlayer : MonoBehaviour
 			{
 				NMenuManager.Manager.OnHideStartingConsumables();
 				
-				m_CameraSmoothFollow.rotationDamping = 6.0f;
-				m_CameraSmoothFollow.distanceDamping = 6.0f;
+				m_CameraSmoothFollow.rotationDamping = GameConstants.CameraEndDamping;
+				m_CameraSmoothFollow.distanceDamping = GameConstants.CameraDistanceEndDamping;
 			}
 			else
 			{
-				m_CameraSmoothFollow.distanceDamping = 100.0f;
+				m_CameraSmoothFollow.distanceDamping = GameConstants.CameraDistanceStartDamping;
 			}
 	
 			float leftOverTime = Time.deltaTime;
@@ -238,11 +238,11 @@ public class GamePlayer : MonoBehaviour
 			
 			PowerupStarsParticles.transform.position = m_PlayerObject.transform.position + new Vector3(0.0f, 0.05f, 0.0f);
 
-			m_CameraSmoothFollow.TargetDistance = 0.6f;
+			m_CameraSmoothFollow.TargetDistance = GameConstants.CameraNormalDistance;
 			
 			if(IsDead)
 			{
-				m_CameraSmoothFollow.TargetDistance = 1.0f;
+				m_CameraSmoothFollow.TargetDistance = GameConstants.CameraChaseDistance;
 			}
 		}
 		else
@@ -272,10 +272,10 @@ public class GamePlayer : MonoBehaviour
 		{
 			GameData.AllowTilting = true;
 			
-			if(TiltSpeed < 0.175f)
+			if(TiltSpeed < GameConstants.MobileTiltSpeed)
 			{
-				TiltSpeed += 0.1f * (dt * PlayerUpdateTimeMultiplier);
-				if(TiltSpeed > 0.175f) TiltSpeed = 0.175f;
+				TiltSpeed += GameConstants.TiltSpeedIncrease * (dt * PlayerUpdateTimeMultiplier);
+				if(TiltSpeed > GameConstants.MobileTiltSpeed) TiltSpeed = GameConstants.MobileTiltSpeed;
 			}
 		}
 		else
@@ -312,7 +312,7 @@ public class GamePlayer : MonoBehaviour
 		GameData.HitHighscore = false;
 		
 		GameData.OptionSensitivity = PlayerData.Sensitivity;
-		m_TiltMultiplier = GameData.OptionSensitivity < 0.1f ? 0.1f : GameData.OptionSensitivity;
+		m_TiltMultiplier = GameData.OptionSensitivity < GameConstants.SensitivityLowest ? GameConstants.SensitivityLowest : GameData.OptionSensitivity;
 		
 		if(m_PlayerObject != null)
 		{
@@ -383,7 +383,7 @@ public class GamePlayer : MonoBehaviour
 			GameConstants.AnimationSpeedSlide = 0.7f;
 		}
 
-		GameData.PlayerRunSpeed = 0.55f * PlayerData.FasterSpeed * PlayerData.FasterSpeed2;
+		GameData.PlayerRunSpeed = GameConstants.SpeedStart * PlayerData.FasterSpeed * PlayerData.FasterSpeed2;
 
 		/* Start the Player animations */
 		InitializePlayerAnimations();
@@ -457,7 +457,7 @@ public class GamePlayer : MonoBehaviour
 		m_ShieldInstance.transform.localScale = new Vector3(1,1,1);
 		m_ShieldInstance.renderer.enabled = false;
 		
-		GameData.ResurrectionCooldownLeft = 4;
+		GameData.ResurrectionCooldownLeft = GameConstants.ResurrectionTimeout;
 		
 		StartCoroutine(FireStartingSmokeParticles());
 				
@@ -553,39 +553,39 @@ public class GamePlayer : MonoBehaviour
 
     private void InitializePlayerAnimations()
     {
-        SetAnimationSpeed(ANIM_RUN, GameData.PlayerRunSpeed * 3.5f * PlayerUpdateTimeMultiplier);
+        SetAnimationSpeed(ANIM_RUN, GameData.PlayerRunSpeed * GameConstants.AnimationSpeedRun * PlayerUpdateTimeMultiplier);
         SetAnimationSpeed(ANIM_RUN_LOOK, 0.5f);
 
         if (PlayerData.SkinSelected == AGCharacterData.Cupid.ID)
         {
             TorriRo.Debug.Trace("GamePlayer", "Hack: Speedup Cupid Animations");
-            SetAnimationSpeed(ANIM_DOUBLE_JUMP, 1.0f * PlayerUpdateTimeMultiplier * 2.5f);
-            SetAnimationSpeed(ANIM_JUMP, 1.0f * PlayerUpdateTimeMultiplier * 2.5f);
+            SetAnimationSpeed(ANIM_DOUBLE_JUMP, GameConstants.AnimationSpeedJump * PlayerUpdateTimeMultiplier * 2.5f);
+            SetAnimationSpeed(ANIM_JUMP, GameConstants.AnimationSpeedJump * PlayerUpdateTimeMultiplier * 2.5f);
             SetAnimationSpeed(ANIM_SLIDE, GameConstants.AnimationSpeedSlide * PlayerUpdateTimeMultiplier * 1.5f);
         }
         else
         {
-            SetAnimationSpeed(ANIM_DOUBLE_JUMP, 1.0f * PlayerUpdateTimeMultiplier);
-            SetAnimationSpeed(ANIM_JUMP, 1.0f * PlayerUpdateTimeMultiplier);
+            SetAnimationSpeed(ANIM_DOUBLE_JUMP, GameConstants.AnimationSpeedJump * PlayerUpdateTimeMultiplier);
+            SetAnimationSpeed(ANIM_JUMP, GameConstants.AnimationSpeedJump * PlayerUpdateTimeMultiplier);
             SetAnimationSpeed(ANIM_SLIDE, GameConstants.AnimationSpeedSlide * PlayerUpdateTimeMultiplier);
         }
         
-        SetAnimationSpeed(ANIM_ATTACK_1, 1.5f * PlayerUpdateTimeMultiplier);
-        SetAnimationSpeed(ANIM_ATTACK_2, 1.5f * PlayerUpdateTimeMultiplier);
-        SetAnimationSpeed(ANIM_ATTACK_3, 1.5f * PlayerUpdateTimeMultiplier);
+        SetAnimationSpeed(ANIM_ATTACK_1, GameConstants.AnimationSpeedAttack * PlayerUpdateTimeMultiplier);
+        SetAnimationSpeed(ANIM_ATTACK_2, GameConstants.AnimationSpeedAttack * PlayerUpdateTimeMultiplier);
+        SetAnimationSpeed(ANIM_ATTACK_3, GameConstants.AnimationSpeedAttack * PlayerUpdateTimeMultiplier);
     }
 
     private void UpdateAnimationSpeeds()
     {
-        SetAnimationSpeed(ANIM_RUN, 3.5f * (PlayerUpdateTimeMultiplier) * (GameData.PlayerRunSpeed));
+        SetAnimationSpeed(ANIM_RUN, GameConstants.AnimationSpeedRun * (PlayerUpdateTimeMultiplier) * (GameData.PlayerRunSpeed));
         if (PlayerUpdateTimeMultiplier != 1)
         {
-            SetAnimationSpeed(ANIM_JUMP, 1.0f * (PlayerUpdateTimeMultiplier < 1 ? PlayerUpdateTimeMultiplier : 1));
+            SetAnimationSpeed(ANIM_JUMP, GameConstants.AnimationSpeedJump * (PlayerUpdateTimeMultiplier < 1 ? PlayerUpdateTimeMultiplier : 1));
             SetAnimationSpeed(ANIM_SLIDE, GameConstants.AnimationSpeedSlide * (PlayerUpdateTimeMultiplier < 1 ? PlayerUpdateTimeMultiplier : 1));
 
-            SetAnimationSpeed(ANIM_ATTACK_1, 1.5f * PlayerUpdateTimeMultiplier);
-            SetAnimationSpeed(ANIM_ATTACK_2, 1.5f * PlayerUpdateTimeMultiplier);
-            SetAnimationSpeed(ANIM_ATTACK_3, 1.5f * PlayerUpdateTimeMultiplier);
+            SetAnimationSpeed(ANIM_ATTACK_1, GameConstants.AnimationSpeedAttack * PlayerUpdateTimeMultiplier);
+            SetAnimationSpeed(ANIM_ATTACK_2, GameConstants.AnimationSpeedAttack * PlayerUpdateTimeMultiplier);
+            SetAnimationSpeed(ANIM_ATTACK_3, GameConstants.AnimationSpeedAttack * PlayerUpdateTimeMultiplier);
         }
     }
 	
@@ -807,7 +807,7 @@ public class GamePlayer : MonoBehaviour
 	{
 		m_AllowDoubleJump = !doubleJump;
 		
-		m_PlayerJumpVelocity = 8.0F;
+		m_PlayerJumpVelocity = GameConstants.PlayerJumpForce;
 		m_PlayerSlide = 0.0F; // to stop sliding
 		
 		AnimateJump(doubleJump);
@@ -840,18 +840,18 @@ public class GamePlayer : MonoBehaviour
 		m_PlayerObject = (GameObject)Instantiate(characterInfo,new Vector3(0.13f,-100.7f,-2.1f),Quaternion.Euler(0,0,0));
 		PlayerTransform = m_PlayerObject.transform;
 		
-		GameData.PlayerRunSpeed = 0.55f * PlayerData.FasterSpeed * PlayerData.FasterSpeed2;
+		GameData.PlayerRunSpeed = GameConstants.SpeedStart * PlayerData.FasterSpeed * PlayerData.FasterSpeed2;
 		
 		// Reset animation speeds 
-		SetAnimationSpeed(ANIM_RUN, GameData.PlayerRunSpeed * 3.5f * PlayerUpdateTimeMultiplier);
+		SetAnimationSpeed(ANIM_RUN, GameData.PlayerRunSpeed * GameConstants.AnimationSpeedRun * PlayerUpdateTimeMultiplier);
         SetAnimationSpeed(ANIM_RUN_LOOK, 0.5f);
         
-        SetAnimationSpeed(ANIM_JUMP, 1.0f * PlayerUpdateTimeMultiplier);
+        SetAnimationSpeed(ANIM_JUMP, GameConstants.AnimationSpeedJump * PlayerUpdateTimeMultiplier);
         SetAnimationSpeed(ANIM_SLIDE, GameConstants.AnimationSpeedSlide * PlayerUpdateTimeMultiplier);
         
-        SetAnimationSpeed(ANIM_ATTACK_1, 1.5f * PlayerUpdateTimeMultiplier);
-        SetAnimationSpeed(ANIM_ATTACK_2, 1.5f * PlayerUpdateTimeMultiplier);
-        SetAnimationSpeed(ANIM_ATTACK_3, 1.5f * PlayerUpdateTimeMultiplier);
+        SetAnimationSpeed(ANIM_ATTACK_1, GameConstants.AnimationSpeedAttack * PlayerUpdateTimeMultiplier);
+        SetAnimationSpeed(ANIM_ATTACK_2, GameConstants.AnimationSpeedAttack * PlayerUpdateTimeMultiplier);
+        SetAnimationSpeed(ANIM_ATTACK_3, GameConstants.AnimationSpeedAttack * PlayerUpdateTimeMultiplier);
 
         SetAnimationSpeed(ANIM_TRIP , 3.0f);
         SetAnimationSpeed("roll", 3.0f);
@@ -1071,7 +1071,7 @@ public class GamePlayer : MonoBehaviour
             return;
         }
 
-        GameData.ResurrectionTimeLeft = 29;
+        GameData.ResurrectionTimeLeft = GameConstants.ResurrectionTime;
         GameData.ResurrectionQuantity--;
         PlayerData.Resurrection = GameData.ResurrectionQuantity;//A cheeky save
         GameData.IsResurrectionActive = true;
@@ -1181,7 +1181,7 @@ public class GamePlayer : MonoBehaviour
         GameData.IsResurrectionActive = false;
 		GameData.IsSuperResurrectionActive = false;
 
-		GameData.ResurrectionCooldownLeft = 4;
+		GameData.ResurrectionCooldownLeft = GameConstants.ResurrectionTimeout;
 
 		//Wing handling
 		m_WingsFlashing = false;
@@ -1207,8 +1207,8 @@ public class GamePlayer : MonoBehaviour
 		{
 			if(!GameData.IsInTutorial)
 			{
-				GameData.PlayerRunSpeed += dt * (PlayerUpdateTimeMultiplier) * 0.0015F;
-				GameData.PlayerRunSpeed = Mathf.Clamp(GameData.PlayerRunSpeed, 0.4f, 1.15f);
+				GameData.PlayerRunSpeed += dt * (PlayerUpdateTimeMultiplier) * GameConstants.SpeedIncrease;
+				GameData.PlayerRunSpeed = Mathf.Clamp(GameData.PlayerRunSpeed, GameConstants.MinSpeed, GameConstants.MaxSpeed);
 			}
 		}
 		
@@ -1240,7 +1240,7 @@ public class GamePlayer : MonoBehaviour
         {
             m_HasTurned = false;
 
-            GameData.AddDistanceToRun(25);
+            GameData.AddDistanceToRun(GameConstants.DistancePerTile);
             GameData.PlayerTimer = 0;
             m_PlayerPreviousCellDirection = GameData.PlayerCurrentCell.CellDirection;
 
@@ -1414,7 +1414,7 @@ public class GamePlayer : MonoBehaviour
 
             if (GameData.PlayerCurrentCell.CellType == enCellType.JumpObstacle)
             {
-                if (GameData.PlayerTimer >= 0.49f && GameData.PlayerTimer <= 0.51f) //Bit of leeway
+                if (GameData.PlayerTimer >= GameConstants.ObstacleJumpMinTimer && GameData.PlayerTimer <= GameConstants.ObstacleJumpMaxTimer) //Bit of leeway
                 {
                     if (m_PlayerJumpHeight <= 0 || m_Stumble > 0) //Gran is not doing the correction movement
                     {
@@ -1469,7 +1469,7 @@ public class GamePlayer : MonoBehaviour
 
             if (GameData.PlayerCurrentCell.CellType == enCellType.JumpGap)
             {
-                if (GameData.PlayerTimer > 0.425f && GameData.PlayerTimer < 0.575f)
+                if (GameData.PlayerTimer > GameConstants.ObstacleBrokenTileMinTimer && GameData.PlayerTimer < GameConstants.ObstacleBrokenTileMaxTimer)
                 {
                     if (m_PlayerJumpHeight <= 0 || m_Stumble > 0)
                     {
@@ -1558,10 +1558,10 @@ public class GamePlayer : MonoBehaviour
 		}
 		else
 		{
-			m_PlayerJumpVelocity += -22 * (dt * (PlayerUpdateTimeMultiplier < 1 ? PlayerUpdateTimeMultiplier : 1));
+			m_PlayerJumpVelocity += GameConstants.PlayerJumpGravity * (dt * (PlayerUpdateTimeMultiplier < 1 ? PlayerUpdateTimeMultiplier : 1));
 		}
 
-        Position.y += m_PlayerJumpHeight * 0.2F;
+        Position.y += m_PlayerJumpHeight * GameConstants.PlayerJumpVisualMultiplier;
 	}
 	
 	private void UpdateSlide(float dt)
@@ -1615,7 +1615,7 @@ public class GamePlayer : MonoBehaviour
 
         Position = GameData.PlayerCurrentCell.CellPosition;
 
-        float length = GameData.PlayerTimer * 6 - 3;
+        float length = GameData.PlayerTimer * GameConstants.CellSpacing - 3;
         switch (m_PlayerDirection)
         {
             case enCellDir.North:
@@ -1675,8 +1675,8 @@ public class GamePlayer : MonoBehaviour
 			GameData.CameraZRotation = (-(m_tilt * 10));
         	
 			//Lerp the tilt back to the centre
-			m_tilt = Mathf.Lerp(m_tilt, 0,(dt * (PlayerUpdateTimeMultiplier) * 1.5f));        
-			m_tilt = Mathf.Clamp(m_tilt, -0.27f, 0.27f);
+			m_tilt = Mathf.Lerp(m_tilt, 0,(dt * (PlayerUpdateTimeMultiplier) * GameConstants.TiltLerpSpeed));        
+			m_tilt = Mathf.Clamp(m_tilt, -GameConstants.TiltRange, GameConstants.TiltRange);
 	        
 			PlayerTransform.Translate(Vector3.right * m_tilt);
 			cameraTarget.transform.Translate(Vector3.right * m_tilt * (1.0f));
@@ -1700,11 +1700,11 @@ public class GamePlayer : MonoBehaviour
 				if(!coin.IsActive)
 					continue;
 
-                if (Mathf.Abs(playerPosition.x - coin.Position.x) <= (0.1f * (GameData.MagnetTimeRemaining > 0 ? 2 : 1)))
+                if (Mathf.Abs(playerPosition.x - coin.Position.x) <= (GameConstants.PickupDistance * (GameData.MagnetTimeRemaining > 0 ? 2 : 1)))
 				{
-	                if (Mathf.Abs(playerPosition.z - coin.Position.z) <= (0.1f * (GameData.MagnetTimeRemaining > 0 ? 2 : 1)))
+	                if (Mathf.Abs(playerPosition.z - coin.Position.z) <= (GameConstants.PickupDistance * (GameData.MagnetTimeRemaining > 0 ? 2 : 1)))
 					{
-						if (Mathf.Abs(playerPosition.y - coin.Position.y) <= 0.15f)
+						if (Mathf.Abs(playerPosition.y - coin.Position.y) <= GameConstants.PickupDistanceY)
                     	{
 							GameData.AddCoinsToRun(coin.MonetaryValue);
 
@@ -1764,7 +1764,7 @@ public class GamePlayer : MonoBehaviour
                         usePunchMultiplier = true;
                     }
 
-                    if (Mathf.Abs(playerPosition.x - chav.Position.x) < (usePunchMultiplier ? 0.1f : 0.75f) && Mathf.Abs(playerPosition.z - chav.Position.z) < ((usePunchMultiplier == false) ? 0.1f : 0.75f)
+                    if (Mathf.Abs(playerPosition.x - chav.Position.x) < (usePunchMultiplier ? 0.1f : GameConstants.ChavAttackDistance) && Mathf.Abs(playerPosition.z - chav.Position.z) < ((usePunchMultiplier == false) ? 0.1f : GameConstants.ChavAttackDistance)
                         && Mathf.Abs(playerPosition.y - chav.Position.y) < 0.15f && !chav.AttackAnimationApplied)
                     {
 						chav.AttackAnimationApplied = true;
@@ -1827,8 +1827,8 @@ public class GamePlayer : MonoBehaviour
         }
 
         Vector3 powerUpPosition = GameData.PlayerCurrentCell.PowerUp.mesh.transform.position;
-        if (Mathf.Abs(playerPosition.x - powerUpPosition.x) < 0.1f && Mathf.Abs(playerPosition.z - powerUpPosition.z) < 0.1f
-            && Mathf.Abs(playerPosition.y - powerUpPosition.y) < 0.1f)
+        if (Mathf.Abs(playerPosition.x - powerUpPosition.x) < GameConstants.PickupDistance && Mathf.Abs(playerPosition.z - powerUpPosition.z) < GameConstants.PickupDistance
+            && Mathf.Abs(playerPosition.y - powerUpPosition.y) < GameConstants.PickupDistance)
         {
             switch (GameData.PlayerCurrentCell.PowerUp.type)
             {
@@ -1977,11 +1977,11 @@ public class GamePlayer : MonoBehaviour
             inPower = true;
             GameData.TimeSlowRemaining -= dt;
 
-            if (PlayerUpdateTimeMultiplier > 0.4f)
+            if (PlayerUpdateTimeMultiplier > GameConstants.PowerupMinSpeed)
             {
                 PlayerUpdateTimeMultiplier -= (0.32f) * dt;
-                if (PlayerUpdateTimeMultiplier < 0.4f)
-                    PlayerUpdateTimeMultiplier = 0.4f;
+                if (PlayerUpdateTimeMultiplier < GameConstants.PowerupMinSpeed)
+                    PlayerUpdateTimeMultiplier = GameConstants.PowerupMinSpeed;
             }
         }
 
@@ -1996,11 +1996,11 @@ public class GamePlayer : MonoBehaviour
 				StartCoroutine(FlashShield(0.1f));
 			}
 
-            if (PlayerUpdateTimeMultiplier < 2)
+            if (PlayerUpdateTimeMultiplier < GameConstants.PowerupMaxSpeed)
             {
                 PlayerUpdateTimeMultiplier += 0.6f * dt;
-                if (PlayerUpdateTimeMultiplier > 2)
-                    PlayerUpdateTimeMultiplier = 2;
+                if (PlayerUpdateTimeMultiplier > GameConstants.PowerupMaxSpeed)
+                    PlayerUpdateTimeMultiplier = GameConstants.PowerupMaxSpeed;
             }
 
 		}
@@ -2024,11 +2024,11 @@ public class GamePlayer : MonoBehaviour
         {
             inPower = true;
 
-            if (PlayerUpdateTimeMultiplier < 2)
+            if (PlayerUpdateTimeMultiplier < GameConstants.PowerupMaxSpeed)
             {
                 PlayerUpdateTimeMultiplier += 0.6f * dt;
-                if (PlayerUpdateTimeMultiplier > 2)
-                    PlayerUpdateTimeMultiplier = 2;
+                if (PlayerUpdateTimeMultiplier > GameConstants.PowerupMaxSpeed)
+                    PlayerUpdateTimeMultiplier = GameConstants.PowerupMaxSpeed;
             }
 
             if (GameData.IsBoosting && GameData.DistanceThisRun >= (PlayerData.BoostDistance - 100) && !m_ShieldFlashing)
@@ -2080,7 +2080,7 @@ public class GamePlayer : MonoBehaviour
         }
         else
         {
-            GameData.DistanceThisRun = AVUtility.RoundToNumber(GameData.DistanceThisRun, 25);
+            GameData.DistanceThisRun = AVUtility.RoundToNumber(GameData.DistanceThisRun, GameConstants.DistancePerTile);
         }
 
         if ((GameData.DistanceThisRun - GameData.InvincibilityDistancePickup) < PlayerData.InvincibilityDistance)
@@ -2168,7 +2168,7 @@ public class GamePlayer : MonoBehaviour
 
     public void KillPlayer(bool forceDeath)
     {
-		GameData.AddDistanceToRun((int)(GameData.PlayerTimer * 25));
+		GameData.AddDistanceToRun((int)(GameData.PlayerTimer * GameConstants.DistancePerTile));
 		
 		if(forceDeath)
 		{
