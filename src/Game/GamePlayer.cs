@@ -1958,17 +1958,17 @@ public class GamePlayer : MonoBehaviour
 	
 	IEnumerator FlashMagnet(float time)
 	{
-		Renderer shieldRenderer = m_PowerupBillboard.GetComponent<Renderer>();
-		while(m_MagnetFlashing && shieldRenderer != null)
+		Renderer billboardRenderer = m_PowerupBillboard.GetComponent<Renderer>();
+		while(m_MagnetFlashing && billboardRenderer != null)
 		{
-			shieldRenderer.enabled = !shieldRenderer.enabled;
+			billboardRenderer.enabled = !billboardRenderer.enabled;
 			yield return new WaitForSeconds(time);	
 		}
 	}
     
 	private void UpdatePowerupEffects(float dt)
 	{
-		m_ShieldInstance.transform.Rotate(0,PET_FOLLOW_DAMPING,0);
+		m_ShieldInstance.transform.Rotate(0,10,0);
 		
 		bool inPower = false;
 		
