@@ -106,12 +106,12 @@ public static class GameData
     public static int GetCurrentInGameMultiplier()
     {
         int bonus = 0;
-        AGEvent cal = AGDailyEvents.Instance.CurrentEvent;
-        if(cal != null && cal.Type == AGEventType.Skin)
+        AGEvent currentEvent = AGDailyEvents.Instance.CurrentEvent;
+        if(currentEvent != null && currentEvent.Type == AGEventType.Skin)
         {
-            if(PlayerData.SkinSelected == cal.ID)
+            if(PlayerData.SkinSelected == currentEvent.ID)
             {
-                bonus = cal.AmountOffset;
+                bonus = currentEvent.AmountOffset;
             }
         }
         return ScoreMultiplier + ScoreCoinMultiplier + Mission.CurrentMissionIndex + PlayerData.CostumeMultiplierIncrease + bonus;
