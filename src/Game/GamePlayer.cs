@@ -171,7 +171,7 @@ public class GamePlayer : MonoBehaviour
 		m_InputManager.TouchEnded += HandleM_InputManagerTouchEnded;
 	}
 	
-	public static GameObject InstaniateObject(string stringName)
+	public static GameObject InstantiateObject(string stringName)
     {
         print(stringName);
         return (GameObject)Instantiate(Resources.Load(stringName));
