@@ -1856,7 +1856,7 @@ public class GamePlayer : MonoBehaviour
 						Mission.AddProgressToMissions(MissionType.PowerupCoinMultiplier, 1);
 						Mission.AddProgressToMissions(MissionType.Powerups, 1);
 						
-                        GameData.AddCoinsToRun(((int)((float)GameData.CoinsCollectedOnRun * (PlayerData.CoinMultiplierAmounts[GameData.CoinMultiplierLevel]))) - GameData.CoinsCollectedOnRun);
+                        GameData.AddCoinsToRun(((int)(GameData.CoinsCollectedOnRun * (PlayerData.CoinMultiplierAmounts[GameData.CoinMultiplierLevel]))) - GameData.CoinsCollectedOnRun);
 
                         GameData.CoinHUDString = GameData.CoinsCollectedOnRun.ToString();
                         break;
