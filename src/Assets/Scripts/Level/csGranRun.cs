@@ -102,7 +102,7 @@ public class csGranRun : MonoBehaviour {
 
     InitAndroid();
 
-    Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+    Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
     DrawingSettings.DetectDimensions();
 
@@ -600,9 +600,9 @@ public class csGranRun : MonoBehaviour {
       }
     }
 
-    float residue = UnityEngine.Random.Range(0.0f, 1.0f);
+    float rand = UnityEngine.Random.Range(0.0f, 1.0f);
 
-    if (cell.ArtSet.UseObstacleTiles && residue > 0.99f && GameData.DistanceThisRun > (1000 * 6) && m_TimeSinceDickMoveTiles > SecondsBetweenTransitions) {
+    if (cell.ArtSet.UseObstacleTiles && rand > 0.99f && GameData.DistanceThisRun > (1000 * 6) && m_TimeSinceDickMoveTiles > SecondsBetweenTransitions) {
       GameData.TileForceSpawnList.Add(enCellType.Run);
 	    GameData.TileForceSpawnList.Add(enCellType.Run);
       GameData.TileForceSpawnList.Add(enCellType.CornerLeft);
@@ -619,24 +619,24 @@ public class csGranRun : MonoBehaviour {
 
       m_TimeSinceDickMoveTiles = 0.0f;
     }
-    else if (residue > 0.8f && (GameData.DistanceThisRun >= (1000 * 1.25)) && timeUntilDinosaurAvailable <= 0f) {
+    else if (rand > 0.8f && (GameData.DistanceThisRun >= (1000 * 1.25)) && timeUntilDinosaurAvailable <= 0f) {
       timeUntilDinosaurAvailable = 25f;
 
       cell.CellType = enCellType.NonJump;
     }
-    else if (cell.ArtSet.UseObstacleTiles && residue > 0.7f && GameData.DistanceThisRun >= 1000 * 1) {
+    else if (cell.ArtSet.UseObstacleTiles && rand > 0.7f && GameData.DistanceThisRun >= 1000 * 1) {
       CreateNarrowObstacle(cell);
     }
-    else if (cell.ArtSet.Crossroad != null && residue > 0.65f && GameData.DistanceThisRun >= (1000 * 0.75)) {
+    else if (cell.ArtSet.Crossroad != null && rand > 0.65f && GameData.DistanceThisRun >= (1000 * 0.75)) {
       CreateDuckJumpObstacle(cell);
     }
-    else if (residue > 0.5f && GameData.DistanceThisRun >= (1000 * 0.25)) {
+    else if (rand > 0.5f && GameData.DistanceThisRun >= (1000 * 0.25)) {
       CreateDuckObstacle(cell);
     }
-    else if (residue > 0.35f && AGTheme.CurrentTheme.ShouldUseMidHole) {
+    else if (rand > 0.35f && AGTheme.CurrentTheme.ShouldUseMidHole) {
       CreateBrokenObstacle(cell);
     }
-    else if (residue > 0.1f) {
+    else if (rand > 0.1f) {
       CreateJumpObstacle(cell);
     }
   }
