@@ -619,18 +619,18 @@ public class csGranRun : MonoBehaviour {
 
       m_TimeSinceDickMoveTiles = 0.0f;
     }
-    else if (rand > 0.8f && (GameData.DistanceThisRun >= (1000 * 1.25)) && timeUntilDinosaurAvailable <= 0f) {
+    else if (rand > 0.8f && (GameData.DistanceThisRun >= GameConstants.DistanceUntilDinosaurCells) && timeUntilDinosaurAvailable <= 0f) {
       timeUntilDinosaurAvailable = 25f;
 
       cell.CellType = enCellType.NonJump;
     }
-    else if (cell.ArtSet.UseObstacleTiles && rand > 0.7f && GameData.DistanceThisRun >= 1000 * 1) {
+    else if (cell.ArtSet.UseObstacleTiles && rand > 0.7f && GameData.DistanceThisRun >= GameConstants.DistanceUntilLeftRightCells) {
       CreateNarrowObstacle(cell);
     }
-    else if (cell.ArtSet.Crossroad != null && rand > 0.65f && GameData.DistanceThisRun >= (1000 * 0.75)) {
+    else if (cell.ArtSet.Crossroad != null && rand > 0.65f && GameData.DistanceThisRun >= GameConstants.DistanceUntilSlideJumpCells) {
       CreateDuckJumpObstacle(cell);
     }
-    else if (rand > 0.5f && GameData.DistanceThisRun >= (1000 * 0.25)) {
+    else if (rand > 0.5f && GameData.DistanceThisRun >= GameConstants.DistanceUntilSlideCells) {
       CreateDuckObstacle(cell);
     }
     else if (rand > 0.35f && AGTheme.CurrentTheme.ShouldUseMidHole) {
@@ -706,7 +706,7 @@ public class csGranRun : MonoBehaviour {
       return;
     }
 
-    if (UnityEngine.Random.Range(0.0f, 1.0f) > 1.0f - (0.15f + PlayerData.PowerupChanceIncrease) && m_cells.IndexOf(cell) > 2) {
+    if (UnityEngine.Random.Range(0.0f, 1.0f) > 1.0f - (GameConstants.PowerupChance + PlayerData.PowerupChanceIncrease) && m_cells.IndexOf(cell) > 2) {
       if (!cell.IsCorner()) {
         float x = 0.0f;
         float z = 0.0f;
@@ -726,7 +726,7 @@ public class csGranRun : MonoBehaviour {
             break;
           }
         }
-        Vector3 posOffset = cell.CellPosition + new Vector3(x, 0.3f, z);
+        Vector3 posOffset = cell.CellPosition + new Vector3(x, GameConstants.PowerupHeight, z);
 
         if (DailyTaskManager.SpawningLetters) {
           if (DailyTaskManager.Manager != null) {
@@ -994,7 +994,7 @@ public class csGranRun : MonoBehaviour {
 	}
 
   private bool CreateNextCell(stCell previous, int cellCount) {
-    if (cellCount == 4) {
+    if (cellCount == GameConstants.MaxCells) {
       return false;
     }
 
@@ -1039,19 +1039,19 @@ public class csGranRun : MonoBehaviour {
     }
 
     if (prevCell.CellDirection == enCellDir.North) {
-      pos.z += 6.0f;
+      pos.z += GameConstants.CellSpacing;
     }
 
     if (prevCell.CellDirection == enCellDir.South) {
-      pos.z -= 6.0f;
+      pos.z -= GameConstants.CellSpacing;
     }
 
     if (prevCell.CellDirection == enCellDir.East) {
-      pos.x += 6.0f;
+      pos.x += GameConstants.CellSpacing;
     }
 
     if (prevCell.CellDirection == enCellDir.West) {
-      pos.x -= 6.0f;
+      pos.x -= GameConstants.CellSpacing;
     }
 
     cell.CellPosition = pos;
@@ -1065,11 +1065,11 @@ public class csGranRun : MonoBehaviour {
 		cell.CellType = enCellType.Run;
       }
       else if (!bForcedCellType) {
-        if (GameData.DistanceThisRun >= 500 && GameData.ChavTilesRemaining <= 0) {
+        if (GameData.DistanceThisRun >= GameConstants.DistanceUntilCornerCells && GameData.ChavTilesRemaining <= 0) {
           corner = cellCount > (UnityEngine.Random.Range(0.0f, 1.0f) > 0.25f ? 1 : 2) && UnityEngine.Random.Range(0.0f, 1.0f) > 0.1f;
         }
 
-        if (GameData.DistanceThisRun >= 1000 && corner && GameData.ThemeChangeTimer <= 0.0f) {
+        if (GameData.DistanceThisRun >= GameConstants.DistanceUntilJunctionCells && corner && GameData.ThemeChangeTimer <= 0.0f) {
           junctionLeft = UnityEngine.Random.Range(0.0f, 1.0f) > 0.05f;
           GameData.ThemeChangeTimer = 30.0f;
         }
