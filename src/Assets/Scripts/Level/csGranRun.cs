@@ -832,13 +832,13 @@ public class csGranRun : MonoBehaviour {
 			return;
 		}
 
-		if(UnityEngine.Random.Range(0.0f, 1.0f) > 0.25f) {			
-			if( GameCoinManager.CoinsSpawnedThisRun >= 300 ) {
+		if(UnityEngine.Random.Range(0.0f, 1.0f) > GameConstants.CoinSpawnChance) {			
+			if( GameCoinManager.CoinsSpawnedThisRun >= GameConstants.CoinsSpawnedUntilDiagonal ) {
 				    //Code for multiple coins 
-				if( GameCoinManager.CoinsSpawnedThisRun >= 500 && UnityEngine.Random.Range(0.0f, 1.0f) <= 0.35f && cell.CellType != enCellType.LedgeLeft && cell.CellType != enCellType.LedgeRight) {
+				if( GameCoinManager.CoinsSpawnedThisRun >= GameConstants.CoinsSpawnedUntilDualLanes && UnityEngine.Random.Range(0.0f, 1.0f) <= GameConstants.CoinDualLaneChance && cell.CellType != enCellType.LedgeLeft && cell.CellType != enCellType.LedgeRight) {
 					CreateCoinsDualLane(cell);
 				}
-				else if( UnityEngine.Random.Range(0.0f, 1.0f) <= 0.8f &&
+				else if( UnityEngine.Random.Range(0.0f, 1.0f) <= GameConstants.CoinDiagonalChance &&
 				  cell.CellType != enCellType.JumpGap  && cell.CellType != enCellType.JumpObstacle &&
 				    cell.CellType != enCellType.DuckJump && cell.CellType != enCellType.LedgeLeft && cell.CellType != enCellType.LedgeRight) {
 					CreateCoinsDiagonal(cell);
@@ -884,14 +884,14 @@ public class csGranRun : MonoBehaviour {
 			jump = false;
 		}
 
-		CreateCoinsInLane(cell, side, side, 10, jump);
+		CreateCoinsInLane(cell, side, side, GameConstants.CoinNumberPerSpawn, jump);
 	}
 
 	private void CreateCoinsDiagonal(stCell cell) {
 		if(UnityEngine.Random.Range(0.0f, 1.0f) > 0.5f) {
-			CreateCoinsInLane(cell, 1.0f, -1.0f, 10.0f, false);
+			CreateCoinsInLane(cell, 1.0f, -1.0f, GameConstants.CoinNumberPerDiagonalSpawn, false);
 		} else {
-			CreateCoinsInLane(cell, -1.0f, 1.0f, 10.0f, false);
+			CreateCoinsInLane(cell, -1.0f, 1.0f, GameConstants.CoinNumberPerDiagonalSpawn, false);
 		}
 	}
 
@@ -944,7 +944,7 @@ public class csGranRun : MonoBehaviour {
 		int coinJumpCounter = 0;
 		for (float i = start; i < end; i += increment) {
 			Vector3 pos = cell.CellPosition;
-			pos.y = 0.05f;
+			pos.y = GameConstants.CoinHeight;
 
 			float pOffset = (i * 6f) - 3f;
 
@@ -966,16 +966,16 @@ public class csGranRun : MonoBehaviour {
 			}
 
 			// Failsafe
-			if (pos.y < 0.05f) {
-				pos.y = 0.05f;
+			if (pos.y < GameConstants.CoinHeight) {
+				pos.y = GameConstants.CoinHeight;
 			}
 
 			Vector3 jumpOffset = Vector3.zero;
 			if (cell.CellDirection == enCellDir.North || cell.CellDirection == enCellDir.South) {
-				jumpOffset.x = Mathf.Lerp(startLane, endLane, (coinJumpIncrement * coinJumpCounter)) * 0.24f;
+				jumpOffset.x = Mathf.Lerp(startLane, endLane, (coinJumpIncrement * coinJumpCounter)) * GameConstants.CoinWidth;
 			}
 			if (cell.CellDirection == enCellDir.East || cell.CellDirection == enCellDir.West) {
-				jumpOffset.z = Mathf.Lerp(startLane, endLane, (coinJumpIncrement * coinJumpCounter)) * 0.24f;
+				jumpOffset.z = Mathf.Lerp(startLane, endLane, (coinJumpIncrement * coinJumpCounter)) * GameConstants.CoinWidth;
 			}
 
 			Coin c = m_CoinManager.SpawnCoin(pos + jumpOffset);
@@ -990,7 +990,7 @@ public class csGranRun : MonoBehaviour {
 	}
 
 	private float JumpGapCoinHeightFormula(float k, float min, float max) {
-		return (Mathf.Sin(((k - min) / (max - min)) * 3f) * 0.3f);
+		return (Mathf.Sin(((k - min) / (max - min)) * GameConstants.CoinSinMultiplier) * GameConstants.CoinHeightMultiplier);
 	}
 
   private bool CreateNextCell(stCell previous, int cellCount) {
