@@ -5,7 +5,7 @@ public class FloatUpDown : MonoBehaviour
 
 	public float positionAmount = 0; 
 
-	Vector3 initaPos;
+	Vector3 initialPos;
 
 	float currentTime = 0;
 
@@ -14,7 +14,7 @@ public class FloatUpDown : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		initaPos = this.transform.localPosition;
+		initialPos = this.transform.localPosition;
 
 	}
 	
@@ -22,7 +22,7 @@ public class FloatUpDown : MonoBehaviour
 	void Update ()
 	{
 
-		this.transform.localPosition = initaPos + new Vector3(0, Mathf.Sin(currentTime) * positionAmount, 0);
+		this.transform.localPosition = initialPos + new Vector3(0, Mathf.Sin(currentTime) * positionAmount, 0);
 		currentTime += Time.deltaTime * speed;
 	}
 }
