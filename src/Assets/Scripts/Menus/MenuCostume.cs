@@ -653,7 +653,7 @@ public class MenuCostume : IMenu
 
 		for (int i = 0; i < tokenObjects.Length; i++) 
 		{
-			tokenObjects[i].SetActive(false);;
+			tokenObjects[i].SetActive(false);
 		}
 
 		tokenObject.gameObject.SetActive(false);
