@@ -87,9 +87,9 @@ public class MenuCostume : IMenu
 
     void InitializeSelectionDots()
     {
-        int number = m_OrderedCharacterData.Length-SelectionDots.Count;
+        int dotsToAdd = m_OrderedCharacterData.Length-SelectionDots.Count;
 
-        for (int i=0; i < number; i++)
+        for (int i=0; i < dotsToAdd; i++)
         {
             GameObject nDot = GameObject.Instantiate(SelectionDots[0].gameObject) as GameObject;
             nDot.transform.parent = SelectionDots[0].transform.parent;
