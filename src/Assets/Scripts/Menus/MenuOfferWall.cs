@@ -27,7 +27,7 @@ public class MenuOfferWall : IMenu
     public GameObject CoinOfferTilePrefab;
 
     
-    private GameObject videoAdTable;
+    private GameObject videoAdButton;
     private OfferWallSlot videoAdSlot;
     private GameObject videoAdTile;
     private GameObject videoAdLoading;
@@ -369,7 +369,7 @@ public class MenuOfferWall : IMenu
         m_RewardButtons.Add(RewardButton);
 
         if (isVideo)
-            videoAdTable = newOfferBtn;
+            videoAdButton = newOfferBtn;
 
         // place button in scroll
         newOfferBtn.transform.parent = ScrollTable.transform;
