@@ -55,10 +55,10 @@ public class OfferWallSlot : MonoBehaviour
 	/// </summary>
 	/// <param name="title">Title.</param>
 	/// <param name="info">Info.</param>
-	/// <param name="iconTexture">Icon texture.</param>
+	/// <param name="iconSpriteName">Icon sprite name.</param>
 	/// <param name="rType">R type.</param>
 	/// <param name="amount">Amount.</param>
-	public void SetButtonInfo (string title, string info, string iconTexture, eRewardType rType, int amount)
+	public void SetButtonInfo (string title, string info, string iconSpriteName, eRewardType rType, int amount)
 	{
 		RewardTitle = title;
 		RewardType = rType;
@@ -86,8 +86,8 @@ public class OfferWallSlot : MonoBehaviour
 			}
 		}
 
-		if (iconTexture != null) {
-			spr_RewardIcon.spriteName = iconTexture;
+		if (iconSpriteName != null) {
+			spr_RewardIcon.spriteName = iconSpriteName;
 		}
 
 		if (lbl_Title.transform.localScale.y > 60) {
