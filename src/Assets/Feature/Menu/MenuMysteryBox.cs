@@ -56,7 +56,7 @@ public class MenuMysteryBox : IMenu {
     public AudioSource mysteryAudio;
 
     private bool isWaitingForComplete = false;
-    private double lastCompleteTime = 0;
+    private double waitStartTime = 0;
     private float completeTime = 0;
 
     public MysterySpreadsheet mysterySheet;
@@ -68,8 +68,8 @@ public class MenuMysteryBox : IMenu {
     
     public ScaleUp sparkle;
 
-    private float timeSinceStart;
-    private float timeSinceLastBought;
+    private float startTime;
+    private float lastBoughtTime;
     private float averageTimeBought;
     private int boxesBought = 0;
 
@@ -84,8 +84,8 @@ public class MenuMysteryBox : IMenu {
     private StringBuilder sb = new StringBuilder();
     
     void Start() {
-        timeSinceStart = Time.time;
-        timeSinceLastBought = Time.time;
+        startTime = Time.time;
+        lastBoughtTime = Time.time;
         
         closeScreen.onTouchUpInside += new BtnEventHandle(CloseClick);
         tokenButton.onTouchUpInside += new BtnEventHandle(TokenClick);
@@ -109,14 +109,14 @@ public class MenuMysteryBox : IMenu {
             
             if (isDoubleBalls) {
 
-                if (Time.time - lastCompleteTime > 1.9f && !mysteryAudio.isPlaying) {
+                if (Time.time - waitStartTime > 1.9f && !mysteryAudio.isPlaying) {
                     
                     PlaySparkleSound();
                 }
 
             } else {
 
-                if (Time.time - lastCompleteTime > 2.5f && !mysteryAudio.isPlaying) {
+                if (Time.time - waitStartTime > 2.5f && !mysteryAudio.isPlaying) {
                     mysteryAudio.Play();
                     mysteryAudio.pitch = 1.2f;
                     mysteryAudio.time = 0;
@@ -131,7 +131,7 @@ public class MenuMysteryBox : IMenu {
                 CompletedAnimation();
                 isWaitingForComplete = false;
             }
-            else if (Time.time - lastCompleteTime > completeTime)
+            else if (Time.time - waitStartTime > completeTime)
             {
                 mysteryAudio.Stop();
                 PlaySparkleSound();
@@ -145,7 +145,7 @@ public class MenuMysteryBox : IMenu {
     public void StartWait(float waitTime)
     {
         completeTime = waitTime;
-        lastCompleteTime = Time.time;
+        waitStartTime = Time.time;
         isWaitingForComplete = true;
     }
 
@@ -223,13 +223,13 @@ public class MenuMysteryBox : IMenu {
                     }
 
                 
-    	            string characterNameOf = menuCostumeCharacter.Characters.GetCharacterDataForPrefab(characterTypes[characterArrayIndex]).Name;
+    	            string characterName = menuCostumeCharacter.Characters.GetCharacterDataForPrefab(characterTypes[characterArrayIndex]).Name;
 			
 			        collectableLabel.gameObject.SetActive(true);
 			        if (characterAmounts[characterArrayIndex] - (amountSoFar + currentRewardValue) > 0) {
-                	    collectableLabel.text = "Collect " + (characterAmounts[characterArrayIndex] - (amountSoFar + currentRewardValue)) + " More to Unlock \n" + characterNameOf;
+                	    collectableLabel.text = "Collect " + (characterAmounts[characterArrayIndex] - (amountSoFar + currentRewardValue)) + " More to Unlock \n" + characterName;
 				    } else {
-                	    collectableLabel.text = characterNameOf + " Unlocked!";
+                	    collectableLabel.text = characterName + " Unlocked!";
 				    }
 
                 } else {
@@ -410,9 +410,9 @@ public class MenuMysteryBox : IMenu {
         if (whichBox == 0) {
             for (int i = 0; i < mysterySheet.commonObjectType.Count; i++) {
                 if (mysterySheet.commonObjectType[i] == (int)RewardType.Characters) {
-                    int removeObject = mysterySheet.commonCharacterIDs[i] - 1;
-                    MenuCostume tempMenuCostume = NMenuManager.Manager.GetCostumeMenu();
-                    if (!tempMenuCostume.Characters.IsCharacterLocked(characterTypes[removeObject])) {
+                    int characterArrayIndex = mysterySheet.commonCharacterIDs[i] - 1;
+                    MenuCostume menuCostume = NMenuManager.Manager.GetCostumeMenu();
+                    if (!menuCostume.Characters.IsCharacterLocked(characterTypes[characterArrayIndex])) {
                         mysterySheet.commonObjectType.RemoveAt(i);
                         mysterySheet.commonObjectValue.RemoveAt(i);
 	                    mysterySheet.commonObjectChance.RemoveAt(i);
@@ -539,11 +539,11 @@ public class MenuMysteryBox : IMenu {
         //Reset button
         isWaitingForComplete = false;
         
-        if (Time.time - timeSinceLastBought < 43200) {
-            averageTimeBought = (averageTimeBought + (Time.time - timeSinceLastBought)) / 2f;
+        if (Time.time - lastBoughtTime < 43200) {
+            averageTimeBought = (averageTimeBought + (Time.time - lastBoughtTime)) / 2f;
         }
         
-        timeSinceLastBought = Time.time;
+        lastBoughtTime = Time.time;
 
 		if (PlayerPrefs.GetInt("HasBoughtMysteryToken") == 0)
 		{
