@@ -34,7 +34,7 @@ public class MysterySpreadsheet : MonoBehaviour
 	{	
 		//Load Inital Boxes
 		TextAsset initialText = (TextAsset)Resources.Load ("MysteryBoxes/InitalBoxes", typeof (TextAsset));
-		LoadSpreadsheetInital (initialText.text);
+		LoadSpreadsheetInitial (initialText.text);
 		
 		//Load Common Boxes
 		TextAsset commonText = (TextAsset)Resources.Load ("MysteryBoxes/Common", typeof (TextAsset));
@@ -60,11 +60,11 @@ public class MysterySpreadsheet : MonoBehaviour
 		commonObjectChance.Clear ();
 		commonCharacterIDs.Clear ();
 
-		TextAsset txt = (TextAsset)Resources.Load ("MysteryBoxes/CommonUnlocked", typeof (TextAsset));
-		LoadSpreadsheetRandom (txt.text, commonObjectType, commonObjectValue, commonObjectChance, commonCharacterIDs);
+		TextAsset commonUnlockedText = (TextAsset)Resources.Load ("MysteryBoxes/CommonUnlocked", typeof (TextAsset));
+		LoadSpreadsheetRandom (commonUnlockedText.text, commonObjectType, commonObjectValue, commonObjectChance, commonCharacterIDs);
 	}
 
-	private void LoadSpreadsheetInital (string spreadsheetData)
+	private void LoadSpreadsheetInitial (string spreadsheetData)
 	{		
 		char[] stringDelimeters = new char[]{'\n'};
 		string[] lines = spreadsheetData.Split (stringDelimeters);
