@@ -114,20 +114,20 @@ public class MenuCollectables : IMenu
 	{
 		//Instantiate Collectable Sprite for UI
 		csGranRun granRun = UnityEngine.Object.FindObjectOfType<csGranRun>();
-		foreach( GameObject b in this.CollectableItemParentContainers)
+		foreach( GameObject parentContainer in this.CollectableItemParentContainers)
 		{
 			GameObject collectableItemContainer = (GameObject)UnityEngine.Object.Instantiate( granRun.PickupPrefabs.CollectablesCharacterPrefab);
 			
 			//Set item parenting
-			collectableItemContainer.transform.parent = b.transform;
+			collectableItemContainer.transform.parent = parentContainer.transform;
 			collectableItemContainer.transform.localPosition = Vector3.zero;
 			collectableItemContainer.transform.localRotation = Quaternion.identity;
 			collectableItemContainer.transform.localScale = Vector3.one;
-			collectableItemContainer.layer = b.layer;
+			collectableItemContainer.layer = parentContainer.layer;
 			
 			//Set child layers
 			foreach (Transform t in collectableItemContainer.transform)
-				t.gameObject.layer = b.layer;
+				t.gameObject.layer = parentContainer.layer;
 		}
 	}
 	
@@ -415,7 +415,7 @@ public class MenuCollectables : IMenu
 		}
 		else
 		{
-			progressBar.sliderValue = (float)currentCollectables / (float)characterAmount;
+			progressBar.sliderValue = (float)currentCollectables / characterAmount;
 			progressLabel.text = GetAmountString();
 		}
 	}
