@@ -459,11 +459,11 @@ public class AchievementData
 		m_Iterator = 0;
 		while(m_Iterator < m_AchievementCount)
 		{
-			string s = m_AchievementPrefix + m_Iterator;
+			string key = m_AchievementPrefix + m_Iterator;
 			
-			if(PlayerPrefs.HasKey(s))
+			if(PlayerPrefs.HasKey(key))
 			{
-				Achievements[m_Iterator].Progress = PlayerPrefs.GetInt(s);
+				Achievements[m_Iterator].Progress = PlayerPrefs.GetInt(key);
 				Achievements[m_Iterator].IsDirty = false;
 			}
 			
