@@ -87,7 +87,7 @@ public class MenuCollectables : IMenu
 
 		buyCharacter.onTouchUpInside += btn_Buy_OnClick;
 		
-		//Hide Sprint Pod HUD
+		//Show or hide the collectables HUD
 		if( ShouldShowCollectablesUI(daysLeft))
 		{
 			gameCollectableHUD.gameObject.SetActive(true);
