@@ -1078,7 +1078,7 @@ public class MenuDeath : IMenu
 	
 	void CheckForCharacterPromo ()
 	{
-		var totalRuns = PlayerPrefs.GetInt("SpecialShown", 0);
+		var timesShown = PlayerPrefs.GetInt("SpecialShown", 0);
 		
 		MenuPromotion prom = NMenuManager.Manager.GetPromoMenu();
 		
@@ -1089,21 +1089,21 @@ public class MenuDeath : IMenu
 		// first showing, and it needs to be valid in brand/promotion browser
 		if (menuCostume.Characters.IsCharacterLocked(promotedChar.characterName) && prom.isSpecialEnabled) {
 		
-			if(totalRuns == 0)
+			if(timesShown == 0)
 			{
 				didShowPromo = true;
 				
-				PlayerPrefs.SetInt("SpecialShown", totalRuns+1);
+				PlayerPrefs.SetInt("SpecialShown", timesShown+1);
 				PlayerPrefs.Save();
 				OpenPromo();
 			}
-			else if(totalRuns < 3)
+			else if(timesShown < 3)
 			{
 				if((System.DateTime.Now.Date - m_CurrentTimePromo.Date).TotalDays >= 1)
 				{
 					didShowPromo = true;
 					
-					PlayerPrefs.SetInt("SpecialShown", totalRuns + 1);
+					PlayerPrefs.SetInt("SpecialShown", timesShown + 1);
 					PlayerPrefs.Save();
 					
 					OpenPromo();
@@ -1117,7 +1117,7 @@ public class MenuDeath : IMenu
 					{
 						didShowPromo = true;
 						
-						PlayerPrefs.SetInt("SpecialShown", totalRuns+1);
+						PlayerPrefs.SetInt("SpecialShown", timesShown+1);
 						PlayerPrefs.Save();
 						OpenPromo();
 					}
