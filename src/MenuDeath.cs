@@ -102,7 +102,7 @@ public class MenuDeath : IMenu
     
     private bool hasLaunched = false;
     
-    private bool shouldLaunchInterstital = false;
+    private bool shouldLaunchInterstitial = false;
     private DateTime m_TimeOfLastInterstitial = default(DateTime);
 
     private float m_UIRatio = 1f;
@@ -970,7 +970,7 @@ public class MenuDeath : IMenu
 		playerDeaths++;
 		PlayerData.NumTimesPlayed++;
 		
-		shouldLaunchInterstital = false;
+		shouldLaunchInterstitial = false;
 		
 		if(GameData.hasGotMysteryBoxTokenThisRun)
 		{
