@@ -93,7 +93,7 @@ public class MenuDeath : IMenu
 	
 	private GameObject[] OrderedCharacters;
 
-	private int advertShowTimes = 0;
+	private int unratedRuns = 0;
 	private bool isTabDevice = false;
 	
 	private bool hasAttemptedToLogin = false;
@@ -978,8 +978,8 @@ public class MenuDeath : IMenu
 		}
 		else if(!AVRatingsManager.Manager.HasRated())
 		{
-			advertShowTimes = advertShowTimes + 1;
-			if(advertShowTimes >= 2)
+			unratedRuns = unratedRuns + 1;
+			if(unratedRuns >= 2)
 			{
 				AVRatingsManager.Manager.AskToRate();
 			}
