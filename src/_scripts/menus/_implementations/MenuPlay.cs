@@ -852,7 +852,7 @@ public class MenuPlay : IMenu
 			ScoreLabel.text = scoreText;
 		}
 
-		if (!m_DistanceShown && GameData.DistanceThisRun % 250 == 0 && GameData.DistanceThisRun != 0)
+		if (!m_DistanceShown && GameData.DistanceThisRun % GameConstants.DistanceToDisplayCounter == 0 && GameData.DistanceThisRun != 0)
 		{
 			StartCoroutine(ShowDistanceASync(GameData.DistanceThisRun));
 		}
