@@ -1257,9 +1257,9 @@ public class PlayerData
 		return PlayerPrefs.GetInt(characterNameToken);
 	}
 
-	public static void SetCharacterTokenUnlocked(string characterNameToken, int characterToken)
+	public static void SetCharacterTokenUnlocked(string characterNameToken, int tokenCount)
 	{
-		PlayerPrefs.SetInt(characterNameToken, characterToken);
+		PlayerPrefs.SetInt(characterNameToken, tokenCount);
 	}
 
 	public static int CoinSkinPack
