@@ -834,10 +834,10 @@ public class GamePlayer : MonoBehaviour
 	    string path = this.GetSelectedCharacterResourcePath();
 
         // load the new character
-		GameObject characterInfo = (GameObject)Resources.Load(path);
+		GameObject characterPrefab = (GameObject)Resources.Load(path);
         
 		// load the character
-		m_PlayerObject = (GameObject)Instantiate(characterInfo,new Vector3(0.13f,-100.7f,-2.1f),Quaternion.Euler(0,0,0));
+		m_PlayerObject = (GameObject)Instantiate(characterPrefab,new Vector3(0.13f,-100.7f,-2.1f),Quaternion.Euler(0,0,0));
 		PlayerTransform = m_PlayerObject.transform;
 		
 		GameData.PlayerRunSpeed = GameConstants.SpeedStart * PlayerData.FasterSpeed * PlayerData.FasterSpeed2;
@@ -1644,7 +1644,7 @@ public class GamePlayer : MonoBehaviour
         }
 
 
-        float zRotation = 0.0f;
+        float xRotation = 0.0f;
 
         Position.y = 0;
 
@@ -1653,10 +1653,10 @@ public class GamePlayer : MonoBehaviour
 
 
         PlayerTransform.position = Position;
-        PlayerTransform.rotation = Quaternion.Euler(zRotation, yRotation, 0);
+        PlayerTransform.rotation = Quaternion.Euler(xRotation, yRotation, 0);
 
         cameraTarget.transform.position = Position;
-        cameraTarget.transform.rotation = Quaternion.Euler(zRotation, yRotation, 0);
+        cameraTarget.transform.rotation = Quaternion.Euler(xRotation, yRotation, 0);
 
         cameraTarget.transform.Translate(Vector3.forward * 0.1f);
         cameraTarget.transform.Translate(Vector3.up * 0.25f);
