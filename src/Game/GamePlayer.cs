@@ -1133,7 +1133,7 @@ public class GamePlayer : MonoBehaviour
 			if(GameData.ResurrectionTimeLeft <= 3 && !m_WingsFlashing) //Make the wings flash to indicate the power is soon to revert back to normal
 			{
 				m_WingsFlashing = true;
-				StartCoroutine(FlashObject(m_WingsInstance, 0.1F));
+				StartCoroutine(FlashWings(m_WingsInstance, 0.1F));
 			}
 			
 			if(GameData.ResurrectionTimeLeft <= 0)
@@ -1932,7 +1932,7 @@ public class GamePlayer : MonoBehaviour
         }
     }
 
-	IEnumerator FlashObject(GameObject obj, float time)
+	IEnumerator FlashWings(GameObject obj, float time)
 	{
 		Renderer wingRender = m_WingsInstance.GetComponentInChildren<SkinnedMeshRenderer>();
 		
