@@ -260,7 +260,7 @@ public class GamePlayer : MonoBehaviour
 		SmokeParticles.gameObject.SetActive(false);
 		SmokeParticles.gameObject.SetActive(true);
 		
-		SmokeParticles.Emit(20);
+		SmokeParticles.Emit(GameConstants.ParticleSmokeAmount);
 		
 		Mission.AddProgressToMissions(MissionType.PlayGame, 1);
 		Mission.SaveAll();
