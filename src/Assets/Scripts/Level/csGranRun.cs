@@ -218,7 +218,7 @@ public class csGranRun : MonoBehaviour {
     }
     else if (GameData.ChavTilesRemaining <= 0 &&
       UnityEngine.Random.Range(0.0f, 1.0f) > 0.8f) {
-      GameData.ChavTilesRemaining = 5;
+      GameData.ChavTilesRemaining = GameConstants.ChavNumTilesToSpawn;
     }
   }
 
@@ -251,8 +251,8 @@ public class csGranRun : MonoBehaviour {
 
       if (GameData.UsingDistanceCulling && cell.CellModelRenderer != null) {
         Vector3 pos = cell.CellModel.transform.position;
-        if (UnityEngine.Mathf.Abs(pos.x - m_GamePlayer.Position.x) > 10.0f ||
-          UnityEngine.Mathf.Abs(pos.z - m_GamePlayer.Position.z) > 10.0f) {
+        if (UnityEngine.Mathf.Abs(pos.x - m_GamePlayer.Position.x) > GameConstants.CullingDistance ||
+          UnityEngine.Mathf.Abs(pos.z - m_GamePlayer.Position.z) > GameConstants.CullingDistance) {
           if (cell.CellModel.activeSelf) {
             cell.CellModel.SetActive(false);
           }
