@@ -784,7 +784,7 @@ public class csGranRun : MonoBehaviour {
 
         float rand = UnityEngine.Random.Range(0.0f, 1.0f);
 
-        if (rand > (PlayerData.SkinSelected == 5 ? 0.9f : 0.80f)) {
+        if (rand > (PlayerData.SkinSelected == AGCharacterData.Dino.ID ? 0.9f : 0.80f)) {
 			if( PlayerData.TimeSlow > 0 )
 			{
           GameObject GO = (GameObject)Instantiate(PickupPrefabs.SandTimerPrefab,
@@ -794,21 +794,21 @@ public class csGranRun : MonoBehaviour {
           cell.PowerUp = new PowerUpObject(GO, PowerUpType.SlowTime);
 			}
         }
-        else if (rand > (PlayerData.SkinSelected == 5 ? 0.8f : 0.6f) - PlayerData.SprintChanceIncrease && PlayerData.Sprint > 0 && !GameData.IsSprinting && !GameData.IsInvincible) {
+        else if (rand > (PlayerData.SkinSelected == AGCharacterData.Dino.ID ? 0.8f : 0.6f) - PlayerData.SprintChanceIncrease && PlayerData.Sprint > 0 && !GameData.IsSprinting && !GameData.IsInvincible) {
             GameObject GO = (GameObject)Instantiate(PickupPrefabs.SprintPrefab,
                                                      posOffset,
                                                      Quaternion.identity);
             cell.m_Powerups.Add(new PowerUpObject(GO, PowerUpType.Sprint));
             cell.PowerUp = new PowerUpObject(GO, PowerUpType.Sprint);
         }
-        else if (rand > (PlayerData.SkinSelected == 5 ? 0.75f : 0.4f) && PlayerData.Invincibility > 0 && !GameData.IsSprinting && !GameData.IsInvincible) {
+        else if (rand > (PlayerData.SkinSelected == AGCharacterData.Dino.ID ? 0.75f : 0.4f) && PlayerData.Invincibility > 0 && !GameData.IsSprinting && !GameData.IsInvincible) {
             GameObject GO = (GameObject)Instantiate(PickupPrefabs.InvincibilityPrefab,
                                                      posOffset,
                                                      Quaternion.identity);
             cell.m_Powerups.Add(new PowerUpObject(GO, PowerUpType.Invincibility));
             cell.PowerUp = new PowerUpObject(GO, PowerUpType.Invincibility);
         }
-        else if (rand > (PlayerData.SkinSelected == 5 ? 0.5f : 0.2f) && PlayerData.Magnet > 0) {
+        else if (rand > (PlayerData.SkinSelected == AGCharacterData.Dino.ID ? 0.5f : 0.2f) && PlayerData.Magnet > 0) {
             GameObject GO = (GameObject)Instantiate(PickupPrefabs.MagnetPrefab,
                                                      posOffset,
                                                      Quaternion.identity);
