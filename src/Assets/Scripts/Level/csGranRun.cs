@@ -271,9 +271,9 @@ public class csGranRun : MonoBehaviour {
         }
 
         if (cell.m_Coins.Count > 0) {
-          for (int i2 = cell.m_Coins.Count - 1; i2 >= 0; --i2) {
+          for (int j = cell.m_Coins.Count - 1; j >= 0; --j) {
             GameData.CoinsMissed++;
-            m_CoinManager.DestroyCoin(cell.m_Coins[i2], CoinDestroyReason.RECYCLING_TILE);
+            m_CoinManager.DestroyCoin(cell.m_Coins[j], CoinDestroyReason.RECYCLING_TILE);
           }
           cell.m_Coins.Clear();
         }
