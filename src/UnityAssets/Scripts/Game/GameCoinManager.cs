@@ -270,7 +270,7 @@ public class GameCoinManager : MonoBehaviour
     {
         if (maxValue >= 2)
         {
-            if (UnityEngine.Random.Range(0, 100) < GameConstants.DoubleCoinChance + (PlayerData.SkinSelected == 4 ? 10 : 0))
+            if (UnityEngine.Random.Range(0, 100) < GameConstants.DoubleCoinChance + (PlayerData.SkinSelected == AGCharacterData.Banana.ID ? 10 : 0))
             {
                 c.MonetaryValue = 2;
                 c.meshFilter.mesh = m_ActiveSkinPack.CoinLevel2;
@@ -280,7 +280,7 @@ public class GameCoinManager : MonoBehaviour
         
         if (maxValue >= 3)
         {
-            if (UnityEngine.Random.Range(0, 100) < GameConstants.TripleCoinChance + (PlayerData.SkinSelected == 4 ? 10 : 0))
+            if (UnityEngine.Random.Range(0, 100) < GameConstants.TripleCoinChance + (PlayerData.SkinSelected == AGCharacterData.Banana.ID ? 10 : 0))
             {
                 c.MonetaryValue = 3;
                 c.meshFilter.mesh = m_ActiveSkinPack.CoinLevel3;
