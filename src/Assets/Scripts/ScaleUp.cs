@@ -56,9 +56,9 @@ public class ScaleUp : MonoBehaviour
 			}
 			else
 			{
-				float scaleVal = Mathf.Lerp(1,0,((float)(Time.time - lastTime)/fadeDown));
+				float alpha = Mathf.Lerp(1,0,((float)(Time.time - lastTime)/fadeDown));
 				
-				fadeSprite.color = new Color(1,1,1,scaleVal);
+				fadeSprite.color = new Color(1,1,1,alpha);
 			}
 		}
 	}
