@@ -63,7 +63,7 @@ public class GameSceneryObject : MonoBehaviour
 	public Vector3 PositionOffset = Vector3.zero;
 	
 	/// <summary>
-	/// The animation to play when object is starting.
+	/// The animation to play once the player reaches the object's cell.
 	/// </summary>
 	public string AnimationToPlayOnActivate = string.Empty;
 	
