@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using static AVAndroidInterface;
 
 public static class GameData
 {
