@@ -77,7 +77,7 @@ public static class GameData
 		DistanceThisRun += dist;
 		Mission.AddProgressToMissions(MissionType.RunDistance, dist);
 
-		if(PlayerData.SkinSelected != 0)
+		if(PlayerData.SkinSelected != AGCharacterData.Gran.ID)
 			Mission.AddProgressToMissions(MissionType.RunDistanceAsOtherCharacter, dist);
 	}
 
