@@ -8,7 +8,7 @@ public class csSmoothFollow : MonoBehaviour
 	public Transform target;
 	public float distanceDamping = 3.0f;
 	public float rotationDamping = 3.0f;
-	public float TargetDistance = 0.6f;
+	public float TargetDistance = GameConstants.CameraNormalDistance;
 
 	// How far above the target the camera sits, and how far it looks down at it
 	private const float Height = 0.15f;
