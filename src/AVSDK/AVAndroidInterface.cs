@@ -378,9 +378,9 @@ public class AVAndroidInterface : MonoBehaviour
             AVAndroidInterface.CallVoidFunction("GooglePlayUnlockAchievement", "(Ljava/lang/String;)V", achId);
         }
 
-        public static void UpdateLeaderboard(string achId, float score)
+        public static void UpdateLeaderboard(string leaderboardId, float score)
         {
-            AVAndroidInterface.CallVoidFunction("GooglePlayUpdateLeaderboard", "(Ljava/lang/String;F)V", achId, score);
+            AVAndroidInterface.CallVoidFunction("GooglePlayUpdateLeaderboard", "(Ljava/lang/String;F)V", leaderboardId, score);
         }
 
         public static void ShowLeaderboard(string id)
@@ -733,9 +733,9 @@ public class AVAndroidInterface : MonoBehaviour
             CallManagerFunction(m_ManagerFunctionGetter, "updateAchievement", achId, progress, steps);
 		}
 		
-		public static void UpdateLeaderboard(string achId, float score)
+		public static void UpdateLeaderboard(string leaderboardId, float score)
 		{
-            CallManagerFunction(m_ManagerFunctionGetter, "updateLeaderboard", achId, score);
+            CallManagerFunction(m_ManagerFunctionGetter, "updateLeaderboard", leaderboardId, score);
 		}
 		
 		public static void ShowLeaderboard(string id)
