@@ -112,7 +112,6 @@ public class GameIcons : MonoBehaviour
 	{
 		yield return new WaitForSeconds(0.5f);
 
-		float waitTime = 0;
 		for(int i=0;i < gameIcons.Length; ++i){
 			Debug.Trace(this, "AnimateParticles(" + i + ")");
 
